@@ -172,7 +172,7 @@ public class CardFoster : MonoBehaviour
 		}
 		else
 		{
-			Dialog.ShowContinueDialog(Strings.CardManager_Att2, MainFurnace, SystemDialog, close: true);
+			Dialog.ShowContinueDialog(Strings.CardManager_Att2, MainFurnace, SystemDialog, isUnlogin: true);
 		}
 		carddataupdate.GetComponent<CardDataShow>().init_card(cardshow);
 	}
@@ -284,7 +284,7 @@ public class CardFoster : MonoBehaviour
 		}
 		else if (bornsavvyData["body"]["res"].Value.Equals("3"))
 		{
-			Dialog.ShowContinueDialog(Strings.CardManager_Att2, MainFurnace, SystemDialog, close: true);
+			Dialog.ShowContinueDialog(Strings.CardManager_Att2, MainFurnace, SystemDialog, isUnlogin: true);
 		}
 		else
 		{
@@ -451,7 +451,7 @@ public class CardFoster : MonoBehaviour
 			}
 			else if (data["body"]["res"].Value.Equals("3"))
 			{
-				Dialog.ShowContinueDialog(Strings.CardManager_Att2, MainFurnace, SystemDialog, close: true);
+				Dialog.ShowContinueDialog(Strings.CardManager_Att2, MainFurnace, SystemDialog, isUnlogin: true);
 			}
 			else
 			{

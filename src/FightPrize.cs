@@ -113,7 +113,7 @@ public class FightPrize : MonoBehaviour {
 		}
 
 		//战斗奖励布阵按钮
-		if(Battle.getInstance().Mode == Battle.FightMode.MAINMENU)
+		if(Battle.getInstance().Mode == Battle.FightMode.FuBen)
 		{
 			// The button is only hidden or re-skinned here, never switched back on.
 			if(Battle.getInstance().NpcNum > 5 && Battle.getInstance().bResult.result == true)
@@ -281,7 +281,7 @@ public class FightPrize : MonoBehaviour {
 		Battle.getInstance().clearData();
 
 		//如果是主剧情返回地图界面
-		if(Battle.getInstance().Mode == Battle.FightMode.MAINMENU || Battle.getInstance().Mode == Battle.FightMode.Guide)
+		if(Battle.getInstance().Mode == Battle.FightMode.FuBen || Battle.getInstance().Mode == Battle.FightMode.Guide)
 		{
 			GlobeScene.LoadName = GlobeScene.CheckPoint;
 			Application.LoadLevel(GlobeScene.Loading);

@@ -32,6 +32,19 @@ public class Five : MonoBehaviour {
 		PkE,	//我克敌
 	}
 
+	/// <summary>
+	/// A card's element as the tables number it; 0 is none.
+	/// </summary>
+	public enum CardElement
+	{
+		NONE,
+		GOLD,	//金
+		WOOD,	//木
+		LAND,	//土
+		WATER,	//水
+		FIRE,	//火
+	}
+
 	public enum AttFive
 	{
 		NONE,

@@ -1651,7 +1651,7 @@ public class Game : MonoBehaviour {
 	}
 
 	void RestartNow() {
-		if (Battle.getInstance().Mode == Battle.FightMode.Normal) {
+		if (Battle.getInstance().Mode == Battle.FightMode.FuBen) {
 			int npc = Battle.getInstance().NpcNum;
 			// When NpcNum is above 5 and bResult.result is true, the request asks for the next npc
 			// number.
@@ -1679,7 +1679,7 @@ public class Game : MonoBehaviour {
 		dic.Add("s", "" + sceneId);
 		dic.Add("n", "" + npcId);
 		string url = string.Empty;
-		if (mode == Battle.FightMode.Normal) {
+		if (mode == Battle.FightMode.FuBen) {
 			url = URL.URL_CHECKPOINT_RESULT1;
 		} else if (mode == Battle.FightMode.ChuangZhen) {
 			url = URL.URL_MATRIX_BATT1;
@@ -1694,7 +1694,7 @@ public class Game : MonoBehaviour {
 		// An e of 0 takes the reset path; any other value goes to resolveWrongM. NpcNum is stored
 		// only on that path, so a failed request keeps the old one.
 		if (rNum == 0) {
-			if (Battle.getInstance().Mode == Battle.FightMode.Normal) {
+			if (Battle.getInstance().Mode == Battle.FightMode.FuBen) {
 				Battle.getInstance().NpcNum = npcId;
 			}
 			// clearData empties Battle before resetFight loads the new fight. InitUI then sets
@@ -1793,13 +1793,13 @@ public class Game : MonoBehaviour {
 
 	// 可跳必跳,能跳不跳
 	public void JumpFight() {
-		// In the Windows editor with FIGHT_JUMP set, skipping is always allowed. In Normal and
+		// In the Windows editor with FIGHT_JUMP set, skipping is always allowed. In FuBen and
 		// Guide fights a skip is refused while IsClean is false: jumpFightPic fades in over 0.33
 		// s, holds for 1.33 s and fades out over 0.33 s through ActionJumpFight. Other modes skip
 		// at once.
 		if (FIGHT_JUMP && Application.platform == RuntimePlatform.WindowsEditor) {
 			jumpFight = true;
-		} else if (Battle.getInstance().Mode == Battle.FightMode.Normal || Battle.getInstance().Mode == Battle.FightMode.Guide) {
+		} else if (Battle.getInstance().Mode == Battle.FightMode.FuBen || Battle.getInstance().Mode == Battle.FightMode.Guide) {
 			if (!Battle.getInstance().IsClean) {
 				TweenAlpha.Begin(jumpFightPic, TIME_JUMP_FIGHT / 6, 1.0f).onFinished = this.ActionJumpFight;
 				jumpFightStep = 1;
@@ -1834,10 +1834,10 @@ public class Game : MonoBehaviour {
 
 	void JumpFightTest() {
 		if (FIGHT_JUMP) {
-			if (Battle.getInstance().Mode == Battle.FightMode.Normal || Battle.getInstance().Mode == Battle.FightMode.Guide) {
+			if (Battle.getInstance().Mode == Battle.FightMode.FuBen || Battle.getInstance().Mode == Battle.FightMode.Guide) {
 				if (!Battle.getInstance().IsClean) {
 					// Input.acceleration is measured in g, so a shake above 1.6 g skips the fight.
-					// This needs FIGHT_JUMP set, a Normal or Guide fight, and IsClean false.
+					// This needs FIGHT_JUMP set, a FuBen or Guide fight, and IsClean false.
 					if (Input.acceleration.magnitude > 1.6f) {
 						jumpFight = true;
 					}
@@ -2044,13 +2044,13 @@ public class Game : MonoBehaviour {
 			UIAtlas fbg = Resources.Load("Atlas/gamebg/gamebg2", typeof(UIAtlas)) as UIAtlas;
 			fightBgPic.GetComponent<UISprite>().atlas = fbg;
 			fightBgPic.GetComponent<UISprite>().spriteName = "game_bg_2";
-		} else if (Battle.getInstance().Mode == Battle.FightMode.Normal && Battle.getInstance().AreaNum > 3) {
+		} else if (Battle.getInstance().Mode == Battle.FightMode.FuBen && Battle.getInstance().AreaNum > 3) {
 			UIAtlas fbg = Resources.Load("Atlas/gamebg/gamebg3", typeof(UIAtlas)) as UIAtlas;
 			fightBgPic.GetComponent<UISprite>().atlas = fbg;
 			fightBgPic.GetComponent<UISprite>().spriteName = "game_bg_3";
 		}
 
-		if (Battle.getInstance().Mode == Battle.FightMode.Normal || Battle.getInstance().Mode == Battle.FightMode.ChuangZhen
+		if (Battle.getInstance().Mode == Battle.FightMode.FuBen || Battle.getInstance().Mode == Battle.FightMode.ChuangZhen
 			|| Battle.getInstance().Mode == Battle.FightMode.ShowAnim || Battle.getInstance().Mode == Battle.FightMode.Guide) {
 			enemyFace.SetActive(false);
 			enemyVip.SetActive(false);
@@ -2105,7 +2105,7 @@ public class Game : MonoBehaviour {
 		enemyHp.GetComponent<UILabel>().text = "" + Enemy.GetInstance().Health;
 		enemyHpTotal.GetComponent<UILabel>().text = "" + Enemy.GetInstance().Health;
 		enemyLevel.GetComponent<UILabel>().text = "" + Enemy.GetInstance().Level;
-		if (Battle.getInstance().Mode == Battle.FightMode.Normal || Battle.getInstance().Mode == Battle.FightMode.ChuangZhen
+		if (Battle.getInstance().Mode == Battle.FightMode.FuBen || Battle.getInstance().Mode == Battle.FightMode.ChuangZhen
 			|| Battle.getInstance().Mode == Battle.FightMode.ShowAnim || Battle.getInstance().Mode == Battle.FightMode.Guide) {
 			copyPic.GetComponent<UISprite>().spriteName = "c_lbody_" + Enemy.GetInstance().Face;
 		}
@@ -2343,7 +2343,7 @@ public class Game : MonoBehaviour {
 			hpCompPhead.transform.localPosition = new Vector3(-500, 0, 0);
 			// Only the player head's tween carries the callback that moves the chain to 13.
 			TweenPos(hpCompPhead, TIME_COMP_S8, new Vector3(-300, 0, 0), true);
-			if (Battle.getInstance().Mode == Battle.FightMode.Normal || Battle.getInstance().Mode == Battle.FightMode.ChuangZhen) {
+			if (Battle.getInstance().Mode == Battle.FightMode.FuBen || Battle.getInstance().Mode == Battle.FightMode.ChuangZhen) {
 				hpCompEheadCp.GetComponent<UISprite>().spriteName = "c_lbody_" + Enemy.GetInstance().Face;
 				hpCompEheadCpAll.SetActive(flag);
 				hpCompEheadCpAll.transform.localPosition = new Vector3(500, 0, 0);

@@ -137,12 +137,12 @@ public class Lottery : MonoBehaviour {
 	}
 
 	public void openLastAll(){
-		// && binds tighter than ||. Remaining READY buttons open when the login lottery has no
+		// && binds tighter than ||. Buttons not yet turned (Init) open when the login lottery has no
 		// free draws left, or always for type 2, but never for other tree types.
 		if (type <= 1 && freeN == 0 || type == 2) {
 			for (int i = 0, j = lotteryBut.Length; i < j; ++i) {
 				LotteryBut temp = lotteryBut [i].GetComponent<LotteryBut> ();
-				if (temp.action == LotteryBut.LottAction.READY) {
+				if (temp.action == LotteryBut.LottAction.Init) {
 					temp.openLast ();
 				}
 			}
