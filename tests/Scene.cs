@@ -11,11 +11,24 @@ using Xunit;
 /// </summary>
 public static class Scene
 {
-	public static int Port = 18090;
+	private static GameServer.Server server;
+	public static int Port;
+
+	// The server stand-in, started once on a free port of 127.0.0.1; each test gets its state anew.
+	static Scene()
+	{
+		System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start();
+		Port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		server = new GameServer.Server();
+		server.Start(Port);
+	}
 
 	public static void Reset()
 	{
 		Engine.Reset();
+		GameServer.World.Reset();
 		PlayerPrefs.DeleteAll();
 		typeof(Player).GetField("player_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Host.Configure("127.0.0.1:" + Port);

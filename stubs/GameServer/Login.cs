@@ -115,7 +115,7 @@ namespace GameServer
 			}
 			// A new client session: the task list and the mails are handed over again.
 			foreach (Task t in p.Tasks) t.Changed = true;
-			return Everything(p, 0);
+			return Everything(p, true);
 		}
 
 		// res 1 when the name is taken, 2 when it is empty, else the role with everything.
@@ -132,19 +132,22 @@ namespace GameServer
 				return new JsonObject { ["res"] = 3 };
 			}
 			World.MakeRole(r.P, name, r.Int("sex"), r.Int("pic"));
-			return Everything(r.P, 0);
+			// CreatRole reads no mails from the body: the welcome mail goes out in the extra block.
+			return Everything(r.P, false);
 		}
 
-		static JsonObject Everything(Player p, int res)
+		static JsonObject Everything(Player p, bool withMails)
 		{
 			JsonArray cards = new JsonArray();
 			foreach (Card c in p.Cards) cards.Add(World.CardJson(c));
 			JsonArray props = new JsonArray();
 			foreach (Prop x in p.Props) props.Add(World.PropJson(x, x.Am));
 			JsonArray mails = new JsonArray();
-			foreach (Mail m in p.Mails) mails.Add(World.MailJson(m));
+			if (withMails) {
+				foreach (Mail m in p.Mails) mails.Add(World.MailJson(m));
+			}
 			return new JsonObject {
-				["res"] = res,
+				["res"] = 0,
 				["playerId"] = p.Id,
 				["sessionId"] = p.Session,
 				["opencopy"] = p.CopyA,

@@ -103,30 +103,29 @@ namespace GameServer
 			return Res(0);
 		}
 
-		// Usable items: a list in the table's data (a bag of items) gives one of them (res 0); a
-		// number gives that much stamina (res 5).
+		// Usable items (Use 1): a number in the table's data is stamina (res 5); without one it is a
+		// lucky bag that opens into one of the lottery's item prizes (res 0).
 		static JsonObject UseProp(Request r)
 		{
 			Player p = r.P;
 			Prop x = p.PropById(r.Int("id"));
 			if (x == null || !x.InBag || Tables.PropUse(x.Ex) == 0) return Res(1);
-			string data = Tables.PropData(x.Ex);
-			if (data.Contains(",")) {
+			int add;
+			int.TryParse(Tables.PropData(x.Ex), out add);
+			if (add <= 0) {
 				List<int> items = new List<int>();
-				foreach (string s in data.Split(',')) {
-					int v;
-					if (int.TryParse(s, out v) && Tables.Has("prop", v)) items.Add(v);
+				foreach (int k in Tables.Ids("loginReward")) {
+					int item = Tables.Int("loginReward", k, 1);
+					if (Tables.Has("prop", item)) items.Add(item);
 				}
 				if (items.Count == 0) return Res(1);
-				int item = items[random.Next(items.Count)];
-				if (!p.Fits(item, 1)) return Res(7);
+				int got = items[random.Next(items.Count)];
+				if (!p.Fits(got, 1)) return Res(7);
 				p.Use(x, 1);
 				JsonObject o = Res(0);
-				o["prop"] = p.Give(item, 1);
+				o["prop"] = p.Give(got, 1);
 				return o;
 			}
-			int add;
-			if (!int.TryParse(data, out add) || add <= 0) return Res(1);
 			if (p.Mobility >= p.MaxMo) return Res(8);
 			p.Mobility = Math.Min(p.MaxMo, p.Mobility + add);
 			p.Use(x, 1);

@@ -12,15 +12,18 @@ namespace GameServer
 		public int Id, Ex, Lv = 1, Exp, Insav, Exsav, Savexp, Savh5, St, PlusHp, PlusAtt, PlusDef;
 		public int[] Sk = new int[6];
 
-		// Stats grow with the level by the card table's growth columns, plus what was trained.
-		public int Att { get { return Tables.Int("card", Ex, 10) * Lv + PlusAtt; } }
-		public int Def { get { return Tables.Int("card", Ex, 11) * Lv + PlusDef; } }
-		public int Hp { get { return Tables.Int("card", Ex, 12) * Lv + PlusHp; } }
+		// The table has growths only: stats are the growth times (level + 9), hp twice that, plus
+		// what was trained.
+		public int Att { get { return Tables.Int("card", Ex, 10) * (Lv + 9) + PlusAtt; } }
+		public int Def { get { return Tables.Int("card", Ex, 11) * (Lv + 9) + PlusDef; } }
+		public int Hp { get { return Tables.Int("card", Ex, 12) * (Lv + 9) * 2 + PlusHp; } }
 
-		// Slots 1 and 2 are always open; slot 3 opens at level 10, slot 4 at 20 ... (1 = open).
+		// cl1..cl6: 1 = open. Slots 1-3 are open, 4 opens at card level 10, 5 at 25, 6 at 40
+		// (SkillIcon.locklevel).
 		public int Open(int slot)
 		{
-			return slot <= 2 || Lv >= (slot - 2) * 10 ? 1 : 0;
+			int[] level = { 0, 0, 0, 10, 25, 40 };
+			return Lv >= level[slot - 1] ? 1 : 0;
 		}
 	}
 
@@ -179,7 +182,8 @@ namespace GameServer
 
 		public Card AddCard(int ex, int lv, int st)
 		{
-			Card c = new Card { Id = World.NewId(), Ex = ex, Lv = lv, St = st, Insav = 1, Savh5 = 1 };
+			int insav = Math.Max(1, Tables.Int("card", ex, 8));
+			Card c = new Card { Id = World.NewId(), Ex = ex, Lv = lv, St = st, Insav = insav, Savh5 = insav };
 			c.Exp = World.ExpFor(lv, 1);
 			c.Sk[0] = 101;
 			c.Sk[1] = 106;
