@@ -17,7 +17,7 @@ public static class Host
 		string shown = null;
 		string scene = Run(() => {
 			string line = update.explainLabel.GetComponent<UILabel>().text + "  " + update.rateLabel.GetComponent<UILabel>().text;
-			if (line != shown) Console.WriteLine(shown = line);
+			if (line != shown && line.Trim().Length > 0) Console.WriteLine(shown = line);
 		});
 		Console.WriteLine("scene asked for: " + scene);
 	}
