@@ -71,6 +71,13 @@ namespace GameServer
 			return 36 + (grade > 3 ? grade - 2 : grade - 1) + (body > 2 ? body - 2 : body > 1 ? body : body - 1) * 4;
 		}
 
+		// UpdateStrenWindow.RefreshLabel: 1 copper 50(q+1)(l+1), 2 vcoin 10+2q(l+1), q the grade.
+		static int ForgeCost(Prop x, int pay)
+		{
+			int q = Tables.PropGrade(x.Ex);
+			return pay == 1 ? 50 * (q + 1) * (x.Lv + 1) : 10 + 2 * q * (x.Lv + 1);
+		}
+
 		// Without "type" (equipment scene): pay 1 copper and the item's scroll, 2 vcoin; 5 no
 		// scroll, 6 no money, lvup levels gained. With "type" (forge window): that scroll; 8 full.
 		static JsonObject Strengthen(Request r)
@@ -82,11 +89,12 @@ namespace GameServer
 			bool forge = r.Form.ContainsKey("type");
 			if (x.Lv >= 59) return Res(forge ? 8 : 3);
 			int scroll = forge ? r.Int("type") : Scroll(x);
+			int cost = forge ? ForgeCost(x, pay) : Cost(x, pay);
 			if (pay == 1) {
 				if (p.Count(scroll) < 1) return Res(5);
-				if (!p.Pay(1, Cost(x, 1))) return Res(forge ? 5 : 6);
+				if (!p.Pay(1, cost)) return Res(forge ? 5 : 6);
 				p.Take(scroll, 1);
-			} else if (!p.Pay(2, Cost(x, 2))) {
+			} else if (!p.Pay(2, cost)) {
 				return Res(forge ? 5 : 6);
 			}
 			x.Lv++;
@@ -100,17 +108,21 @@ namespace GameServer
 			return new List<string>(x.Element.Split(',', StringSplitOptions.RemoveEmptyEntries));
 		}
 
-		// Re-rolls attribute slot 1-5 (item 104 or 20 vcoin); answers the new comma-ended list.
+		// Re-rolls attribute 1-5 of the item into one it does not hold (item 104 or 20 vcoin); an
+		// attribute it does not hold is rolled in. Answers the new comma-ended list.
 		static JsonObject Reroll(Request r)
 		{
 			Player p = r.P;
 			Prop x = Item(p, r.Int("id"));
-			int slot = r.Int("element");
-			if (x == null || slot < 1 || slot > 5) return Res(3);
+			int element = r.Int("element");
+			if (x == null || element < 1 || element > 5 || Elements(x).Count >= 5) return Res(3);
 			if (!(r.Int("pay") == 1 ? p.Take(104, 1) : p.Pay(2, 20))) return Res(5);
 			List<string> list = Elements(x);
-			string value = "" + random.Next(1, 6);
-			if (slot <= list.Count) list[slot - 1] = value;
+			List<string> others = new List<string> { "1", "2", "3", "4", "5" };
+			others.RemoveAll(e => list.Contains(e));
+			string value = others[random.Next(others.Count)];
+			int i = list.IndexOf("" + element);
+			if (i >= 0) list[i] = value;
 			else list.Add(value);
 			x.Element = string.Join(",", list) + ",";
 			JsonObject o = Res(0);
@@ -119,7 +131,8 @@ namespace GameServer
 		}
 
 		// Fuses a second item into the first, adding the chosen attribute (at most 5): 2000 copper or
-		// 10 vcoin; 7 when the item holds 5 already.
+		// 10 vcoin; 7 when the item holds 5 already, paid and the second item gone too, as the
+		// client takes them on failure.
 		static JsonObject Melt(Request r)
 		{
 			Player p = r.P;
@@ -127,10 +140,10 @@ namespace GameServer
 			Prop use = Item(p, r.Int("iduseequip"));
 			int element = r.Int("element");
 			if (x == null || use == null || x == use || use.St != 0 || element < 1 || element > 5) return Res(3);
-			if (Elements(x).Count >= 5) return Res(7);
 			if (!(r.Int("pay") == 2 ? p.Pay(2, 10) : p.Pay(1, 2000))) return Res(5);
-			x.Element += element + ",";
 			p.Props.Remove(use);
+			if (Elements(x).Count >= 5) return Res(7);
+			x.Element += element + ",";
 			return Res(0);
 		}
 
@@ -142,12 +155,14 @@ namespace GameServer
 			return Res(0);
 		}
 
+		// Two groups are open at first: the 3rd costs 5 vcoin, the 4th 25, the 5th 50
+		// (UpdateEquipUI.ShowOpenTag).
 		static JsonObject UnlockGroup(Request r)
 		{
 			Player p = r.P;
 			int[] cost = { 5, 25, 50 };
 			if (p.EquipGroups >= 5) return Res(4);
-			if (!p.Pay(2, cost[Math.Min(p.EquipGroups - 1, 2)])) return Res(5);
+			if (!p.Pay(2, cost[p.EquipGroups - 2])) return Res(5);
 			p.EquipGroups++;
 			return Res(0);
 		}
