@@ -446,7 +446,7 @@ public class UpdateMarketUI:MonoBehaviour {
     /// <summary>
     /// payType 1 takes Gold at the VIP price, truncated per unit before multiplying. Example: price
     /// 99 at sale 0.85 gives 84 each, so 3 cost 252. payType 2 takes full-price Vcoin. payType 3
-    /// uses up e.price of the prop e.Convert. Labels show 0 for a negative balance.
+    /// uses up e.price of the prop e.Convert for each one. Labels show 0 for a negative balance.
     /// </summary>
     private void RefreshMoney(ProductElement e, int count)
     {
@@ -464,7 +464,7 @@ public class UpdateMarketUI:MonoBehaviour {
                 break;
             case 3:
                 Prop temp = Package.GetInstance().GetProp(e.Convert);
-                Package.GetInstance().SubProp(temp, e.price);
+                Package.GetInstance().SubProp(temp, e.price * count);
                 break;
             default:
                 break;
