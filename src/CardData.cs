@@ -16,7 +16,7 @@ public class CardData
 	public CardGroupElement					groupElement;			//卡组实例
 	private List<CardElement>				cardsAll = new List<CardElement>();//拥有的所有卡牌结构
 	
-	private int								currentGroupID; 			//当前查看的卡组
+	private int								currentGroupID = 1; 		//当前查看的卡组
 	
 	private int 							unlockedAmount; 			//当前已解锁的卡组格子数（1-5）
 	private int 							unlockedPrepareAmount; 		//当前已解锁预备上阵格子数
@@ -88,6 +88,8 @@ public class CardData
 		for(int i=0; i<list.Count; i++)
 		{
 			CardElement value = new CardElement(list[i]);
+			// The server sends one line-up, the cards' states: it is the group being looked at.
+			if(list[i].State > 0) value.posDic.Add(currentGroupID, list[i].State);
 			//在总卡牌的队伍中添加
 			cardsAll.Add(value);
 			//遍历所有该卡牌在卡组中的位置，并添加到卡组结构中
@@ -190,8 +192,10 @@ public class CardData
 			}
 		}
 		
+		// The group's line-up goes back into the cards' states, as the server now holds it.
 		for (int i=0; i<GlobalCards.Count; i++) {
-			
+			CardElement element = tmp.Find(e => e.Id == GlobalCards[i].Id);
+			GlobalCards[i].State = element == null ? 0 : element.posDic[gid];
 		}
 	}
 	

@@ -1,0 +1,129 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static MarketTests;
+
+/// <summary>
+/// Card and equipment groups (CardShow), the deck (CardConfig), the formation (CardConfig2.0) and
+/// the card book (CardPhoto).
+/// </summary>
+public class CardGroupTests
+{
+	static UISprite Sprite(GameObject parent, string name) { return Go(name, parent).AddComponent<UISprite>(); }
+
+	// The CardShow scene with the objects the editor gives UpdateCardShowUI; it opens when shown.
+	static UpdateCardShowUI CardShow(out GameObject root)
+	{
+		root = Go("CardShow");
+		root.SetActive(false);
+		GameObject scene = Go("scene", root);
+		// The card row comes first in the scene, so it is ready when the UI script redraws it.
+		GameObject panel = Go("cardPanel", scene, typeof(UIPanel), typeof(UIDraggablePanel));
+		GameObject cardRow = Go("cards", panel, typeof(UIGrid), typeof(CenterLocked));
+		UpdateCardShowUI ui = Go("ui", scene).AddComponent<UpdateCardShowUI>();
+		ui.scene = scene;
+		ui.window = Go("window", root);
+		ui.system = Go("system", root);
+		ui.ui = scene;
+		ui.text_panel = Go("text", root);
+		ui.deploy_card_button = Go("deploy", scene, typeof(BoxCollider));
+		ui.headpic = Sprite(scene, "head").gameObject;
+		ui.ifBtnObj = Go("fightOrReserve", scene, typeof(UISprite), typeof(UIImageButton), typeof(BoxCollider));
+		ui.ifTitle = Sprite(scene, "rowTitle").gameObject;
+		ui.cgBtnNumObj = Sprite(scene, "cardGroupNumber").gameObject;
+		ui.cgBtnObj = Go("cardGroup", scene, typeof(UIImageButton));
+		ui.cgBtnObj.GetComponent<UIImageButton>().target = ui.cgBtnNumObj.GetComponent<UISprite>();
+		ui.wgBtnNumObj = Sprite(scene, "weaponGroupNumber").gameObject;
+		ui.wgBtnObj = Go("weaponGroup", scene, typeof(UIImageButton));
+		ui.wgBtnObj.GetComponent<UIImageButton>().target = ui.wgBtnNumObj.GetComponent<UISprite>();
+		for (int i = 0; i < 3; i++) ui.weapons[i] = Go("weapon" + i, scene, typeof(PackProp));
+		ui.cardPanel = cardRow;
+		ui.cardPanel.GetComponent<CenterLocked>().panel = panel;
+		UpdateCardShowCard cards = ui.cardPanel.AddComponent<UpdateCardShowCard>();
+		cards.caObj = Go("count", scene, typeof(UILabel));
+		cards.panel = panel;
+		cards.window = ui.window;
+		cards.scene = scene;
+		UpdateCardShowPlayerInformation info = Go("information", scene).AddComponent<UpdateCardShowPlayerInformation>();
+		info.vipLabel = Go("vip", scene, typeof(UILabel));
+		info.nameLabel = Go("name", scene, typeof(UILabel));
+		info.levelLabel = Go("level", scene, typeof(UILabel));
+		info.hpLabel = Go("hp", scene, typeof(UILabel));
+		info.expLabel = Go("exp", scene, typeof(UILabel));
+		info.expBar = Go("expBar", scene);
+		return ui;
+	}
+
+	// CardShow opens on the fighting row of the group the cards' states make (each card is drawn
+	// by a prefab: the drawing stops there) with the player's head and information; the row button
+	// turns to the reserve; the book asks getphoto.do for the card states; the other buttons leave.
+	[Fact]
+	public void CardShowSwitchesRowsAndLeaves()
+	{
+		Player p = Login();
+		UpdateCardShowUI ui = CardShow(out GameObject root);
+		root.SetActive(true);
+		Assert.Equal("head1", ui.headpic.GetComponent<UISprite>().spriteName);
+		Assert.Equal("测试仙人", Text(root.transform.Find("scene/name").gameObject));
+		Assert.Equal("VIP 0", Text(root.transform.Find("scene/vip").gameObject));
+		Assert.True(UpdateCardShowUI.GetIsFightGroup());
+		Assert.Equal("u_label_2", ui.ifTitle.GetComponent<UISprite>().spriteName);
+		CardData data = CardData.GetInstance();
+		Assert.Equal(1, data.CurrentGroupID);
+		Assert.Equal(new[] { 1, 4, 7, -1, -1 }, new[] { 0, 1, 2, 3, 4 }.Select(i => data.CardGroup[0, 0, i].Pathid));
+		Assert.Equal(10, data.CardGroup[0, 1, 0].Pathid);
+
+		ui.SendMessage("OnChangeGroup");
+		Assert.False(UpdateCardShowUI.GetIsFightGroup());
+		Assert.Equal("u_button_22", ui.ifBtnObj.GetComponent<UISprite>().spriteName);
+		Assert.Equal("u_label_1", ui.ifTitle.GetComponent<UISprite>().spriteName);
+
+		ui.SendMessage("HandBook");
+		Scene.StepUntil(() => Application.loadedLevelName != null);
+		Assert.Equal("Loading", Application.loadedLevelName);
+		Assert.Equal(GlobeScene.CardBook, GlobeScene.LoadName);
+		Assert.Equal(11, p.cardphotos.Count);
+		Assert.Equal(1, p.cardphotos.Find(c => c.Index == 7).State);
+		Assert.Equal(0, p.cardphotos.Find(c => c.Index == 9).State);
+
+		foreach (string[] leave in new[] { new[] { "CardConfig", "CardConfig" }, new[] { "Equip", "Equip" }, new[] { "backMenu", "menu" } }) {
+			Application.loadedLevelName = null;
+			ui.SendMessage(leave[0]);
+			Assert.Equal("Loading", Application.loadedLevelName);
+			Assert.Equal(leave[1], GlobeScene.LoadName);
+		}
+		p.NowCopyId = 3;
+		ui.SendMessage("backMenu");
+		Assert.Equal(GlobeScene.CheckPoint, GlobeScene.LoadName);
+	}
+
+	// The group windows are prefabs; their OK sets the group as here. A card group is told to the
+	// server only when it changes to one that holds fighting cards; an equipment group whenever it
+	// changes.
+	[Fact]
+	public void GroupChangesGoToTheServerOnlyWhenTheyChange()
+	{
+		Login(s => { s.Cards.Find(c => c.Ex == 10).St = 0; s.CardGroups = 3; s.CardGroup = 3; s.EquipGroups = 2; });
+		GameServer.Player server = GameServer.World.ByAccount("test");
+		UpdateCardShowUI ui = CardShow(out GameObject root);
+		root.SetActive(true);
+		ui.SendMessage("OnChangeGroup");
+
+		ui.CardGroupID = 2;
+		Assert.False(HttpRequest.connect);
+		Assert.Equal("u_number_2", ui.cgBtnNumObj.GetComponent<UISprite>().spriteName);
+		ui.CardGroupID = 1;
+		Assert.True(HttpRequest.connect);
+		Scene.StepUntil(() => !HttpRequest.connect);
+		Assert.Equal(1, server.CardGroup);
+		Assert.Equal(1, CardData.GetInstance().EffectiveGroupID);
+
+		ui.WeaponGroupID = 2;
+		Scene.StepUntil(() => !HttpRequest.connect);
+		Assert.Equal(2, server.EquipGroup);
+		Assert.Equal("u_number_2", ui.wgBtnNumObj.GetComponent<UISprite>().spriteName);
+		Assert.False(ui.weapons[0].activeSelf);
+		ui.WeaponGroupID = 2;
+		Assert.False(HttpRequest.connect);
+	}
+}
