@@ -126,4 +126,135 @@ public class CardGroupTests
 		ui.WeaponGroupID = 2;
 		Assert.False(HttpRequest.connect);
 	}
+
+	// A deck slot of the CardConfig scene at a place of the screen (the camera maps it 1:1).
+	static GameObject Slot(UpdateCardConfigUI ui, GameObject parent, int id, Vector3 at)
+	{
+		GameObject slot = Go("slot" + id, parent, typeof(BoxCollider));
+		slot.transform.localPosition = at;
+		slot.GetComponent<BoxCollider>().size = new Vector3(80, 100, 0);
+		UpdateSelectCard select = slot.AddComponent<UpdateSelectCard>();
+		select.id = id;
+		select.frame = Sprite(slot, "frame").gameObject;
+		select.card = Go("card", slot, typeof(BoxCollider));
+		UpdateCardWithInfoLittle little = select.card.AddComponent<UpdateCardWithInfoLittle>();
+		little.card = Sprite(select.card, "sprite").gameObject;
+		little.levelLabel = Go("level", select.card, typeof(UILabel));
+		little.levelpic = Go("levelpic", select.card);
+		for (int i = 0; i < 5; i++) little.star[i] = Go("star" + i, select.card);
+		UpdateCardConfigLittleCardDrag drag = slot.AddComponent<UpdateCardConfigLittleCardDrag>();
+		drag.mainUI = ui;
+		drag.ui = ui.dragUI;
+		drag.ca = ui.ca;
+		drag.scene = ui.scene;
+		drag.systemWindow = ui.systemWindow;
+		return slot;
+	}
+
+	// The CardConfig scene with the objects the editor gives UpdateCardConfigUI; it opens when shown.
+	static UpdateCardConfigUI CardConfig(out GameObject root)
+	{
+		root = Go("CardConfig");
+		root.SetActive(false);
+		GameObject scene = Go("scene", root);
+		UpdateCardConfigUI ui = Go("ui", scene).AddComponent<UpdateCardConfigUI>();
+		ui.scene = scene;
+		ui.systemWindow = Go("systemWindow", root);
+		ui.sysdialogue = Go("sysdialogue", root);
+		ui.windowPanel = Go("windowPanel", root);
+		ui.dragUI = Go("dragUI", root);
+		ui.ca = Go("camera", root).AddComponent<Camera>();
+		ui.bgui = scene;
+		ui.descard = Go("descard", scene);
+		ui.save_button = Go("save", scene, typeof(BoxCollider));
+		ui.CGButtonNumber = Go("groupNumber", scene, typeof(UILabel));
+		ui.costLabel = Go("cost", scene, typeof(UILabel));
+		ui.totalLabel = Go("total", scene, typeof(UILabel));
+		ui.cardPanel = Go("cardPanel", scene, typeof(UIPanel), typeof(UIDraggablePanel));
+		ui.cardGrid = Go("cardGrid", ui.cardPanel, typeof(UIGrid), typeof(CenterLocked));
+		ui.cardGrid.GetComponent<CenterLocked>().panel = ui.cardPanel;
+		ui.cardGrid.AddComponent<DynamicList>();
+		for (int i = 0; i < 5; i++) {
+			ui.fightCards[i] = Slot(ui, scene, i + 1, new Vector3(100 + 100 * i, 500, 0));
+			ui.prepareCards[i] = Slot(ui, scene, i + 6, new Vector3(100 + 100 * i, 300, 0));
+		}
+		ui.screenWindow = Go("screenWindow", root);
+		UpdateScreenWindow screen = ui.screenWindow.AddComponent<UpdateScreenWindow>();
+		screen.scene = scene;
+		foreach (string b in new[] { "order", "attribute", "quality" }) Go(b, ui.screenWindow, typeof(UISprite), typeof(UIImageButton));
+		screen.orderButton = root.transform.Find("screenWindow/order").gameObject;
+		screen.attributeButton = root.transform.Find("screenWindow/attribute").gameObject;
+		screen.qualityButton = root.transform.Find("screenWindow/quality").gameObject;
+		screen.orderLayer = Go("orderLayer", ui.screenWindow);
+		screen.attributeLayer = Go("attributeLayer", ui.screenWindow);
+		screen.qualityLayer = Go("qualityLayer", ui.screenWindow);
+		ui.screenWindow.SetActive(false);
+		return ui;
+	}
+
+	static int[] Row(GameObject[] slots)
+	{
+		return slots.Select(s => s.GetComponent<UpdateSelectCard>().Element == null ? 0 : s.GetComponent<UpdateSelectCard>().Element.Pathid).ToArray();
+	}
+
+	// The deck opens on the current group (the list of the other cards is drawn by a prefab: it
+	// stops there); the reserve card is dragged into the fourth fighting slot and the group saved:
+	// setcard.do, the cards' states, back to CardShow.
+	[Fact]
+	public void DeckArrangedByDragIsSaved()
+	{
+		Player p = Login();
+		UpdateCardConfigUI ui = CardConfig(out GameObject root);
+		root.SetActive(true);
+		Assert.Equal("1", Text(ui.CGButtonNumber));
+		Assert.Equal(new[] { 1, 4, 7, -1, -1 }, Row(ui.fightCards));
+		Assert.Equal(new[] { 10, 0, 0, 0, 0 }, Row(ui.prepareCards));
+		Assert.Equal("u_icon_51_01", ui.prepareCards[1].GetComponent<UpdateSelectCard>().frame.GetComponent<UISprite>().spriteName);
+
+		GameObject from = ui.prepareCards[0], to = ui.fightCards[3];
+		Input.mousePosition = to.transform.position;
+		from.SendMessage("OnDrag", Vector2.zero);
+		to.SendMessage("OnDrop", from);
+		from.SendMessage("OnPress", false);
+		Assert.Equal(new[] { 1, 4, 7, 10, -1 }, Row(ui.fightCards));
+		Assert.Equal(-1, Row(ui.prepareCards)[0]);
+
+		ui.SendMessage("OnSaveButton");
+		Scene.StepUntil(() => Application.loadedLevelName != null);
+		Assert.Equal(GlobeScene.CardShow, GlobeScene.LoadName);
+		Assert.Equal(new[] { 1, 2, 3, 4 }, new[] { 1, 4, 7, 10 }.Select(ex => p.cards.Find(c => c.Id4excel == ex).State));
+		Assert.Equal(4, GameServer.World.ByAccount("test").Cards.Find(c => c.Ex == 10).St);
+		Assert.Equal(0, p.cards.Find(c => c.Id4excel == 11).State);
+	}
+
+	// The filter hides cards by element and star but keeps the group's own, and sorts by level; a
+	// locked reserve slot takes no card; a deck without fighting cards is not sent.
+	[Fact]
+	public void DeckRules()
+	{
+		Login();
+		UpdateCardConfigUI ui = CardConfig(out GameObject root);
+		root.SetActive(true);
+		ui.SendMessage("ShowScreenWindow");
+		Assert.True(ui.screenWindow.activeSelf);
+		ui.screenWindow.SendMessage("On2QCB", false);
+		ui.SendMessage("OrderCards");
+		Assert.False(ui.screenWindow.activeSelf);
+		Assert.Equal(new[] { 10, 1, 4, 7 }, CardData.GetInstance().AllCards.Select(c => c.Pathid));
+		Assert.Equal("(4/50)", Text(ui.totalLabel));
+
+		GameObject from = ui.fightCards[0], locked = ui.prepareCards[1];
+		Input.mousePosition = locked.transform.position;
+		from.SendMessage("OnDrag", Vector2.zero);
+		locked.SendMessage("OnDrop", from);
+		from.SendMessage("OnPress", false);
+		Assert.Null(locked.GetComponent<UpdateSelectCard>().Element);
+
+		Login(s => s.Cards.ForEach(c => c.St = c.Ex == 10 ? 6 : 0));
+		ui = CardConfig(out root);
+		root.SetActive(true);
+		Assert.Equal(new[] { -1, -1, -1, -1, -1 }, Row(ui.fightCards));
+		ui.SendMessage("OnSaveButton");
+		Assert.False(HttpRequest.connect);
+	}
 }
