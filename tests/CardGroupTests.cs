@@ -257,4 +257,131 @@ public class CardGroupTests
 		ui.SendMessage("OnSaveButton");
 		Assert.False(HttpRequest.connect);
 	}
+
+	// The CardConfig2.0 scene with the objects the editor gives its scripts; it starts on the tab
+	// the menu put in Define.tabID.
+	static UpdateConfigSceneControl Formation(out UpdateCardConfigControl set)
+	{
+		GameObject root = Go("CardConfig2.0");
+		root.SetActive(false);
+		UpdateConfigSceneControl main = root.AddComponent<UpdateConfigSceneControl>();
+		foreach (string b in new[] { "set", "equip", "unlock", "detail" }) Go(b + "but", root, typeof(UISprite));
+		main.setbut = root.transform.Find("setbut").gameObject;
+		main.equipbut = root.transform.Find("equipbut").gameObject;
+		main.unlockbut = root.transform.Find("unlockbut").gameObject;
+		main.detailbut = root.transform.Find("detailbut").gameObject;
+		main.gold = Go("gold", root, typeof(UILabel));
+		main.vcoin = Go("vcoin", root, typeof(UILabel));
+		main.selfPanel = Go("selfPanel", root);
+		main.equipscene = Go("equipscene", root);
+		main.equipControler = Go("control", main.equipscene, typeof(UpdateEquipSceneControl));
+		main.unlockscene = Go("unlockscene", root);
+		main.unlocklogic = Go("control", main.unlockscene, typeof(CardSeal));
+		main.detailscene = Go("detailscene", root);
+		main.detailcontrol = Go("control", main.detailscene, typeof(CardDataShow));
+		main.setscene = Go("setscene", root);
+		main.setControler = Go("control", main.setscene);
+		set = main.setControler.AddComponent<UpdateCardConfigControl>();
+		set.main_scene = root;
+		set.scene = main.setscene;
+		set.selfDiaPanel = main.selfPanel;
+		set.detailPanel = main.detailscene;
+		set.detailControl = main.detailcontrol;
+		set.cardPanel = Go("cardPanel", main.setscene, typeof(UIPanel), typeof(UIDraggablePanel));
+		set.cardGrid = Go("cardGrid", set.cardPanel, typeof(UIGrid));
+		Camera ca = Go("camera", root).AddComponent<Camera>();
+		set.fightgrids = new System.Collections.Generic.List<GameObject>();
+		set.pregrids = new System.Collections.Generic.List<GameObject>();
+		set.fightimages = new System.Collections.Generic.List<GameObject>();
+		set.preimages = new System.Collections.Generic.List<GameObject>();
+		set.prelocks = new System.Collections.Generic.List<GameObject>();
+		set.filterbuts = new System.Collections.Generic.List<GameObject>();
+		for (int i = 0; i < 10; i++) {
+			GameObject grid = Go("grid" + (i + 1), main.setscene, typeof(BoxCollider));
+			grid.transform.localPosition = new Vector3(100 + 100 * (i % 5), i < 5 ? 500 : 300, 0);
+			grid.GetComponent<BoxCollider>().size = new Vector3(2, 2, 0);
+			UpdateCardDragEnd end = Go("drop", grid).AddComponent<UpdateCardDragEnd>();
+			end.controlPanel = main.setControler;
+			end.index = i + 1;
+			end.ui = main.setscene;
+			end.ca = ca;
+			end.main_scene = root;
+			(i < 5 ? set.fightgrids : set.pregrids).Add(grid);
+			(i < 5 ? set.fightimages : set.preimages).Add(grid);
+			if (i >= 5) set.prelocks.Add(Go("lock" + i, grid));
+			else set.filterbuts.Add(Sprite(main.setscene, "star" + (i + 1)).gameObject);
+		}
+		root.SetActive(true);
+		return main;
+	}
+
+	static GameServer.Card ServerCard(int ex) { return GameServer.World.ByAccount("test").Cards.Find(c => c.Ex == ex); }
+
+	// Tab 1 shows the cards by their states (the cards themselves are drawn by prefabs: each redraw
+	// stops there). A card taken from the list (its drag start is a prefab: the test sets what it
+	// hands on) is dropped in fighting slot 4, another is dragged off its slot, the star filter
+	// hides two-star cards, and the formation is saved: setcard.do renumbers the states.
+	[Fact]
+	public void FormationPlacedAndSaved()
+	{
+		Player p = Login();
+		Define.tabID = 1;
+		UpdateConfigSceneControl main = Formation(out UpdateCardConfigControl set);
+		Engine.Step();
+		Assert.Equal("cdcfg_ui_setbut_02", main.setbut.GetComponent<UISprite>().spriteName);
+		Assert.Equal("cdcfg_ui_equipbut_01", main.equipbut.GetComponent<UISprite>().spriteName);
+		Assert.True(main.setscene.activeSelf);
+		Assert.False(main.equipscene.activeSelf);
+
+		set.SendMessage("filter2");
+		Assert.Equal("cdcfg_ui_starbut_3", set.filterbuts[1].GetComponent<UISprite>().spriteName);
+		Assert.Equal("cdcfg_ui_starbut_2", set.filterbuts[0].GetComponent<UISprite>().spriteName);
+
+		set.fromarea = 0;
+		set.tmpcard = new MDataTmpCard(p.cards.Find(c => c.Id4excel == 11));
+		set.fightgrids[3].transform.Find("drop").gameObject.SendMessage("OnDrop");
+		set.fromarea = 3;
+		set.tmpcard = new MDataTmpCard(p.cards.Find(c => c.Id4excel == 7));
+		Input.mousePosition = Vector3.zero;
+		set.fightgrids[2].transform.Find("drop").gameObject.SendMessage("OnPress", false);
+
+		set.SendMessage("OnSaveSetting");
+		Scene.StepUntil(() => !HttpRequest.connect);
+		Engine.Step();
+		Assert.Equal(new[] { 1, 2, 0, 6, 3 }, new[] { 1, 4, 7, 10, 11 }.Select(ex => p.cards.Find(c => c.Id4excel == ex).State));
+		Assert.Equal(new[] { 1, 2, 0, 6, 3 }, new[] { 1, 4, 7, 10, 11 }.Select(ex => ServerCard(ex).St));
+
+		main.SendMessage("OnDetailEnter");
+		Assert.Equal("cdcfg_ui_detailbut_02", main.detailbut.GetComponent<UISprite>().spriteName);
+		Assert.True(main.detailscene.activeSelf);
+		Assert.False(main.setscene.activeSelf);
+		main.SendMessage("OnSetEnter");
+		Assert.True(main.setscene.activeSelf);
+		Assert.False(main.detailscene.activeSelf);
+	}
+
+	// A locked reserve slot takes no card, two slots swap their cards, and a card dropped on a
+	// taken slot sends the card there back to the list.
+	[Fact]
+	public void FormationRules()
+	{
+		Player p = Login();
+		Define.tabID = 1;
+		Formation(out UpdateCardConfigControl set);
+		Engine.Step();
+		MDataTmpCard rock = new MDataTmpCard(p.cards.Find(c => c.Id4excel == 11));
+		void Drop(int from, MDataTmpCard card, int to)
+		{
+			set.fromarea = from;
+			set.tmpcard = card;
+			(to <= 5 ? set.fightgrids[to - 1] : set.pregrids[to - 6]).transform.Find("drop").gameObject.SendMessage("OnDrop");
+		}
+		Drop(0, rock, 7);
+		Drop(1, new MDataTmpCard(p.cards.Find(c => c.Id4excel == 1)), 2);
+		Drop(0, rock, 3);
+		set.SendMessage("OnSaveSetting");
+		Scene.StepUntil(() => !HttpRequest.connect);
+		Engine.Step();
+		Assert.Equal(new[] { 2, 1, 0, 6, 3 }, new[] { 1, 4, 7, 10, 11 }.Select(ex => p.cards.Find(c => c.Id4excel == ex).State));
+	}
 }
