@@ -56,7 +56,7 @@ public class CardGroupTests
 
 	// CardShow opens on the fighting row of the group the cards' states make (each card is drawn
 	// by a prefab: the drawing stops there) with the player's head and information; the row button
-	// turns to the reserve; the book asks getphoto.do for the card states; the other buttons leave.
+	// turns to the reserve; the other buttons leave.
 	[Fact]
 	public void CardShowSwitchesRowsAndLeaves()
 	{
@@ -77,14 +77,6 @@ public class CardGroupTests
 		Assert.False(UpdateCardShowUI.GetIsFightGroup());
 		Assert.Equal("u_button_22", ui.ifBtnObj.GetComponent<UISprite>().spriteName);
 		Assert.Equal("u_label_1", ui.ifTitle.GetComponent<UISprite>().spriteName);
-
-		ui.SendMessage("HandBook");
-		Scene.StepUntil(() => Application.loadedLevelName != null);
-		Assert.Equal("Loading", Application.loadedLevelName);
-		Assert.Equal(GlobeScene.CardBook, GlobeScene.LoadName);
-		Assert.Equal(11, p.cardphotos.Count);
-		Assert.Equal(1, p.cardphotos.Find(c => c.Index == 7).State);
-		Assert.Equal(0, p.cardphotos.Find(c => c.Index == 9).State);
 
 		foreach (string[] leave in new[] { new[] { "CardConfig", "CardConfig" }, new[] { "Equip", "Equip" }, new[] { "backMenu", "menu" } }) {
 			Application.loadedLevelName = null;
@@ -383,5 +375,62 @@ public class CardGroupTests
 		Scene.StepUntil(() => !HttpRequest.connect);
 		Engine.Step();
 		Assert.Equal(new[] { 2, 1, 0, 6, 3 }, new[] { 1, 4, 7, 10, 11 }.Select(ex => p.cards.Find(c => c.Id4excel == ex).State));
+	}
+
+	// The book button of CardShow asks getphoto.do for the states of the book's cards (owned, seen,
+	// never) and opens the CardPhoto scene. It shows ten cards a page, of all elements or of the one
+	// a tab picks (each card is drawn by a prefab: the page stops there, past its count).
+	[Fact]
+	public void CardBookPagesByElement()
+	{
+		Player p = Login(s => s.Seen.Add(2));
+		UpdateCardShowUI cardShow = CardShow(out GameObject cardShowRoot);
+		cardShowRoot.SetActive(true);
+		cardShow.SendMessage("HandBook");
+		Scene.StepUntil(() => Application.loadedLevelName != null);
+		Assert.Equal(GlobeScene.CardBook, GlobeScene.LoadName);
+		Assert.Equal(11, p.cardphotos.Count);
+		Assert.Equal(new[] { 1, 2, 0 }, new[] { 7, 2, 9 }.Select(i => p.cardphotos.Find(c => c.Index == i).State));
+		Engine.Reset();
+
+		GameObject root = Go("CardPhoto");
+		root.SetActive(false);
+		UpdateCardShow book = root.AddComponent<UpdateCardShow>();
+		book.index = Go("index", root).AddComponent<UILabel>();
+		book.cardGrid = Go("cardGrid", root, typeof(UIGrid));
+		book.scene = root;
+		book.panel = Go("panel", root);
+		UpdateAllTab tabs = Go("tabs", root).AddComponent<UpdateAllTab>();
+		tabs.Controler = root;
+		tabs.eleTabs = new UISprite[6];
+		for (int i = 0; i < 6; i++) {
+			tabs.eleTabs[i] = Sprite(tabs.gameObject, "t" + (i + 1));
+			tabs.eleTabs[i].gameObject.AddComponent<UpdateEleClick>().tab = tabs.gameObject;
+		}
+		UpdatePageControl next = Go("next", root).AddComponent<UpdatePageControl>();
+		next.OpID = 2;
+		next.Controler = root;
+		UpdatePageControl back = Go("back", root).AddComponent<UpdatePageControl>();
+		back.OpID = 1;
+		back.Controler = root;
+		root.SetActive(true);
+		Engine.Step();
+		Assert.Equal("1/2", book.index.text);
+		next.SendMessage("OnClick");
+		Assert.Equal("2/2", book.index.text);
+		next.SendMessage("OnClick");
+		Assert.Equal(2, book.pageselect);
+		back.SendMessage("OnClick");
+		Assert.Equal("1/2", book.index.text);
+
+		tabs.eleTabs[3].SendMessage("OnClick");
+		Assert.Equal("u_tab_tj_4", tabs.eleTabs[3].spriteName);
+		Assert.Equal("u_taban_tj_1", tabs.eleTabs[0].spriteName);
+		Assert.Equal("1/1", book.index.text);
+		next.SendMessage("OnClick");
+		Assert.Equal(1, book.pageselect);
+
+		book.SendMessage("onReturn");
+		Assert.Equal(GlobeScene.Menu, GlobeScene.LoadName);
 	}
 }
