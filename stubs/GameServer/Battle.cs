@@ -29,11 +29,11 @@ namespace GameServer
 			game["pveczbattle.do"] = MatrixFight;
 			game["czclear.do"] = MatrixReset;
 			game["pwinit.do"] = Rank;
-			game["pvppwbattle.do"] = RankFight;
-			game["pvppwbattleNoOne.do"] = RankFight;
+			game["pvppwbattle.do"] = r => RankFight(r, false);
+			game["pvppwbattleNoOne.do"] = r => RankFight(r, true);
 			game["pvppwGetjl.do"] = RankPrize;
-			game["saveBattle.do"] = r => Menu.Res(0);
-			game["getBattle.do"] = r => r.P.LastFight == null ? Menu.Res(1) : E(0, "b", r.P.LastFight.DeepClone());
+			game["saveBattle.do"] = r => { r.P.SavedFight = r.P.LastFight; return Menu.Res(0); };
+			game["getBattle.do"] = r => r.P.SavedFight == null ? Menu.Res(1) : E(0, "b", r.P.SavedFight.DeepClone());
 			game["battle4eve.do"] = r => Menu.Res(0);
 			game["buycards.do"] = r => Menu.Res(0);
 			game["getcards.do"] = AllCards;
@@ -166,7 +166,8 @@ namespace GameServer
 			};
 		}
 
-		// A win pays copper and exp by the enemy's level, exp to the battle cards, an optional item,
+		// A win pays copper and exp by the enemy's level, exp to the battle and reserve cards (the
+		// reserve ones are not listed, as FightLevel.saveWinData adds theirs), an optional item,
 		// and moves the tasks on (a task is done after its table count of wins, else its target).
 		static void Reward(Player p, JsonObject b, int level, int drop)
 		{
@@ -181,6 +182,7 @@ namespace GameServer
 				p.AddCardExp(c, exp);
 				sc.Add(World.CardResultJson(c));
 			}
+			foreach (Card c in p.Cards.FindAll(c => c.St > 5 && c.St <= 10)) p.AddCardExp(c, exp);
 			foreach (Task t in p.Tasks) {
 				if (t.State != 1) continue;
 				t.Fini++;
@@ -201,7 +203,8 @@ namespace GameServer
 		}
 
 		// Checkpoint a (area 1-6), s (place 1-6), n (enemy 1-5, hard 6-10). Common enemies up to the
-		// frontier; hard stage n-5 once the place is cleared and the stage before it won.
+		// frontier; hard stage n-5 once the place is cleared and the stage before it won. A boss (n 5
+		// or 10) drops a strengthening stone when the bag has room for it.
 		static JsonObject CheckPoint(Request r)
 		{
 			Player p = r.P;
@@ -218,7 +221,7 @@ namespace GameServer
 			bool win;
 			JsonObject b = Fight(p, Name("copynpc", npc), level, Tables.Int("copynpc", npc, 3), 0, Enemies(1 + (n - 1) % 5 / 2, level), out win);
 			if (win) {
-				Reward(p, b, level, 0);
+				Reward(p, b, level, n % 5 == 0 && p.Fits(36, 1) ? 36 : 0);
 				if (n > 5) {
 					p.Hard[place]++;
 					if (p.Hard[place] > p.Stars[place]) p.Stars[place]++;
@@ -350,7 +353,7 @@ namespace GameServer
 		}
 
 		// The ladder: the player's rank among rivals named by their rank; e = the 7 ranks above the
-		// player (worst first), o = the top 8 (8th first), s = the last fights.
+		// player (worst first), o = the top 8 (8th first), s = the last fights, b = spars left.
 		static JsonObject Rank(Request r)
 		{
 			Player p = r.P;
@@ -362,22 +365,27 @@ namespace GameServer
 			for (int i = p.RankLog.Count - 1; i >= 0 && i >= p.RankLog.Count - 5; i--) log.Add(p.RankLog[i]);
 			int wait = (int)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds;
 			return E(0, "p", new JsonObject {
-				["c"] = p.Attend, ["r"] = p.Rank, ["m"] = p.RankBest, ["b"] = top.Count, ["t"] = 0,
+				["c"] = p.Attend, ["r"] = p.Rank, ["m"] = p.RankBest, ["b"] = p.Spars, ["t"] = 0,
 				["l"] = p.PrizeReady ? 0 : wait, ["g"] = p.PrizeReady ? 1 : 0, ["s"] = log,
 				["x"] = above.Count, ["e"] = above, ["y"] = top.Count, ["o"] = top
 			});
 		}
 
 		// t 1 uses one of the day's fights (12 when none are left), t 2 pays Bin_prices[77] vcoin;
-		// r is a better rank than the player's (19 otherwise). A win takes that rank.
-		static JsonObject RankFight(Request r)
+		// r is a better rank than the player's (19 otherwise). A win takes that rank. A spar with
+		// one of the top eight (pvppwbattleNoOne.do) uses one of the day's spars (17 when none are
+		// left) and changes no rank ("切磋前八排名不变").
+		static JsonObject RankFight(Request r, bool spar)
 		{
 			Player p = r.P;
 			int rank = r.Int("r");
 			if (rank < 1) return E(3);
-			if (rank >= p.Rank) return E(19);
+			if (!spar && rank >= p.Rank) return E(19);
 			if (Line(p).Count == 0) return E(4);
-			if (r.Int("t") == 2) {
+			if (spar) {
+				if (p.Spars <= 0) return E(17);
+				p.Spars--;
+			} else if (r.Int("t") == 2) {
 				if (!p.Pay(2, Tables.PriceOf(77))) return E(9);
 			} else {
 				if (p.Attend <= 0) return E(12);
@@ -387,9 +395,9 @@ namespace GameServer
 			int level = (int)rival["l"];
 			bool win;
 			JsonObject b = Fight(p, (string)rival["n"], level, (int)rival["p"], 100000 + rank, Enemies(3, Math.Max(1, level / 2)), out win);
-			p.RankLog.Add((win ? 1 : 0) + "," + rival["n"] + "," + rank);
-			if (win) {
-				Reward(p, b, level / 2, 0);
+			if (!spar) p.RankLog.Add((win ? 1 : 0) + "," + rival["n"] + "," + rank);
+			if (win) Reward(p, b, level / 2, 0);
+			if (win && !spar) {
 				p.Rank = rank;
 				p.RankBest = Math.Min(p.RankBest, rank);
 			}

@@ -80,12 +80,12 @@ namespace GameServer
 		public int MatA = 1, MatS = 1, MatN = 1;
 		public int[] MatRec = new int[10];
 		// Ranking.
-		public int Rank = 51, RankBest = 51, Attend = 10;
+		public int Rank = 51, RankBest = 51, Attend = 10, Spars = 20;
 		public bool PrizeReady = true;
 		public List<string> RankLog = new List<string>();
 		// Card and equipment groups.
 		public int CardGroups = 1, EquipGroups = 1, CardGroup = 1, EquipGroup = 1;
-		public JsonObject LastFight;
+		public JsonObject LastFight, SavedFight;
 
 		public Card CardById(int id)
 		{
