@@ -167,7 +167,7 @@ namespace GameServer
 				["level"] = p.Level, ["gold"] = p.Gold, ["vcoin"] = p.Vcoin, ["face"] = p.Face, ["name"] = p.Name,
 				["sex"] = p.Sex, ["exp"] = p.Exp, ["hp"] = p.Hp, ["charge"] = p.Charge, ["vip_level"] = p.Vip,
 				["rank"] = p.Rank, ["maxmo"] = p.MaxMo, ["maxcard"] = p.MaxCard, ["pregr"] = p.Pregr, ["fresh"] = p.Fresh,
-				["dble"] = "", ["fillT"] = World.Time(p.FillT), ["fillV"] = World.Time(p.FillV), ["fillG"] = World.Time(p.FillG)
+				["dble"] = World.Time(p.Dble), ["fillT"] = World.Time(p.FillT), ["fillV"] = World.Time(p.FillV), ["fillG"] = World.Time(p.FillG)
 			};
 		}
 

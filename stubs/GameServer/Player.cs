@@ -61,7 +61,7 @@ namespace GameServer
 		public string Name = "";
 		public int Sex, Face, Level = 1, Gold, Hp, Charge, Vip, Mobility, MaxMo = 100, MaxCard = 50, Pregr = 1, Fresh = 1;
 		public long Exp, Vcoin;
-		public DateTime FillT, FillV, FillG;
+		public DateTime FillT, FillV, FillG, Dble;
 		public List<Card> Cards = new List<Card>();
 		public List<Prop> Props = new List<Prop>();
 		public int Bag = 2;
@@ -69,7 +69,7 @@ namespace GameServer
 		public List<Task> Tasks = new List<Task>();
 		public HashSet<int> Seen = new HashSet<int>();
 		public HashSet<string> Keys = new HashSet<string>();
-		public int ChatSeen;
+		public int ChatSeen, NoticeSeen, GmNoticeSeen;
 		// Checkpoints: frontier area/place/enemy, and per place the hard rate, best hard rate, resets.
 		public int CopyA = 1, CopyS = 1, CopyN = 1;
 		public int[] Hard = new int[36], Stars = new int[36], Resets = new int[36];
@@ -221,6 +221,8 @@ namespace GameServer
 		public static List<Player> Players = new List<Player>();
 		public static List<JsonObject> Chats = new List<JsonObject>();
 		public static List<string> GmMails = new List<string>();
+		// Broadcasts: system notices (bs) and GM notices (gb).
+		public static List<string> Notices = new List<string>(), GmNotices = new List<string>();
 		static int nextId;
 
 		public static void Reset()
@@ -228,6 +230,8 @@ namespace GameServer
 			Players.Clear();
 			Chats.Clear();
 			GmMails.Clear();
+			Notices.Clear();
+			GmNotices.Clear();
 			nextId = 1000;
 			// The default account already has a role, so a run can sign in and play at once.
 			Player p = AddAccount("test", "123456");

@@ -185,12 +185,14 @@ namespace GameServer
 		}
 
 		// The block HttpRequest.POST reads from every reply: tasks that changed, stamina, time, new
-		// mails and chats, broadcasts.
+		// mails and chats, broadcasts (system notices and GM notices, each sent once to each player).
 		static JsonObject Extra(Player p)
 		{
 			JsonArray tasks = new JsonArray();
 			JsonArray mails = new JsonArray();
 			JsonArray chats = new JsonArray();
+			JsonArray bs = new JsonArray();
+			JsonArray gb = new JsonArray();
 			if (p != null && p.HasRole) {
 				foreach (Task t in p.Tasks) {
 					if (t.Changed) tasks.Add(World.TaskJson(t));
@@ -203,6 +205,8 @@ namespace GameServer
 					if ((int)c["id"] > p.ChatSeen) chats.Add(c.DeepClone());
 				}
 				if (World.Chats.Count > 0) p.ChatSeen = (int)World.Chats[World.Chats.Count - 1]["id"];
+				for (; p.NoticeSeen < World.Notices.Count; p.NoticeSeen++) bs.Add(World.Notices[p.NoticeSeen]);
+				for (; p.GmNoticeSeen < World.GmNotices.Count; p.GmNoticeSeen++) gb.Add(World.GmNotices[p.GmNoticeSeen]);
 			}
 			return new JsonObject {
 				["flag"] = new JsonObject { ["ta"] = tasks.Count },
@@ -211,10 +215,10 @@ namespace GameServer
 				["d"] = World.Time(DateTime.Now),
 				["mails"] = mails,
 				["chats"] = chats,
-				["bn"] = 0,
-				["bs"] = new JsonArray(),
-				["gn"] = 0,
-				["gb"] = new JsonArray()
+				["bn"] = bs.Count,
+				["bs"] = bs,
+				["gn"] = gb.Count,
+				["gb"] = gb
 			};
 		}
 	}
