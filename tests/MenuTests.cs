@@ -21,10 +21,11 @@ public class MenuTests
 		typeof(AnounceData).GetField("data", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		GameServer.Player server = GameServer.World.ByAccount("test");
 		before?.Invoke(server);
-		Player p = Player.GetInstance();
-		p.Account = "test";
-		p.Pass = "123456";
-		p.Uid = "1";
+		// The saved account and settings, as the login scene reads them.
+		PlayerPrefs.SetString("uname", "test");
+		PlayerPrefs.SetString("upass", "123456");
+		ITools.getPlayerData();
+		Player.GetInstance().Uid = "1";
 		URL.refreshLOCAL_URL("127.0.0.1:" + Scene.Port);
 		new GameObject("select").AddComponent<UpdateServerSelect>().StartCoroutine("DoLoginReq");
 		Scene.StepUntil(() => Application.loadedLevelName != null);
@@ -122,10 +123,6 @@ public class MenuTests
 		Engine.Step();
 		Assert.Equal(51, p.Mobility);
 		Assert.Equal("51/100", Text(m.playStren.GetComponent<Strength>().strNum));
-		// Sound off and on again: the setting is kept and the button's sprites follow.
-		m.gameObject.SendMessage("Sound");
-		Assert.Equal(p.Music == 1 ? "b_soundon1" : "b_soundoff1", m.musicIcon.GetComponent<UISprite>().spriteName);
-		Assert.Equal(p.Music, PlayerPrefs.GetInt("music"));
 	}
 
 	// The menu's chat bar (InputAll) as the scene holds it.
@@ -177,5 +174,249 @@ public class MenuTests
 		Assert.Empty(p.Broadcast);
 		for (int i = 0; i < 12 && t.di.activeSelf; i++) Engine.Step(1f);
 		Assert.False(t.labletext.activeSelf || t.di.activeSelf);
+	}
+
+	// The main menu's Menu script with its panels as the scene holds them (the fight door and the
+	// lottery panel), under the menu's root.
+	static Menu MainMenu(GameObject scene, MenuCommon common)
+	{
+		GameObject go = Go("Menu", scene);
+		go.SetActive(false);
+		Menu m = go.AddComponent<Menu>();
+		m.scene = scene;
+		m.MainMenu = go;
+		m.menuBg = new GameObject[] { Go("day", go), Go("night", go) };
+		m.menuBgCloud = new GameObject[] { Go("cloud1", go), Go("cloud2", go), Go("cloud3", go) };
+		m.DiaFreshPanel = Go("Dia&Fresh", scene);
+		m.lockScreenButtons = new GameObject[7];
+		m.panelFight = Go("panelFight", scene);
+		m.panelFight.SetActive(false);
+		PanelFight f = m.panelFight.AddComponent<PanelFight>();
+		f.menu = go;
+		f.systemDialog = common.systemDialog;
+		f.fightWindow = Go("fightWindow", m.panelFight, typeof(BoxCollider));
+		f.fightClose = Go("fightClose", m.panelFight, typeof(BoxCollider));
+		f.fightNm = Sprite(m.panelFight, "fightNm");
+		for (int i = 0; i < 3; i++) {
+			f.fightPic[i] = Sprite(f.fightWindow, "fightPic" + i);
+			f.fightPicNm[i] = Sprite(f.fightWindow, "fightPicNm" + i);
+		}
+		m.panelLott = Go("panelLott", scene);
+		m.panelLott.SetActive(false);
+		Lottery l = m.panelLott.AddComponent<Lottery>();
+		l.mainMenu = go;
+		l.commMenu = common.gameObject;
+		l.panelTitle = Sprite(m.panelLott, "panelTitle");
+		l.loginText = Go("loginText", m.panelLott);
+		l.loginDay = Label(l.loginText, "loginDay");
+		l.freeNum = Label(l.loginText, "freeNum");
+		l.vipNum = Label(l.loginText, "vipNum");
+		l.treeText = Go("treeText", m.panelLott);
+		l.treePay = Label(l.treeText, "treePay");
+		l.treeNum = Label(l.treeText, "treeNum");
+		l.panelActiv = Go("panelActiv", scene);
+		l.panelActiv.SetActive(false);
+		for (int i = 0; i < l.lotteryBut.Length; i++) {
+			GameObject b = Go("lotteryBut" + i, m.panelLott, typeof(BoxCollider));
+			LotteryBut lb = b.AddComponent<LotteryBut>();
+			lb.lottery = m.panelLott;
+			lb.systemDialog = common.systemDialog;
+			lb.bg = Sprite(b, "bg");
+			lb.prop = Sprite(b, "prop");
+			lb.cover = Go("cover", b);
+			lb.num = Label(b, "num");
+			l.lotteryBut[i] = b;
+		}
+		go.SetActive(true);
+		return m;
+	}
+
+	[Fact]
+	public void WorldMapAndCheckpointButtonOpenTheStory()
+	{
+		Login(s => { s.CopyA = 2; s.FreeLott = 0; });
+		Player p = Player.GetInstance();
+		MenuCommon common = MenuScene();
+		GameObject map = Go("panelMap", common.scene);
+		map.SetActive(false);
+		PanelMap pm = map.AddComponent<PanelMap>();
+		common.panelMap = map;
+		pm.menuCommon = common.gameObject;
+		pm.systemDialog = common.systemDialog;
+		pm.menuMask = Go("menuMask", common.systemDialog);
+		pm.menuMask.SetActive(false);
+		for (int i = 0; i < 5; i++) pm.copyLock[i] = Go("lock" + i, map);
+		pm.nowPlayPos = Go("nowPlayPos", map);
+		Menu menu = MainMenu(common.scene, common);
+		Engine.Step();
+		// The map opens over a frozen menu: area 2 is unlocked, the marker stands on the menu.
+		common.gameObject.SendMessage("openMap");
+		Assert.True(map.activeSelf && pm.menuMask.activeSelf);
+		Assert.False(common.peachIcon.GetComponent<BoxCollider>().enabled);
+		Assert.False(pm.copyLock[0].activeSelf);
+		Assert.True(pm.copyLock[1].activeSelf);
+		Assert.Equal(new Vector3(-408, -100, 0), pm.nowPlayPos.transform.localPosition);
+		map.SendMessage("GoCopy3");
+		Assert.Null(Application.loadedLevelName);
+		map.SendMessage("Exit");
+		Scene.StepUntil(() => !map.activeSelf);
+		Assert.True(common.peachIcon.GetComponent<BoxCollider>().enabled);
+		map.SendMessage("GoCopy2");
+		Assert.Equal("Loading", Application.loadedLevelName);
+		Assert.Equal(GlobeScene.CheckPoint, GlobeScene.LoadName);
+		Assert.Equal(2, p.NowCopyId);
+		Assert.Equal(2, PlayerPrefs.GetInt("copy"));
+		// The story button goes back to the last area; one beyond the areas reached falls back to 1.
+		Application.loadedLevelName = null;
+		p.NowCopyId = 0;
+		menu.gameObject.SendMessage("CheckPoint");
+		Assert.Equal(2, p.NowCopyId);
+		Assert.Equal("Loading", Application.loadedLevelName);
+		p.Last_copyid = 3;
+		menu.gameObject.SendMessage("CheckPoint");
+		Assert.Equal(1, p.NowCopyId);
+	}
+
+	[Fact]
+	public void VipPanelShowsLevelsAndWhatTheNextNeeds()
+	{
+		Login(s => { s.Charge = 15; s.Vip = 1; });
+		Player p = Player.GetInstance();
+		MenuCommon common = MenuScene();
+		GameObject panel = Go("vipInfo", common.systemDialog);
+		panel.SetActive(false);
+		VIPShow v = panel.AddComponent<VIPShow>();
+		common.vipInfo = panel;
+		v.menuCommon = common.gameObject;
+		v.systemDialog = common.systemDialog;
+		v.playPic = Sprite(panel, "playPic");
+		foreach (string n in new[] { "playName", "playLevel", "playSpeed", "playHp", "playExp", "vipNum", "vipInfo", "nextVip", "nextVipText" })
+			typeof(VIPShow).GetField(n).SetValue(v, Label(panel, n));
+		v.playVipPic = Go("playVipPic", panel, typeof(NumberPic));
+		v.sliderExp = Go("sliderExp", panel, typeof(Blood));
+		v.sliderVip = Go("sliderVip", panel, typeof(Blood));
+		Engine.Step();
+		common.gameObject.SendMessage("VipInfo");
+		Assert.True(panel.activeSelf);
+		Assert.Equal("测试仙人", Text(v.playName));
+		Assert.Equal("120", Text(v.playSpeed));
+		Assert.Equal("0/" + p.Bin_exps[6].Player, Text(v.playExp));
+		Assert.Equal(p.Vip_level, v.playVipPic.GetComponent<NumberPic>().num);
+		Assert.Equal("150/500", Text(v.nextVip));
+		Assert.Equal("升级至VIP2还需充值350元宝", Text(v.nextVipText));
+		Assert.Equal("1", Text(v.vipNum));
+		Assert.Equal(p.Bin_vips[1].Instruction, Text(v.vipInfo));
+		panel.SendMessage("PageDown");
+		Assert.Equal("2", Text(v.vipNum));
+		panel.SendMessage("PageUp");
+		panel.SendMessage("PageUp");
+		Assert.Equal("1", Text(v.vipNum));
+		panel.SendMessage("Exit");
+		Assert.False(panel.activeSelf);
+		Assert.True(common.peachIcon.GetComponent<BoxCollider>().enabled);
+	}
+
+	[Fact]
+	public void SoundButtonAndSettingsPanel()
+	{
+		Login();
+		GameObject anchor = Go("Anchor", null, typeof(AudioSource));
+		Go("music", anchor, typeof(UpdateMusicVolumn));
+		MenuCommon common = MenuScene();
+		GameObject panel = common.playSetting;
+		UpdateUserSetting set = panel.AddComponent<UpdateUserSetting>();
+		set.menucommon = common.gameObject;
+		set.settingpanel = panel;
+		set.music_on = Go("music_on", panel);
+		set.music_off = Go("music_off", panel);
+		set.music_slider = Go("music_slider", panel, typeof(UISlider));
+		set.sound_on = Go("sound_on", panel);
+		set.sound_off = Go("sound_off", panel);
+		set.sound_slider = Go("sound_slider", panel, typeof(UISlider));
+		Engine.Step();
+		AudioSource audio = anchor.GetComponent<AudioSource>();
+		Assert.Equal("b_soundon1", common.musicIcon.GetComponent<UISprite>().spriteName);
+		Assert.True(audio.enabled);
+		// The sound button mutes the menu's music and keeps the choice.
+		common.gameObject.SendMessage("Sound");
+		Engine.Step();
+		Assert.Equal("b_soundoff1", common.musicIcon.GetComponent<UISprite>().spriteName);
+		Assert.Equal("b_soundoff2", common.musicIcon.GetComponent<UIImageButton>().pressedSprite);
+		Assert.Equal(0, PlayerPrefs.GetInt("music"));
+		Assert.False(audio.enabled);
+		Assert.Equal(0f, audio.volume);
+		common.gameObject.SendMessage("Sound");
+		Engine.Step();
+		Assert.True(audio.enabled);
+		// The settings panel: its switches follow the sliders; saving gives the menu back.
+		common.gameObject.SendMessage("InitSetting");
+		Assert.True(panel.activeSelf);
+		Assert.False(common.peachIcon.GetComponent<BoxCollider>().enabled);
+		panel.SendMessage("OnMusicOnTouched");
+		Assert.Equal(0f, set.music_slider.GetComponent<UISlider>().sliderValue);
+		Assert.True(set.music_off.activeSelf && !set.music_on.activeSelf);
+		set.sound_slider.GetComponent<UISlider>().sliderValue = 0f;
+		panel.SendMessage("OnSoundSliderChange");
+		Assert.True(set.sound_off.activeSelf && !set.sound_on.activeSelf);
+		panel.SendMessage("OnSaveVolumn");
+		Assert.False(panel.activeSelf);
+		Assert.True(common.peachIcon.GetComponent<BoxCollider>().enabled);
+	}
+
+	[Fact]
+	public void HelpPagesRunUpToTheirRowPrefab()
+	{
+		Login();
+		MenuCommon common = MenuScene();
+		GameObject panel = Go("panelHelp", common.systemDialog);
+		panel.SetActive(false);
+		common.panelHelp = panel;
+		Mainhelp h = panel.AddComponent<Mainhelp>();
+		h.menuCommon = common.gameObject;
+		h.mainhelp = panel;
+		h.trogectmain = Go("list", panel);
+		h.labdata = Label(panel, "content");
+		h.lablogic = Go("contentPanel", panel, typeof(UIDraggablePanel));
+		Engine.Step();
+		common.gameObject.SendMessage("Help");
+		Engine.Step();
+		// The first page's text is shown; the list rows are the helpdata prefab, not written.
+		Assert.Equal(Player.GetInstance().Bin_help[1].Content.Replace("\\n", "\n"), Text(h.labdata));
+		Assert.False(common.peachIcon.GetComponent<BoxCollider>().enabled);
+		panel.SendMessage("closehelpmain");
+		Assert.False(panel.activeSelf);
+		Assert.True(common.peachIcon.GetComponent<BoxCollider>().enabled);
+	}
+
+	[Fact]
+	public void BackKeyAsksAndTheExitDialogQuitsOrCancels()
+	{
+		Scene.Reset();
+		GameObject main = Go("Main");
+		GameObject button = Go("button", main, typeof(BoxCollider));
+		Go("SystemDialog");
+		Exit exit = Go("exit", main).AddComponent<Exit>();
+		Engine.Step();
+		Assert.Same(main, exit.disableObj);
+		// The back key asks through the exit dialog, a prefab that is not written; here the dialog
+		// object stands as ShowExitDialog would fill it.
+		Input.keysDown.Add(KeyCode.Escape);
+		Engine.Step();
+		Input.keysDown.Clear();
+		button.GetComponent<BoxCollider>().enabled = false;
+		UpdateExitDialog dialog = Go("ExitDialog").AddComponent<UpdateExitDialog>();
+		dialog.exitObj = exit.gameObject;
+		dialog.bcDic = new Dictionary<BoxCollider, bool> { { button.GetComponent<BoxCollider>(), true } };
+		dialog.gameObject.SendMessage("Cancel");
+		Engine.Step();
+		Assert.True(button.GetComponent<BoxCollider>().enabled);
+		Assert.False(Application.isQuit);
+		dialog = Go("ExitDialog").AddComponent<UpdateExitDialog>();
+		dialog.exitObj = exit.gameObject;
+		dialog.gameObject.SendMessage("Exit");
+		Engine.Step();
+		Engine.Step();
+		Assert.True(Application.isQuit);
+		Application.isQuit = false;
 	}
 }
