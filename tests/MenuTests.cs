@@ -419,4 +419,112 @@ public class MenuTests
 		Assert.True(Application.isQuit);
 		Application.isQuit = false;
 	}
+
+	// The notice panel and the CD-key panel beside it.
+	static UpdateCDkeyInput NoticeScene(MenuCommon common, out UpdateAnounceView view)
+	{
+		GameObject panel = Go("panelActiv", common.systemDialog);
+		panel.SetActive(false);
+		common.panelActiv = panel;
+		view = panel.AddComponent<UpdateAnounceView>();
+		view.menuCommon = common.gameObject;
+		view.anounceGrid = Go("grid", panel, typeof(UIGrid));
+		view.desCripLabel = Label(panel, "des");
+		view.lottBut = ImageButton(panel, "lottBut");
+		GameObject cd = Go("panelCDkey", common.systemDialog);
+		cd.SetActive(false);
+		view.panelCDkey = cd;
+		UpdateCDkeyInput input = cd.AddComponent<UpdateCDkeyInput>();
+		input.panelActiv = panel;
+		input.cdkeytext = Label(cd, "cdkeytext");
+		input.disableobj = cd;
+		input.sysdia = common.systemDialog;
+		input.cdkeyreward = Go("cdkeyreward", common.systemDialog);
+		input.cdkeyreward.SetActive(false);
+		UpdateCDkeyReward reward = input.cdkeyreward.AddComponent<UpdateCDkeyReward>();
+		reward.goldNum = Label(input.cdkeyreward, "goldNum");
+		reward.vcoinNum = Label(input.cdkeyreward, "vcoinNum");
+		reward.parent = Go("grid", input.cdkeyreward, typeof(UIGrid));
+		return input;
+	}
+
+	static void SubmitKey(UpdateCDkeyInput input, string key)
+	{
+		input.gameObject.SetActive(true);
+		input.cdkeytext.GetComponent<UILabel>().text = key;
+		HttpRespone.respone = null;
+		input.gameObject.SendMessage("Submit");
+		Engine.Step();
+	}
+
+	[Fact]
+	public void NoticesLeadToTheCdKeyPanelAndAKeyPaysItsGift()
+	{
+		Login();
+		Player p = Player.GetInstance();
+		MenuCommon common = MenuScene();
+		UpdateAnounceView view;
+		UpdateCDkeyInput input = NoticeScene(common, out view);
+		Engine.Step();
+		// The notices are the server's activities; their list rows are the anounceItem prefab.
+		common.gameObject.SendMessage("Activity");
+		Assert.True(view.gameObject.activeSelf);
+		Assert.Equal("b_lottery1", view.lottBut.GetComponent<UISprite>().spriteName);
+		Assert.Equal(new[] { 1, 3, 5 }, AnounceData.GetInstance().AllAnounce.ConvertAll(a => a.Id).ToArray());
+		Assert.Equal("仙桃", AnounceData.GetInstance().AllAnounce[1].Name);
+		view.gameObject.SendMessage("popCDkey");
+		Assert.False(view.gameObject.activeSelf);
+		Assert.True(input.gameObject.activeSelf);
+		Assert.Same(common.gameObject, input.menucommon);
+		int peaches = Package.GetInstance().GetProp4excelId(59);
+		SubmitKey(input, "XIANJIE2013");
+		StepUntilReply(URL.URL_CDKEY1);
+		Assert.Equal(51000, p.Gold);
+		Assert.Equal(1100, p.Vcoin);
+		Assert.Equal("51000", Text(common.playGold));
+		Assert.Equal("1100", Text(common.playCoin));
+		Assert.Equal(peaches + 2, Package.GetInstance().GetProp4excelId(59));
+		Assert.False(input.gameObject.activeSelf);
+		Assert.Equal("", Text(input.cdkeytext));
+		// The reward panel shows the sums; its item icons are the packprop prefab.
+		Assert.Equal("1000", Text(input.cdkeyreward.GetComponent<UpdateCDkeyReward>().goldNum));
+		Assert.Equal("100", Text(input.cdkeyreward.GetComponent<UpdateCDkeyReward>().vcoinNum));
+	}
+
+	[Fact]
+	public void CdKeyLocalChecksAndRefusalsChangeNothing()
+	{
+		Login(s => s.Bag = 1);
+		Player p = Player.GetInstance();
+		MenuCommon common = MenuScene();
+		UpdateAnounceView view;
+		UpdateCDkeyInput input = NoticeScene(common, out view);
+		Engine.Step();
+		common.gameObject.SendMessage("Activity");
+		view.gameObject.SendMessage("popCDkey");
+		// An empty key, and a bag with fewer than 5 free places, stop before the request.
+		SubmitKey(input, "");
+		Assert.Null(HttpRespone.respone);
+		Assert.True(Package.GetInstance().getPackageNumLast() < 5);
+		SubmitKey(input, "XIANJIE2013");
+		Assert.Null(HttpRespone.respone);
+		// With room, the server's refusals: gift type taken, key used, key expired, no such key.
+		Package.GetInstance().PackageNum = 3;
+		GameServer.World.ByAccount("test").Bag = 3;
+		SubmitKey(input, "XIANJIE2013");
+		StepUntilReply(URL.URL_CDKEY1);
+		int gold = p.Gold;
+		int count = Package.GetInstance().prop_store.Count;
+		string[] keys = { "XIANJIE2014", "XIANJIE2013", "XIANJIE2012", "XIANJIE1999" };
+		int[] codes = { (int)Info.FLAG_CDKEY.CDKEY_USED, (int)Info.FLAG_CDKEY.USED_CDKEY, (int)Info.FLAG_CDKEY.OVERDUE_CDKEY, (int)Info.FLAG_CDKEY.NULL_CDKEY };
+		for (int i = 0; i < keys.Length; i++) {
+			SubmitKey(input, keys[i]);
+			StepUntilReply(URL.URL_CDKEY1);
+			Assert.Equal(codes[i], SimpleJSON.JSONNode.Parse(HttpRespone.respone.text)["body"]["res"].AsInt);
+			Assert.Equal(keys[i], Text(input.cdkeytext));
+			Assert.True(input.gameObject.activeSelf);
+		}
+		Assert.Equal(gold, p.Gold);
+		Assert.Equal(count, Package.GetInstance().prop_store.Count);
+	}
 }

@@ -11,7 +11,6 @@ namespace GameServer
 		static Random random = new Random();
 		// CD-keys: key, gift type, expired. Each key can be used once, each gift type once a player.
 		static string[][] cdkeys = { new string[] { "XIANJIE2013", "new", "0" }, new string[] { "XIANJIE2014", "new", "0" }, new string[] { "XIANJIE2012", "old", "1" } };
-		static HashSet<string> usedKeys = new HashSet<string>();
 
 		public static void Register(Dictionary<string, Handler> game)
 		{
@@ -303,10 +302,10 @@ namespace GameServer
 			string[] row = Array.Find(cdkeys, k => k[0] == key);
 			if (row == null) return Res(2);
 			if (row[2] == "1") return Res(6);
-			if (usedKeys.Contains(key)) return Res(4);
+			if (World.UsedKeys.Contains(key)) return Res(4);
 			if (p.Keys.Contains(row[1])) return Res(1);
 			if (!p.Fits(59, 2)) return Res(5);
-			usedKeys.Add(key);
+			World.UsedKeys.Add(key);
 			p.Keys.Add(row[1]);
 			p.Gold += 1000;
 			p.Vcoin += 100;

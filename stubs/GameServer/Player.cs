@@ -223,6 +223,8 @@ namespace GameServer
 		public static List<string> GmMails = new List<string>();
 		// Broadcasts: system notices (bs) and GM notices (gb).
 		public static List<string> Notices = new List<string>(), GmNotices = new List<string>();
+		// CD-keys already used, by any player.
+		public static HashSet<string> UsedKeys = new HashSet<string>();
 		static int nextId;
 
 		public static void Reset()
@@ -232,6 +234,7 @@ namespace GameServer
 			GmMails.Clear();
 			Notices.Clear();
 			GmNotices.Clear();
+			UsedKeys.Clear();
 			nextId = 1000;
 			// The default account already has a role, so a run can sign in and play at once.
 			Player p = AddAccount("test", "123456");
