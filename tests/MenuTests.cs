@@ -53,10 +53,12 @@ public class MenuTests
 		return go;
 	}
 
-	// A request's coroutine is done when the single reply slot holds the reply of that URL.
+	// Until the single reply slot holds the reply of that URL, then the frames in which the
+	// request's coroutine and its caller go on.
 	static void StepUntilReply(string url)
 	{
 		Scene.StepUntil(() => HttpRespone.respone != null && HttpRespone.respone.url == url);
+		Engine.Step();
 		Engine.Step();
 	}
 
@@ -526,5 +528,114 @@ public class MenuTests
 		}
 		Assert.Equal(gold, p.Gold);
 		Assert.Equal(count, Package.GetInstance().prop_store.Count);
+	}
+
+	// The mail panel: five mail rows, the open mail, its attachment and the GM form.
+	static MailUI MailScene(MenuCommon common)
+	{
+		GameObject panel = Go("panelMail", common.systemDialog);
+		panel.SetActive(false);
+		common.panelMail = panel;
+		MailUI ui = panel.AddComponent<MailUI>();
+		ui.menuCommon = common.gameObject;
+		ui.systemDialog = common.systemDialog;
+		for (int i = 0; i < 5; i++) {
+			GameObject row = Go("mail" + i, panel, typeof(BoxCollider));
+			MailIcon icon = row.AddComponent<MailIcon>();
+			icon.id = i;
+			icon.mailUI = panel;
+			icon.mailBg = Sprite(row, "bg");
+			icon.mailIcon = Sprite(row, "icon");
+			icon.mailName = Label(row, "name");
+			icon.mailTime = Label(row, "time");
+			ui.mailIcon[i] = row;
+		}
+		ui.mailPageLabel = Label(panel, "page");
+		ui.mailInfoTitle = Label(panel, "title");
+		ui.mailInfoFrom = Label(panel, "from");
+		ui.mailInfoText = Label(panel, "text");
+		ui.mailFile = Go("file", panel);
+		ui.mailFileInfo = Go("fileInfo", panel);
+		ui.mailFileProp = Go("fileProp", ui.mailFile);
+		PackProp pp = ui.mailFileProp.AddComponent<PackProp>();
+		pp.propPic = Sprite(ui.mailFileProp, "pic");
+		pp.propNum = Label(ui.mailFileProp, "num");
+		ui.mailButGet = Go("get", panel, typeof(BoxCollider));
+		ui.mailDelConfirm = Go("delConfirm", panel);
+		ui.contactGm = Go("contactGm", common.systemDialog);
+		ui.contactGm.SetActive(false);
+		ContactGm gm = ui.contactGm.AddComponent<ContactGm>();
+		gm.mailUi = panel;
+		gm.sendTip = Go("tip", ui.contactGm);
+		gm.infoText = Label(ui.contactGm, "info");
+		return ui;
+	}
+
+	[Fact]
+	public void MailIsReadTakenDeletedAndTheGmWrittenTo()
+	{
+		GameServer.Player s = Login(x => { x.Mail("旧信", "已过期", 0, 0); x.Mails[2].OutTime = DateTime.Now.AddDays(-1); });
+		Player p = Player.GetInstance();
+		Assert.Equal(3, MailData.getInstance().mails.Count);
+		MenuCommon common = MenuScene();
+		MailUI ui = MailScene(common);
+		Engine.Step();
+		// The menu prunes the expired mail before it counts the unread ones.
+		Assert.Equal(2, MailData.getInstance().mails.Count);
+		Assert.Equal("2", Text(common.mailIconNum));
+		// Opening shows the newest first and reads it.
+		common.gameObject.SendMessage("OpenMail");
+		Assert.Equal("1/1", Text(ui.mailPageLabel));
+		Assert.False(ui.mailIcon[2].activeSelf);
+		Assert.Equal("奖励", Text(ui.mailInfoTitle));
+		Assert.Equal("prop59", ui.mailFileProp.GetComponent<PackProp>().propPic.GetComponent<UISprite>().spriteName);
+		Assert.Equal("2", Text(ui.mailFileProp.GetComponent<PackProp>().propNum));
+		StepUntilReply(URL.Url_ReadDel);
+		Mail reward = MailData.getInstance().mails[0];
+		Assert.Equal(1, reward.State);
+		Assert.Equal(1, s.Mails.Find(m => m.Id == reward.Id).State);
+		Engine.Step();
+		Assert.Equal("1", Text(common.mailIconNum));
+		// The attachment: an item into the bag (its toast is a prefab that is not written) ...
+		int peaches = Package.GetInstance().GetProp4excelId(59);
+		ui.gameObject.SendMessage("GetFile");
+		StepUntilReply(URL.Url_GetMail);
+		Assert.Equal(peaches + 2, Package.GetInstance().GetProp4excelId(59));
+		// ... and copper from the other mail, chosen in its row.
+		ui.mailIcon[1].SendMessage("OnClick");
+		Assert.Equal("欢迎", Text(ui.mailInfoTitle));
+		Assert.Equal("mail_bg2", ui.mailIcon[1].GetComponent<MailIcon>().mailBg.GetComponent<UISprite>().spriteName);
+		Assert.Equal("mail_bg1", ui.mailIcon[0].GetComponent<MailIcon>().mailBg.GetComponent<UISprite>().spriteName);
+		StepUntilReply(URL.Url_ReadDel);
+		ui.gameObject.SendMessage("GetFile");
+		StepUntilReply(URL.Url_GetMail);
+		Assert.Equal(51000, p.Gold);
+		Assert.Equal("51000", Text(common.playGold));
+		// Delete (what the confirm dialog's OK sends): the mail leaves both lists.
+		long id = MailData.getInstance().mails[1].Id;
+		ui.gameObject.SendMessage("DelMailOk");
+		StepUntilReply(URL.Url_ReadDel);
+		Assert.Single(MailData.getInstance().mails);
+		Assert.DoesNotContain(s.Mails, m => m.Id == id);
+		Assert.False(ui.mailIcon[1].activeSelf);
+		Assert.Equal("奖励", Text(ui.mailInfoTitle));
+		// Contact GM: a blank text is not sent; the sent one reaches the server.
+		ui.gameObject.SendMessage("OpenGm");
+		Assert.True(ui.contactGm.activeSelf);
+		Assert.False(ui.mailIcon[0].GetComponent<BoxCollider>().enabled);
+		ui.contactGm.SendMessage("inputString", "[ff0000] [-]");
+		HttpRespone.respone = null;
+		ui.contactGm.SendMessage("ButOk");
+		Assert.Null(HttpRespone.respone);
+		ui.contactGm.SendMessage("inputString", "[ff0000]希望多开活动[-]");
+		ui.contactGm.SendMessage("ButOk");
+		StepUntilReply(URL.Url_ContactGm);
+		Assert.Equal(new[] { "测试仙人: 希望多开活动" }, GameServer.World.GmMails.ToArray());
+		ui.contactGm.SendMessage("ButCancel");
+		Assert.False(ui.contactGm.activeSelf);
+		Assert.True(ui.mailIcon[0].GetComponent<BoxCollider>().enabled);
+		ui.gameObject.SendMessage("Exit");
+		Assert.False(ui.gameObject.activeSelf);
+		Assert.True(common.peachIcon.GetComponent<BoxCollider>().enabled);
 	}
 }
