@@ -638,4 +638,52 @@ public class MenuTests
 		Assert.False(ui.gameObject.activeSelf);
 		Assert.True(common.peachIcon.GetComponent<BoxCollider>().enabled);
 	}
+
+	// Another player's chat line on the server.
+	static void Say(string name, string msg)
+	{
+		GameServer.World.Chats.Add(new System.Text.Json.Nodes.JsonObject { ["id"] = GameServer.World.NewId(), ["id4player"] = 1, ["msg"] = msg, ["name"] = name, ["type"] = 1 });
+	}
+
+	[Fact]
+	public void ChatPreviewsOpensSendsAndPolls()
+	{
+		Login();
+		MenuCommon common = MenuScene();
+		InputAll chat = ChatScene(Go("chatRoot"));
+		chat.panelMenu = common.scene;
+		// The first heartbeat brings a line; closed, the chat previews it in the input.
+		Say("青云", "大家好");
+		StepUntilReply(URL.Url_GetMsg);
+		Assert.Equal("[青云]:大家好", Text(chat.inputLabel));
+		Assert.False(chat.sendBut.activeSelf);
+		chat.gameObject.SendMessage("butOpen");
+		Assert.True(chat.chatBg.activeSelf && chat.chatText.activeSelf && chat.sendBut.activeSelf && !chat.openBut.activeSelf);
+		Assert.True(chat.inputBox.GetComponent<BoxCollider>().enabled);
+		Assert.False(common.peachIcon.GetComponent<BoxCollider>().enabled);
+		Assert.Equal("[00ffff][青云][-]:大家好\n", Text(chat.chatLabel));
+		Assert.Equal("", Text(chat.inputLabel));
+		// Blank input is not sent; a line is sent without its colour codes and comes back.
+		HttpRespone.respone = null;
+		chat.gameObject.SendMessage("inputChat", "[ff0000]  [-]");
+		chat.gameObject.SendMessage("butSend");
+		Assert.Null(HttpRespone.respone);
+		chat.gameObject.SendMessage("inputChat", "[ff0000]你好[-] ");
+		chat.gameObject.SendMessage("butSend");
+		StepUntilReply(URL.Url_SendMsg);
+		Assert.Equal("你好", (string)GameServer.World.Chats[1]["msg"]);
+		Assert.EndsWith("[00ffff][测试仙人][-]:你好\n", Text(chat.chatLabel));
+		// While open, the chat is polled every second.
+		Say("青云", "欢迎");
+		Engine.Step(1.1f);
+		StepUntilReply(URL.Url_GetMsg);
+		Assert.EndsWith("[00ffff][青云][-]:欢迎\n", Text(chat.chatLabel));
+		chat.gameObject.SendMessage("butHide");
+		Assert.False(chat.chatBg.activeSelf);
+		Assert.True(common.peachIcon.GetComponent<BoxCollider>().enabled);
+		HttpRespone.respone = null;
+		Engine.Step(1.1f);
+		Engine.Step(1.1f);
+		Assert.Null(HttpRespone.respone);
+	}
 }
