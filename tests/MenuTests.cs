@@ -686,4 +686,98 @@ public class MenuTests
 		Engine.Step(1.1f);
 		Assert.Null(HttpRespone.respone);
 	}
+
+	[Fact]
+	public void MissionsListDetailFinishAndGoToTheirPlace()
+	{
+		GameServer.Player s = Login(x => x.Tasks[0].State = 3);
+		Player p = Player.GetInstance();
+		MenuCommon common = MenuScene();
+		GameObject listGo = Go("missions", common.scene);
+		listGo.SetActive(false);
+		UpdateMissionList list = listGo.AddComponent<UpdateMissionList>();
+		list.taskbg = Go("taskbg", listGo);
+		GameObject effect = Go("effectfont", common.systemDialog, typeof(effectfont));
+		for (int i = 0; i < 3; i++) {
+			list.missionList[i] = ImageButton(listGo, "mission" + i);
+			UpdateMissionCell cell = list.missionList[i].AddComponent<UpdateMissionCell>();
+			cell.scene = common.scene;
+			cell.menuCommon = common.gameObject;
+			cell.missionLayer = common.systemDialog;
+			cell.dialogLayer = common.systemDialog;
+			cell.effectfont = effect;
+			list.finishList[i] = Go("finish" + i, listGo);
+			list.finishList2[i] = Go("finish2_" + i, listGo);
+			list.todoList[i] = Go("todo" + i, listGo);
+		}
+		listGo.SetActive(true);
+		Engine.Step();
+		// The list shows the first three by type; the finished one is marked.
+		Func<int, int> slot = ex => Array.FindIndex(list.missionList, m => m.GetComponent<UpdateMissionCell>().Misson.pathid == ex);
+		Assert.Equal("ub_menu_task_2", list.missionList[2].GetComponent<UISprite>().spriteName);
+		Assert.True(list.finishList[slot(1)].activeSelf && !list.todoList[slot(1)].activeSelf);
+		Assert.True(list.todoList[slot(2)].activeSelf);
+		// The server finishes the second task (say, in a battle): the next reply's extra block marks
+		// it here. Asking for its detail is that reply; the detail window is a prefab.
+		s.Tasks[1].State = 3;
+		s.Tasks[1].Changed = true;
+		list.missionList[slot(2)].SendMessage("OnClick");
+		StepUntilReply(URL.URL_MISSION_INFORMATION1);
+		Engine.Step();
+		Assert.True(list.finishList[slot(2)].activeSelf);
+		// The mission window as its prefab holds it, opened on the finished task.
+		GameObject win = Go("MissionWindow", common.systemDialog);
+		UpdateMissonWindow w = win.AddComponent<UpdateMissonWindow>();
+		UpdateMissionExplain explain = Go("explain", win).AddComponent<UpdateMissionExplain>();
+		explain.title = Label(win, "title");
+		explain.explaination = Label(win, "explain");
+		explain.rateTitle = Go("rateTitle", win);
+		explain.rate = Label(win, "rate");
+		UpdateMissoinReward reward = Go("reward", win).AddComponent<UpdateMissoinReward>();
+		reward.money = Label(win, "money").GetComponent<UILabel>();
+		reward.exp = Label(win, "exp").GetComponent<UILabel>();
+		reward.finish = Go("finish", win);
+		reward.gotobutton = Go("goto", win);
+		reward.propAtt = Go("propAtt", win);
+		for (int i = 0; i < 2; i++) {
+			reward.prop[i] = Go("prop" + i, win);
+			PackProp pp = reward.prop[i].AddComponent<PackProp>();
+			pp.propPic = Sprite(reward.prop[i], "pic");
+			pp.propNum = Label(reward.prop[i], "num");
+			reward.amount[i] = Label(win, "amount" + i).GetComponent<UILabel>();
+		}
+		w.explain = explain;
+		w.reward = reward;
+		w.menuCommon = common.gameObject;
+		w.systemLayer = common.systemDialog;
+		w.effectfont = effect;
+		MissionElement second = MissionData.MissionList.Find(m => m.pathid == 2);
+		w.InitMissionWindow(second, null);
+		Assert.Equal("小试牛刀", Text(explain.title));
+		Assert.Equal("1000", reward.money.text);
+		Assert.Equal("prop36", reward.prop[0].GetComponent<PackProp>().propPic.GetComponent<UISprite>().spriteName);
+		Assert.Equal("1", reward.amount[1].text);
+		Assert.True(reward.finish.activeSelf && !reward.gotobutton.activeSelf);
+		// Finishing: the server pays; here the job goes on to the effect's particle prefab, before
+		// the client adds the reward.
+		int gold = s.Gold;
+		win.SendMessage("OnFinish");
+		StepUntilReply(URL.URL_MISSION_FINISH1);
+		Assert.Equal(gold + 1000, s.Gold);
+		Assert.DoesNotContain(s.Tasks, t => t.Ex == 2);
+		Assert.True(effect.activeSelf);
+		// An unfinished task is refused.
+		MissionElement third = MissionData.MissionList.Find(m => m.pathid == 3);
+		w.InitMissionWindow(third, null);
+		Assert.True(reward.gotobutton.activeSelf);
+		win.SendMessage("OnFinish");
+		StepUntilReply(URL.URL_MISSION_FINISH1);
+		Assert.Equal(2, SimpleJSON.JSONNode.Parse(HttpRespone.respone.text)["body"]["res"].AsInt);
+		Assert.Contains(s.Tasks, t => t.Ex == 3);
+		// Its place: area 1 (number 30: place 6, enemy 5) opens the story there.
+		win.SendMessage("OnGotoFB");
+		Assert.Equal("Loading", Application.loadedLevelName);
+		Assert.Equal(GlobeScene.CheckPoint, GlobeScene.LoadName);
+		Assert.Equal(1, p.NowCopyId);
+	}
 }
