@@ -780,4 +780,117 @@ public class MenuTests
 		Assert.Equal(GlobeScene.CheckPoint, GlobeScene.LoadName);
 		Assert.Equal(1, p.NowCopyId);
 	}
+
+	// The bag panel with its page icons, the unlock, sell and use panels.
+	static PackageUi BagScene(MenuCommon common)
+	{
+		GameObject panel = Go("panelPack", common.systemDialog);
+		panel.SetActive(false);
+		common.panelPack = panel;
+		PackageUi ui = panel.AddComponent<PackageUi>();
+		ui.menuCommon = common.gameObject;
+		ui.systemDialog = common.systemDialog;
+		ui.gold = Label(panel, "gold");
+		ui.coin = Label(panel, "coin");
+		ui.useBut = ImageButton(panel, "useBut");
+		ui.propSelect = Go("select", panel);
+		ui.propAttach = Go("attach", panel);
+		for (int i = 0; i < 8; i++) {
+			ui.pageIcon[i] = Go("page" + (i + 1), panel, typeof(UISprite), typeof(BoxCollider));
+			ui.pageIcon[i].AddComponent<PageIcon>().packageUi = panel;
+		}
+		for (int i = 0; i < 12; i++) ui.pageBg[i] = Go("slot" + i, panel);
+		ui.openProp = Go("openProp", panel);
+		ui.openProp.SetActive(false);
+		OpenPack open = ui.openProp.AddComponent<OpenPack>();
+		open.packageUi = panel;
+		open.systemDialog = common.systemDialog;
+		open.payType = Sprite(ui.openProp, "payType");
+		open.payNum = Label(ui.openProp, "payNum");
+		open.info1 = Go("info1", ui.openProp);
+		open.info2 = Go("info2", ui.openProp);
+		open.butOk = Go("butOk", ui.openProp, typeof(BoxCollider));
+		ui.propSell = Go("propSell", panel);
+		ui.propSell.SetActive(false);
+		PropSell sell = ui.propSell.AddComponent<PropSell>();
+		sell.packageUi = panel;
+		sell.messWarn = common.systemDialog;
+		sell.propPos = Go("pos", ui.propSell);
+		sell.propName = Label(ui.propSell, "name");
+		sell.propNum = Label(ui.propSell, "num");
+		sell.sellCurrency = Sprite(ui.propSell, "currency");
+		sell.sellPrice = Label(ui.propSell, "price");
+		return ui;
+	}
+
+	static string SpriteOf(GameObject go) { return go.GetComponent<UISprite>().spriteName; }
+
+	[Fact]
+	public void BagPagesAndUnlockingAPage()
+	{
+		GameServer.Player s = Login();
+		Player p = Player.GetInstance();
+		MenuCommon common = MenuScene();
+		PackageUi ui = BagScene(common);
+		Engine.Step();
+		// The bag opens on page 1; its item slots are the packprop prefab, not written.
+		common.gameObject.SendMessage("InitPackage");
+		Assert.True(ui.gameObject.activeSelf);
+		Assert.Equal("50000", Text(ui.gold));
+		Assert.Equal("1000", Text(ui.coin));
+		Assert.Equal(new[] { "b_page_up1", "b_page_dw2", "b_page_lock" }, new[] { SpriteOf(ui.pageIcon[0]), SpriteOf(ui.pageIcon[1]), SpriteOf(ui.pageIcon[2]) });
+		ui.pageIcon[1].SendMessage("OnClick");
+		Assert.Equal(2, ui.Page);
+		Assert.Equal("b_page_dw1", SpriteOf(ui.pageIcon[0]));
+		Assert.Equal("b_page_up2", SpriteOf(ui.pageIcon[1]));
+		// A locked page offers itself for its price (page 3: price.bin row 1, gold) and unlocks.
+		ui.pageIcon[2].SendMessage("OnClick");
+		Assert.True(ui.openProp.activeSelf);
+		Assert.False(ui.pageIcon[0].GetComponent<BoxCollider>().enabled);
+		OpenPack open = ui.openProp.GetComponent<OpenPack>();
+		Assert.Equal("gold", SpriteOf(open.payType));
+		Assert.Equal("10000", Text(open.payNum));
+		open.butOk.AddComponent<UIButtonMessage>().target = ui.openProp;
+		open.butOk.GetComponent<UIButtonMessage>().functionName = "OpenPackage";
+		open.butOk.SendMessage("OnClick");
+		StepUntilReply(URL.URL_OPENPACKAGE1);
+		Assert.Equal(3, Package.GetInstance().PackageNum);
+		Assert.Equal(3, s.Bag);
+		Assert.Equal(40000, p.Gold);
+		Assert.Equal(40000, s.Gold);
+		Assert.Equal("40000", Text(ui.gold));
+		Assert.Equal("40000", Text(common.playGold));
+		Assert.Equal("b_page_dw3", SpriteOf(ui.pageIcon[2]));
+		Assert.False(ui.openProp.activeSelf);
+		Assert.True(ui.pageIcon[0].GetComponent<BoxCollider>().enabled);
+		ui.gameObject.SendMessage("Exit");
+		Assert.False(ui.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void SellingAnItemPaysItsPrice()
+	{
+		GameServer.Player s = Login();
+		Player p = Player.GetInstance();
+		MenuCommon common = MenuScene();
+		PackageUi ui = BagScene(common);
+		Engine.Step();
+		common.gameObject.SendMessage("InitPackage");
+		// The sell panel for 挑战令 (8, sold at 10), opened as the bag's sell button opens it; its
+		// item icon is the packprop prefab. The player types 3 and confirms.
+		Prop token = ITools.getPropByID(1);
+		Assert.Throws<NullReferenceException>(() => ui.propSell.GetComponent<PropSell>().Init(token));
+		Assert.True(ui.propSell.activeSelf);
+		Assert.Equal("挑战令", Text(ui.propSell.GetComponent<PropSell>().propName));
+		ui.propSell.SendMessage("inputNum", "3");
+		Assert.Equal("30", Text(ui.propSell.GetComponent<PropSell>().sellPrice));
+		ui.propSell.SendMessage("SellOk");
+		StepUntilReply(URL.URL_SELLPROP1);
+		Assert.Equal(50030, p.Gold);
+		Assert.Equal(50030, s.Gold);
+		Assert.Equal("50030", Text(ui.gold));
+		Assert.Equal("50030", Text(common.playGold));
+		Assert.Equal(5, Package.GetInstance().GetProp4excelId(1));
+		Assert.Equal(5, s.Count(1));
+	}
 }
