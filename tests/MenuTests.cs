@@ -893,4 +893,129 @@ public class MenuTests
 		Assert.Equal(5, Package.GetInstance().GetProp4excelId(1));
 		Assert.Equal(5, s.Count(1));
 	}
+
+	// The stamina panel (two peach slots) as the menu holds it.
+	static StrengthOpen StaminaScene(MenuCommon common)
+	{
+		GameObject panel = Go("panelStren", common.systemDialog);
+		panel.SetActive(false);
+		common.panelStren = panel;
+		StrengthOpen so = panel.AddComponent<StrengthOpen>();
+		so.menuCommon = common.gameObject;
+		so.systemDialog = common.systemDialog;
+		so.buyProp = Go("buyProp", panel);
+		so.pos1 = Go("pos1", panel);
+		so.pos1.transform.localPosition = new Vector3(-100, 0, 0);
+		so.pos2 = Go("pos2", panel);
+		so.pos2.transform.localPosition = new Vector3(100, 0, 0);
+		so.num1 = Label(panel, "num1");
+		so.num2 = Label(panel, "num2");
+		so.sel = Go("sel", panel);
+		Go("butOk", panel, typeof(BoxCollider));
+		return so;
+	}
+
+	[Fact]
+	public void StaminaPeachesAreEatenAndBought()
+	{
+		GameServer.Player s = Login(x => x.Mobility = 40);
+		Player p = Player.GetInstance();
+		MenuCommon common = MenuScene();
+		StrengthOpen so = StaminaScene(common);
+		Engine.Step();
+		common.gameObject.SendMessage("Strength");
+		Assert.True(so.gameObject.activeSelf);
+		Assert.False(common.peachIcon.GetComponent<BoxCollider>().enabled);
+		Assert.Equal("5", Text(so.num1));
+		Assert.Equal("1", Text(so.num2));
+		// A small peach (20), then the big one (50).
+		so.gameObject.SendMessage("butOk");
+		StepUntilReply(URL.URL_USEPROP1);
+		Assert.Equal(60, p.Mobility);
+		Assert.Equal("4", Text(so.num1));
+		Assert.Equal(4, Package.GetInstance().GetProp4excelId(59));
+		so.gameObject.SendMessage("sel2");
+		Assert.Equal(new Vector3(100, 0, 0), so.sel.transform.localPosition);
+		so.gameObject.SendMessage("butOk");
+		StepUntilReply(URL.URL_USEPROP1);
+		Assert.Equal(100, p.Mobility);
+		Assert.Equal(100, s.Mobility);
+		Assert.Equal("0", Text(so.num2));
+		Assert.Equal(0, Package.GetInstance().GetProp4excelId(60));
+		// No big peach left: its slot opens the purchase, the buyprop prefab. The purchase panel as
+		// that prefab holds it, for shop row 68: two big peaches for 2 x 20 ingots.
+		HttpRespone.respone = null;
+		so.gameObject.SendMessage("sel2");
+		so.gameObject.SendMessage("butOk");
+		Assert.Null(HttpRespone.respone);
+		GameObject buy = Go("buyprop", so.buyProp);
+		BuyProp b = buy.AddComponent<BuyProp>();
+		b.propPic = Sprite(buy, "pic");
+		b.propName = Label(buy, "name");
+		b.propNum = Label(buy, "num");
+		b.buyCurrency = Sprite(buy, "currency");
+		b.buyPrice = Label(buy, "price");
+		b.Init(68, BuyProp.BuyPropKind.Strength, so.gameObject, common.systemDialog);
+		Assert.Equal("大仙桃", Text(b.propName));
+		Assert.Equal("prop60", SpriteOf(b.propPic));
+		Assert.Equal("coin", SpriteOf(b.buyCurrency));
+		buy.SendMessage("AddNum");
+		Assert.Equal("2", Text(b.propNum));
+		Assert.Equal("40", Text(b.buyPrice));
+		buy.SendMessage("ButOk");
+		StepUntilReply(URL.URL_MARKET_BUY1);
+		Assert.Equal(960, p.Vcoin);
+		Assert.Equal(960, s.Vcoin);
+		Assert.Equal("960", Text(common.playCoin));
+		Assert.Equal(2, Package.GetInstance().GetProp4excelId(60));
+		Assert.Equal("2", Text(so.num2));
+		Engine.Step();
+		Assert.False(buy);
+		so.gameObject.SendMessage("butCancel");
+		Assert.False(so.gameObject.activeSelf);
+		Assert.True(common.peachIcon.GetComponent<BoxCollider>().enabled);
+	}
+
+	[Fact]
+	public void TimedGiftsPayOncePerWindowAndAFullStaminaRefusesThePeach()
+	{
+		GameServer.Player s = Login(x => x.Charge = 5);
+		Player p = Player.GetInstance();
+		MenuCommon common = MenuScene();
+		Engine.Step();
+		// Full stamina: the peach stops before the request.
+		HttpRespone.respone = null;
+		common.gameObject.SendMessage("Peach");
+		Assert.Null(HttpRespone.respone);
+		// Copper, then ingots that lift VIP 0 to 1: more money-tree draws, the VIP number.
+		common.gameObject.SendMessage("RedBag");
+		StepUntilReply(URL.URL_USEPEACH1);
+		Assert.Equal(51000, p.Gold);
+		Assert.Equal("51000", Text(common.playGold));
+		Assert.NotEqual(default(DateTime), p.Lastfillgold);
+		int tree = p.TreeLott;
+		common.gameObject.SendMessage("Ruyi");
+		StepUntilReply(URL.URL_USEPEACH1);
+		Assert.Equal(1050, p.Vcoin);
+		Assert.Equal("1050", Text(common.playCoin));
+		Assert.Equal(1, p.Vip_level);
+		Assert.Equal(1, s.Vip);
+		Assert.Equal(tree + 5, p.TreeLott);
+		Assert.Equal(1, common.playVip.GetComponent<NumberPic>().num);
+		// Taken gifts stop pulsing; a second copper gift waits for the next window.
+		Engine.Step();
+		Assert.False(common.redbagIcon.GetComponent<TweenScale>().enabled);
+		Assert.False(common.ruyiIcon.GetComponent<TweenScale>().enabled);
+		Assert.True(common.peachIcon.GetComponent<TweenScale>().enabled);
+		// Its reply brings the stamina spent meanwhile, which the peach then fills.
+		s.Mobility = 30;
+		common.gameObject.SendMessage("RedBag");
+		StepUntilReply(URL.URL_USEPEACH1);
+		Assert.Equal(51000, p.Gold);
+		Assert.Equal(30, p.Mobility);
+		common.gameObject.SendMessage("Peach");
+		StepUntilReply(URL.URL_USEPEACH1);
+		Assert.Equal(p.MaxMobility, p.Mobility);
+		Assert.Equal(s.MaxMo, s.Mobility);
+	}
 }
