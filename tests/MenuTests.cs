@@ -1018,4 +1018,89 @@ public class MenuTests
 		Assert.Equal(p.MaxMobility, p.Mobility);
 		Assert.Equal(s.MaxMo, s.Mobility);
 	}
+
+	static LotteryBut Card(Lottery l, int i) { return l.lotteryBut[i].GetComponent<LotteryBut>(); }
+
+	[Fact]
+	public void LoginDrawOpensWithTheMenuAndTurnsEveryCard()
+	{
+		GameServer.Player s = Login();
+		Player p = Player.GetInstance();
+		MenuCommon common = MenuScene();
+		Menu menu = MainMenu(common.scene, common);
+		Lottery l = menu.panelLott.GetComponent<Lottery>();
+		Engine.Step();
+		// Fresh from the guide with a free draw: the menu opens the login lottery over itself.
+		Assert.True(l.gameObject.activeSelf && l.loginText.activeSelf && !l.treeText.activeSelf);
+		Assert.False(p.ShowLott);
+		Assert.Equal("p_title_loginpriz", SpriteOf(l.panelTitle));
+		Assert.Equal("1", Text(l.freeNum));
+		Assert.Equal("1", Text(l.loginDay));
+		Assert.False(common.peachIcon.GetComponent<BoxCollider>().enabled);
+		int gold = p.Gold;
+		Dictionary<int, int> before = new Dictionary<int, int>();
+		foreach (Prop x in Package.GetInstance().prop_store) before[x.Id4excel] = Package.GetInstance().GetProp4excelId(x.Id4excel);
+		l.lotteryBut[4].SendMessage("Open");
+		StepUntilReply(URL.URL_FREELOTT1);
+		int key = p.Lott[0];
+		LoginRewardBin prize = p.Bin_logins[key];
+		Assert.Equal(0, p.FreeLott);
+		Assert.Equal(new[] { key }, s.Lott.ToArray());
+		Assert.Equal("0", Text(l.freeNum));
+		if (prize.Item == 0) Assert.Equal(gold + prize.Number, p.Gold);
+		else Assert.Equal(prize.Number, Package.GetInstance().GetProp4excelId(prize.Item) - (before.ContainsKey(prize.Item) ? before[prize.Item] : 0));
+		// The card turns over to its prize; then the others show what they held.
+		Scene.StepUntil(() => l.allButState(LotteryBut.LottAction.Open));
+		Assert.Equal(prize.Item == 0 ? "prop_m" : "prop" + p.Bin_props[prize.Item].Resource, SpriteOf(Card(l, 4).prop));
+		Assert.Equal(prize.Number.ToString(), Text(Card(l, 4).num));
+		Assert.True(Card(l, 4).cover.activeSelf);
+		Assert.False(Card(l, 0).cover.activeSelf);
+		Assert.NotEqual("", Text(Card(l, 0).num));
+		// No draw left: a click does nothing; leaving gives the menu back.
+		HttpRespone.respone = null;
+		l.lotteryBut[0].SendMessage("Open");
+		Assert.Null(HttpRespone.respone);
+		l.gameObject.SendMessage("Exit");
+		Assert.False(l.gameObject.activeSelf);
+		Assert.True(common.peachIcon.GetComponent<BoxCollider>().enabled);
+		Assert.Equal(p.Gold.ToString(), Text(common.playGold));
+	}
+
+	[Fact]
+	public void MoneyTreeDrawsGoldForIngotsAndResets()
+	{
+		GameServer.Player s = Login(x => x.FreeLott = 0);
+		Player p = Player.GetInstance();
+		MenuCommon common = MenuScene();
+		Menu menu = MainMenu(common.scene, common);
+		Lottery l = menu.panelLott.GetComponent<Lottery>();
+		Engine.Step();
+		Assert.False(l.gameObject.activeSelf);
+		menu.gameObject.SendMessage("lottTree");
+		Assert.True(l.gameObject.activeSelf && l.treeText.activeSelf);
+		Assert.Equal("p_title_tree", SpriteOf(l.panelTitle));
+		Assert.Equal("20", Text(l.treePay));
+		Assert.Equal("3", Text(l.treeNum));
+		int gold = p.Gold;
+		l.lotteryBut[0].SendMessage("Open");
+		StepUntilReply(URL.URL_TREELOTT1);
+		Assert.Equal(980, p.Vcoin);
+		Assert.Equal(980, s.Vcoin);
+		Assert.Equal(2, p.TreeLott);
+		Assert.Equal("2", Text(l.treeNum));
+		Assert.Equal(s.Gold, p.Gold);
+		Assert.True(p.Gold > gold);
+		Scene.StepUntil(() => l.allButState(LotteryBut.LottAction.Open));
+		Assert.Equal((p.Gold - gold).ToString(), Text(Card(l, 0).num));
+		for (int i = 1; i < 9; i++) Assert.Equal("prop_m", SpriteOf(Card(l, i).prop));
+		// A click on the opened cards turns them all back for the next draw.
+		l.lotteryBut[3].SendMessage("Open");
+		Scene.StepUntil(() => l.allButState(LotteryBut.LottAction.Init));
+		Assert.True(l.allButState(LotteryBut.LottAction.Init));
+		Assert.Equal("", Text(Card(l, 0).num));
+		l.gameObject.SendMessage("Exit");
+		Assert.False(l.gameObject.activeSelf);
+		Assert.True(common.peachIcon.GetComponent<BoxCollider>().enabled);
+		Assert.Equal(p.Gold.ToString(), Text(common.playGold));
+	}
 }
