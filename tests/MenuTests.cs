@@ -1103,4 +1103,62 @@ public class MenuTests
 		Assert.True(common.peachIcon.GetComponent<BoxCollider>().enabled);
 		Assert.Equal(p.Gold.ToString(), Text(common.playGold));
 	}
+
+	[Fact]
+	public void ArenaAndMatrixDoorsCheckTheLevelThenOpenTheirScene()
+	{
+		GameServer.Player s = Login(x => { x.FreeLott = 0; x.Level = 10; });
+		Player p = Player.GetInstance();
+		MenuCommon common = MenuScene();
+		Menu menu = MainMenu(common.scene, common);
+		PanelFight f = menu.panelFight.GetComponent<PanelFight>();
+		Engine.Step();
+		// The arena door at level 10: the level check (15) stops it before the request.
+		menu.gameObject.SendMessage("openFight");
+		Assert.True(f.gameObject.activeSelf);
+		Assert.Equal("p_fight_title", SpriteOf(f.fightNm));
+		Assert.False(common.peachIcon.GetComponent<BoxCollider>().enabled);
+		HttpRespone.respone = null;
+		f.gameObject.SendMessage("FightOrder");
+		Assert.Null(HttpRespone.respone);
+		f.closeFight();
+		Scene.StepUntil(() => !f.gameObject.activeSelf);
+		Assert.True(common.peachIcon.GetComponent<BoxCollider>().enabled);
+		// The matrix door needs 10: its data, then the matrix scene.
+		menu.gameObject.SendMessage("openLockMons");
+		Assert.Equal("p_tower_title", SpriteOf(f.fightNm));
+		f.gameObject.SendMessage("FightOrder");
+		StepUntilReply(URL.URL_MATRIX1);
+		Assert.Equal("Loading", Application.loadedLevelName);
+		Assert.Equal(GlobeScene.Matrix, GlobeScene.LoadName);
+		Assert.Equal(1, MatrixData.getInstance().matrixNum);
+		// The arena at level 15: its ranking data, then the fightrank scene.
+		Application.loadedLevelName = null;
+		f.showFight(true, 1);
+		p.Level = 15;
+		f.gameObject.SendMessage("FightOrder");
+		StepUntilReply(URL.URL_RANK1);
+		Assert.Equal("Loading", Application.loadedLevelName);
+		Assert.Equal(GlobeScene.FightRank, GlobeScene.LoadName);
+		Assert.Equal(s.Rank, FightRankData.getInstance().rankNum);
+		Assert.Equal(FightRankData.RankMode.Common, FightRankData.getInstance().mode);
+		Assert.Equal(8, FightRankData.getInstance().top.Count);
+	}
+
+	[Fact]
+	public void CardBookDoorLoadsThePhotosThenTheBook()
+	{
+		Login();
+		Player p = Player.GetInstance();
+		MenuCommon common = MenuScene();
+		Engine.Step();
+		common.gameObject.SendMessage("Achievement");
+		StepUntilReply(URL.URL_CARD_PHOTO1);
+		Assert.Equal("Loading", Application.loadedLevelName);
+		Assert.Equal(GlobeScene.CardBook, GlobeScene.LoadName);
+		// Owned cards are 1, the rest of the book 0.
+		Assert.Equal(1, p.cardphotos.Find(c => c.Index == 1).State);
+		Assert.Contains(p.cardphotos, c => c.State == 0);
+		Assert.All(p.cardphotos, c => Assert.True(p.Bin_cards.ContainsKey(c.Index)));
+	}
 }
