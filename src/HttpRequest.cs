@@ -130,6 +130,7 @@ public class HttpRequest
 			mail.SendName = data[i]["sendName"].Value;
 			MailData.getInstance().mails.Insert(0,mail);
 		}
+		ITools.updateMailState();
 	}
 	
 	private static void InitChats(JSONNode data){

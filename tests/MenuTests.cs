@@ -151,7 +151,8 @@ public class MenuTests
 	public void HeartbeatBringsStaminaMailsAndBroadcastsToTheTicker()
 	{
 		GameServer.Player s = Login();
-		GameObject menu = Go("Main");
+		MenuCommon common = MenuScene();
+		GameObject menu = common.scene;
 		GameObject ticker = Go("ticker", menu);
 		texttranslate t = ticker.AddComponent<texttranslate>();
 		t.labletext = Label(ticker, "text");
@@ -169,6 +170,8 @@ public class MenuTests
 		Assert.Equal(60, p.Mobility);
 		Assert.Equal(3, MailData.getInstance().mails.Count);
 		Assert.Equal("补偿", MailData.getInstance().mails[0].Title);
+		Engine.Step();
+		Assert.Equal("3", Text(common.mailIconNum));
 		// The ticker takes the broadcast, scrolls it once and hides again.
 		Engine.Step();
 		Assert.True(t.labletext.activeSelf && t.di.activeSelf);
@@ -979,7 +982,7 @@ public class MenuTests
 	[Fact]
 	public void TimedGiftsPayOncePerWindowAndAFullStaminaRefusesThePeach()
 	{
-		GameServer.Player s = Login(x => x.Charge = 5);
+		GameServer.Player s = Login(x => x.Charge = 45);
 		Player p = Player.GetInstance();
 		MenuCommon common = MenuScene();
 		Engine.Step();
@@ -987,7 +990,7 @@ public class MenuTests
 		HttpRespone.respone = null;
 		common.gameObject.SendMessage("Peach");
 		Assert.Null(HttpRespone.respone);
-		// Copper, then ingots that lift VIP 0 to 1: more money-tree draws, the VIP number.
+		// Copper, then ingots that lift VIP 0 to 2: a bag page, more money-tree draws, the VIP number.
 		common.gameObject.SendMessage("RedBag");
 		StepUntilReply(URL.URL_USEPEACH1);
 		Assert.Equal(51000, p.Gold);
@@ -998,10 +1001,13 @@ public class MenuTests
 		StepUntilReply(URL.URL_USEPEACH1);
 		Assert.Equal(1050, p.Vcoin);
 		Assert.Equal("1050", Text(common.playCoin));
-		Assert.Equal(1, p.Vip_level);
-		Assert.Equal(1, s.Vip);
-		Assert.Equal(tree + 5, p.TreeLott);
-		Assert.Equal(1, common.playVip.GetComponent<NumberPic>().num);
+		Assert.Equal(2, p.Vip_level);
+		Assert.Equal(2, s.Vip);
+		Assert.Equal(tree + 10, p.TreeLott);
+		Assert.Equal(s.TreeLott, p.TreeLott);
+		Assert.Equal(3, Package.GetInstance().PackageNum);
+		Assert.Equal(3, s.Bag);
+		Assert.Equal(2, common.playVip.GetComponent<NumberPic>().num);
 		// Taken gifts stop pulsing; a second copper gift waits for the next window.
 		Engine.Step();
 		Assert.False(common.redbagIcon.GetComponent<TweenScale>().enabled);

@@ -78,9 +78,16 @@ namespace GameServer
 				p.FillV = now;
 				p.Vcoin += 50;
 				p.Charge += 5;
+				int vip = p.Vip;
 				foreach (int v in Tables.Ids("vip")) {
 					if (p.Charge >= Tables.Int("vip", v, 2)) p.Vip = Math.Max(p.Vip, Tables.Int("vip", v, 1));
 				}
+				// What a new VIP level brings, as MenuCommon.vipAffect counts it: a bag page at 2, a
+				// reserve slot at 4, the money tree's draws of the level.
+				int[] tree = { 0, 5, 10, 20, 50, 100, 200, 300, 400, 500 };
+				if (vip < 2 && p.Vip >= 2) p.Bag++;
+				if (vip < 4 && p.Vip >= 4) p.Pregr++;
+				if (p.Vip < tree.Length) p.TreeLott += tree[p.Vip] - tree[vip];
 				o["addv"] = 50;
 				o["maxmo"] = p.MaxMo;
 			} else {
