@@ -1167,4 +1167,64 @@ public class MenuTests
 		Assert.Contains(p.cardphotos, c => c.State == 0);
 		Assert.All(p.cardphotos, c => Assert.True(p.Bin_cards.ContainsKey(c.Index)));
 	}
+
+	[Fact]
+	public void LoginLotteryShowsTodaysEarlierDrawFirstWithoutAsking()
+	{
+		GameServer.Player s = Login(x => x.Lott.Add(3));
+		Player p = Player.GetInstance();
+		MenuCommon common = MenuScene();
+		Menu menu = MainMenu(common.scene, common);
+		Lottery l = menu.panelLott.GetComponent<Lottery>();
+		Engine.Step();
+		Assert.Equal(2, l.FreeN);
+		int gold = p.Gold;
+		HttpRespone.respone = null;
+		l.lotteryBut[0].SendMessage("Open");
+		Assert.Null(HttpRespone.respone);
+		Scene.StepUntil(() => Card(l, 0).action == LotteryBut.LottAction.Open);
+		Assert.Equal("2000", Text(Card(l, 0).num));
+		Assert.Equal(gold, p.Gold);
+		Assert.Equal("1", Text(l.freeNum));
+		l.lotteryBut[1].SendMessage("Open");
+		StepUntilReply(URL.URL_FREELOTT1);
+		Assert.Equal(2, s.Lott.Count);
+		Assert.Equal(0, l.FreeN);
+	}
+
+	[Fact]
+	public void BagRefusalsChangeNothingAndSalesPayAlike()
+	{
+		GameServer.Player s = Login(x => { x.Gold = 6000; x.Props.Find(i => i.Ex == 303).Lv = 5; });
+		Player p = Player.GetInstance();
+		MenuCommon common = MenuScene();
+		PackageUi ui = BagScene(common);
+		StrengthOpen so = StaminaScene(common);
+		Engine.Step();
+		common.gameObject.SendMessage("InitPackage");
+		// Page 3 costs 10000 copper: the server refuses, the bag stays at two pages.
+		ui.pageIcon[2].SendMessage("OnClick");
+		ui.openProp.SendMessage("OpenPackage");
+		StepUntilReply(URL.URL_OPENPACKAGE1);
+		Assert.Equal(2, Package.GetInstance().PackageNum);
+		Assert.Equal(6000, p.Gold);
+		Assert.Equal(2, s.Bag);
+		// A peach at full stamina is refused and kept.
+		common.gameObject.SendMessage("Strength");
+		so.gameObject.SendMessage("butOk");
+		StepUntilReply(URL.URL_USEPROP1);
+		Assert.Equal("5", Text(so.num1));
+		Assert.Equal(5, Package.GetInstance().GetProp4excelId(59));
+		Assert.Equal(5, s.Count(59));
+		// Armour sells by its level: the client adds what the server pays.
+		Prop armour = ITools.getPropByID(303);
+		Assert.Throws<NullReferenceException>(() => ui.propSell.GetComponent<PropSell>().Init(armour));
+		ui.propSell.SendMessage("inputNum", "1");
+		Assert.Equal("380", Text(ui.propSell.GetComponent<PropSell>().sellPrice));
+		ui.propSell.SendMessage("SellOk");
+		StepUntilReply(URL.URL_SELLPROP1);
+		Assert.Equal(6380, p.Gold);
+		Assert.Equal(6380, s.Gold);
+		Assert.Null(ITools.getPropByID(303));
+	}
 }
