@@ -120,6 +120,8 @@ public class MenuTests
 		// Double exp counts down from the login's dble.
 		Assert.True(m.doubleExp.activeSelf);
 		Assert.Equal("01:00:00", Text(m.doubleExp.GetComponent<DoubleExp>().lastTime));
+		Engine.Step(1.1f);
+		Assert.Equal("00:59:59", Text(m.doubleExp.GetComponent<DoubleExp>().lastTime));
 		// One stamina point every 180 s.
 		p.TimeStren = 179.99f;
 		Engine.Step();
@@ -164,6 +166,7 @@ public class MenuTests
 		s.Mobility = 60;
 		s.Mail("补偿", "维护补偿", 1001, 20);
 		GameServer.World.Notices.Add("仙界大会即将开始");
+		GameServer.World.GmNotices.Add("今晚停服维护");
 		ChatScene(menu);
 		StepUntilReply(URL.Url_GetMsg);
 		Player p = Player.GetInstance();
@@ -172,9 +175,14 @@ public class MenuTests
 		Assert.Equal("补偿", MailData.getInstance().mails[0].Title);
 		Engine.Step();
 		Assert.Equal("3", Text(common.mailIconNum));
-		// The ticker takes the broadcast, scrolls it once and hides again.
+		// The ticker scrolls the GM notice first, three times (10 s each), then the system notice
+		// once, and hides again.
 		Engine.Step();
 		Assert.True(t.labletext.activeSelf && t.di.activeSelf);
+		Assert.Equal("今晚停服维护", Text(t.labletext));
+		for (int i = 0; i < 25; i++) Engine.Step(1f);
+		Assert.Equal("今晚停服维护", Text(t.labletext));
+		for (int i = 0; i < 10 && Text(t.labletext) != "仙界大会即将开始"; i++) Engine.Step(1f);
 		Assert.Equal("仙界大会即将开始", Text(t.labletext));
 		Assert.Empty(p.Broadcast);
 		for (int i = 0; i < 12 && t.di.activeSelf; i++) Engine.Step(1f);
