@@ -11,7 +11,6 @@ namespace GameServer
 		static Random random = new Random();
 		// CD-keys: key, gift type, expired. Each key can be used once, each gift type once a player.
 		static string[][] cdkeys = { new string[] { "XIANJIE2013", "new", "0" }, new string[] { "XIANJIE2014", "new", "0" }, new string[] { "XIANJIE2012", "old", "1" } };
-		static HashSet<string> usedKeys = new HashSet<string>();
 
 		public static void Register(Dictionary<string, Handler> game)
 		{
@@ -79,9 +78,16 @@ namespace GameServer
 				p.FillV = now;
 				p.Vcoin += 50;
 				p.Charge += 5;
+				int vip = p.Vip;
 				foreach (int v in Tables.Ids("vip")) {
 					if (p.Charge >= Tables.Int("vip", v, 2)) p.Vip = Math.Max(p.Vip, Tables.Int("vip", v, 1));
 				}
+				// What a new VIP level brings, as MenuCommon.vipAffect counts it: a bag page at 2, a
+				// reserve slot at 4, the money tree's draws of the level.
+				int[] tree = { 0, 5, 10, 20, 50, 100, 200, 300, 400, 500 };
+				if (vip < 2 && p.Vip >= 2) p.Bag++;
+				if (vip < 4 && p.Vip >= 4) p.Pregr++;
+				if (p.Vip < tree.Length) p.TreeLott += tree[p.Vip] - tree[vip];
 				o["addv"] = 50;
 				o["maxmo"] = p.MaxMo;
 			} else {
@@ -303,10 +309,10 @@ namespace GameServer
 			string[] row = Array.Find(cdkeys, k => k[0] == key);
 			if (row == null) return Res(2);
 			if (row[2] == "1") return Res(6);
-			if (usedKeys.Contains(key)) return Res(4);
+			if (World.UsedKeys.Contains(key)) return Res(4);
 			if (p.Keys.Contains(row[1])) return Res(1);
 			if (!p.Fits(59, 2)) return Res(5);
-			usedKeys.Add(key);
+			World.UsedKeys.Add(key);
 			p.Keys.Add(row[1]);
 			p.Gold += 1000;
 			p.Vcoin += 100;
