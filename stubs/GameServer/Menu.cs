@@ -57,7 +57,7 @@ namespace GameServer
 			return o;
 		}
 
-		// Timed gifts (type 1 ingots, 3 stamina, 5 copper), once in each day's window 0:00-23:59.
+		// Timed gifts (type 1 ingots, 3 stamina, 5 copper), once a day.
 		static JsonObject Fill(Request r)
 		{
 			Player p = r.P;
@@ -65,7 +65,6 @@ namespace GameServer
 			DateTime now = DateTime.Now;
 			DateTime start = now.Date;
 			if (type != 1 && type != 3 && type != 5) return Res(2);
-			if (now >= start.AddHours(23).AddMinutes(59)) return Res(7);
 			DateTime last = type == 1 ? p.FillV : type == 3 ? p.FillT : p.FillG;
 			if (last >= start) return Res(4);
 			JsonObject o = Res(0);
