@@ -1,0 +1,254 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The CardConfig2.0 scene's tabs 3 and 4: a card's detail and the work on it (strengthen, fuse,
+/// evolve, cultivate, skills, unseal, scrolls), against the server stand-in.
+/// </summary>
+public class CardWorkTests
+{
+	// The scene as the editor links it: each script on its GameObject, the fields a script reads
+	// set to the scene's objects, every other GameObject field given a plain widget.
+	class Config
+	{
+		public UpdateConfigSceneControl main;
+		public CardDataShow show, box;
+		public CardAttribute qh;
+		public CardFuse rh;
+		public CardEvolution jh;
+		public CardFoster py;
+		public CardSkill skill;
+		public SkillIcon[] icons = new SkillIcon[4];
+		public CardSeal jf;
+	}
+
+	// Signs in test/123456 through login.do as the server select screen does, then builds the
+	// scene with the tab Define.tabID opens.
+	static Config Open(int tab)
+	{
+		Scene.LoadTables();
+		URL.refreshLOCAL_URL("127.0.0.1:" + Scene.Port);
+		Player p = Player.GetInstance();
+		p.Account = "test";
+		p.Pass = "123456";
+		p.Uid = "1";
+		new GameObject("login").AddComponent<UpdateServerSelect>().SendMessage("DoLoginReq");
+		Scene.StepUntil(() => Application.loadedLevelName != null);
+		Assert.Equal(GlobeScene.Loading, Application.loadedLevelName);
+		Engine.Reset();
+		Define.tabID = tab;
+
+		Config s = new Config();
+		GameObject root = new GameObject("CardConfig");
+		root.SetActive(false);
+		s.main = root.AddComponent<UpdateConfigSceneControl>();
+		GameObject detail = Child(root, "detailscene");
+		s.show = Add<CardDataShow>(detail, "togeter_main");
+		s.box = Add<CardDataShow>(detail, "CardWithInfo");
+		s.box.gameObject.AddComponent<UpdateCardWithInfo>();
+		GameObject effect = Add<effectfont>(detail, "effectfont").gameObject;
+		s.qh = Add<CardAttribute>(Child(detail, "qh_main"), "qh_logic");
+		s.rh = Add<CardFuse>(Child(detail, "rh_main"), "rh_logic");
+		s.jh = Add<CardEvolution>(Child(detail, "jh_main"), "jh_logic");
+		s.py = Add<CardFoster>(Child(detail, "py_main"), "py_logic");
+		s.skill = Add<CardSkill>(Child(detail, "jn_main"), "jn_logic");
+		s.jf = Add<CardSeal>(Child(root, "unlockscene"), "jf_logic");
+
+		s.main.detailscene = detail;
+		s.main.detailcontrol = s.show.gameObject;
+		s.main.unlockscene = s.jf.transform.parent.gameObject;
+		s.main.unlocklogic = s.jf.gameObject;
+		GameObject cards = List(detail);
+		foreach (CardDataShow c in new[] { s.show, s.box }) {
+			c.cd_main = detail;
+			c.togeter_main = s.show.gameObject;
+			c.CardWithInfo = s.box.gameObject;
+			c.ScrollView = cards;
+			c.geteffect = effect;
+		}
+		s.show.qh_main = s.qh.transform.parent.gameObject;
+		s.show.qh_logic = s.qh.gameObject;
+		s.show.rh_main = s.rh.transform.parent.gameObject;
+		s.show.rh_logic = s.rh.gameObject;
+		s.show.jh_main = s.jh.transform.parent.gameObject;
+		s.show.jh_logic = s.jh.gameObject;
+		s.show.py_main = s.py.transform.parent.gameObject;
+		s.show.py_logic = s.py.gameObject;
+		for (int i = 0; i < 4; i++) {
+			s.icons[i] = Add<SkillIcon>(detail, "skill" + (i + 1));
+			s.icons[i].select = i + 3;
+			s.icons[i].cardskill = s.skill.transform.parent.gameObject;
+			s.icons[i].cd_main = detail;
+			s.icons[i].carddataupdate = s.show.gameObject;
+			s.icons[i].ScrollView = s.show.ScrollView;
+		}
+		s.show.skill1 = s.icons[0].gameObject;
+		s.show.skill2 = s.icons[1].gameObject;
+		s.show.skill3 = s.icons[2].gameObject;
+		s.show.skill4 = s.icons[3].gameObject;
+
+		s.qh.qh_main = s.show.qh_main;
+		s.qh.qh_logic = s.qh.gameObject;
+		s.qh.fathermain = detail;
+		s.qh.smallcard = Small(s.qh.gameObject);
+		for (int i = 1; i <= 4; i++) {
+			CardAttribute stone = Add<CardAttribute>(s.qh.gameObject, "qhjzshow" + i);
+			stone.selectindex = i - 1;
+			stone.qh_logic = s.qh.gameObject;
+			typeof(CardAttribute).GetField("qhjzshow" + i).SetValue(s.qh, stone.gameObject);
+		}
+		s.rh.cf_main = s.show.rh_main;
+		s.rh.togter_main = s.show.rh_main;
+		s.rh.fathermain = detail;
+		s.rh.fuse1 = Small(s.rh.gameObject);
+		s.rh.fuse2 = Small(s.rh.gameObject);
+		s.rh.fuse2.AddComponent<CardFuse>();
+		s.rh.smallcardback = Add<CardFuse>(s.rh.gameObject, "smallcardback").gameObject;
+		s.rh.ScrollView = List(s.show.rh_main);
+		s.jh.cf_main = s.show.jh_main;
+		s.jh.fathermain = detail;
+		s.jh.fuse1 = Small(s.jh.gameObject);
+		s.jh.fuse2 = Small(s.jh.gameObject);
+		s.py.py_main = s.show.py_main;
+		s.py.fathermain = detail;
+		s.py.smallcard = Small(s.py.gameObject);
+		s.py.ScrollView = List(s.show.py_main);
+		s.skill.jn_main = s.skill.transform.parent.gameObject;
+		s.skill.ScrollView = s.show.ScrollView;
+		s.jf.jf_main = s.main.unlockscene;
+		s.jf.jf_logic = s.jf.gameObject;
+		s.jf.ScrollView = List(s.main.unlockscene);
+		Cardget get = Add<Cardget>(s.jf.gameObject, "cardget");
+		get.CardWithInfo = Add<UpdateCardWithInfo>(get.gameObject, "CardWithInfo").gameObject;
+		s.jf.cardget = get.gameObject;
+		foreach (MonoBehaviour m in new MonoBehaviour[] { s.qh, s.rh, s.jh, s.py, s.skill, s.jf }) {
+			FieldInfo data = m.GetType().GetField("carddataupdate");
+			if (data != null) data.SetValue(m, s.show.gameObject);
+			m.GetType().GetField("effectfont").SetValue(m, effect);
+		}
+		foreach (MonoBehaviour m in root.GetComponentsInChildren<MonoBehaviour>(true)) {
+			if (m.GetType().Assembly == typeof(Card).Assembly) Fill(m);
+		}
+		foreach (GameObject panel in new[] { s.show.qh_main, s.show.rh_main, s.show.jh_main, s.show.py_main, s.skill.jn_main }) {
+			panel.SetActive(false);
+		}
+		root.SetActive(true);
+		Engine.Step();
+		return s;
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		go.AddComponent<BoxCollider>();
+		return go;
+	}
+
+	static T Add<T>(GameObject parent, string name) where T : MonoBehaviour, new()
+	{
+		return Child(parent, name).AddComponent<T>();
+	}
+
+	// Every GameObject field left empty gets a widget child: label, sprite, checkbox, slider.
+	static void Fill(MonoBehaviour m)
+	{
+		foreach (FieldInfo f in m.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
+			if (f.FieldType != typeof(GameObject) || f.GetValue(m) != null) continue;
+			GameObject w = Child(m.gameObject, f.Name);
+			w.AddComponent<UILabel>();
+			w.AddComponent<UISprite>();
+			w.AddComponent<UICheckbox>();
+			w.AddComponent<UISlider>();
+			f.SetValue(m, w);
+		}
+	}
+
+	static GameObject Small(GameObject parent)
+	{
+		return Add<SmallCard>(parent, "smallcard").gameObject;
+	}
+
+	// A card or prop list: its root, the draggable panel and the grid with CardScrollView and
+	// CenterLocked; the confirm button sends its message to whoever opens the list.
+	static GameObject List(GameObject parent)
+	{
+		GameObject root = Child(parent, "ScrollView");
+		root.SetActive(false);
+		GameObject panel = Child(root, "panel");
+		panel.AddComponent<UIPanel>().clipRange = new Vector4(0, 0, 800, 200);
+		panel.AddComponent<UIDraggablePanel>();
+		GameObject grid = Child(panel, "grid");
+		grid.AddComponent<UIGrid>().cellWidth = 160;
+		CardScrollView list = grid.AddComponent<CardScrollView>();
+		CenterLocked locked = grid.AddComponent<CenterLocked>();
+		locked.panel = panel;
+		locked.leftButton = Child(root, "left");
+		locked.rightButton = Child(root, "right");
+		list.panelobject = panel;
+		list.ScrollView_main = root;
+		list.ListNode = grid;
+		list.button = Child(root, "button");
+		list.button.AddComponent<UIButtonMessage>();
+		return root;
+	}
+
+	static CardScrollView ListOf(GameObject scrollView)
+	{
+		return scrollView.GetComponentsInChildren<CardScrollView>(true)[0];
+	}
+
+	static string Text(GameObject label)
+	{
+		return label.GetComponent<UILabel>().text;
+	}
+
+	static GameServer.Player Server()
+	{
+		return GameServer.World.ByAccount("test");
+	}
+
+	// 1. The detail tab opens empty; pressing the card box opens the card list, which stops at the
+	// CardWithInfo prefab of its nodes; with every star filtered out it builds empty and pages
+	// nothing; the card a node hands on is shown.
+	[Fact]
+	public void DetailShowsTheCardPickedFromTheList()
+	{
+		Config s = Open(4);
+		Assert.True(s.main.detailscene.activeSelf);
+		Assert.False(s.main.unlockscene.activeSelf);
+		Assert.Equal("cdcfg_ui_detailbut_02", s.main.detailbut.GetComponent<UISprite>().spriteName);
+		Assert.Equal("50000", Text(s.main.gold));
+		Assert.Equal(0, s.show.cardshow.Id);
+
+		s.box.gameObject.SendMessage("OnPress", true);
+		CardScrollView list = ListOf(s.show.ScrollView);
+		Assert.True(s.show.ScrollView.activeSelf);
+		Assert.Empty(list.cards);
+		for (int star = 1; star <= 3; star++) list.gameObject.SendMessage("select" + star);
+		Assert.Equal(new[] { false, false, false, true, true, true }, list.StarType);
+		Assert.Empty(list.cards);
+		Assert.Equal(1, list.GetComponent<CenterLocked>().cellAmount);
+		Assert.False(list.GetComponent<CenterLocked>().leftButton.activeSelf);
+
+		Card card = Player.GetInstance().cards.First(c => c.Id4excel == 7);
+		GameObject node = Child(list.gameObject, "node1");
+		CardScrollView pick = node.AddComponent<CardScrollView>();
+		pick.card = card;
+		pick.togter_main = list.togter_main;
+		pick.fathermain = list.fathermain;
+		pick.All_main = list.All_main;
+		pick.ScrollView_main = list.ScrollView_main;
+		node.SendMessage("OnClick");
+		Assert.False(s.show.ScrollView.activeSelf);
+		Assert.Same(card, s.show.cardshow);
+		Assert.Equal("碧水妖", Text(s.show.name));
+		Assert.Equal("21", Text(s.show.lv));
+		Assert.Equal("" + card.Attack, Text(s.show.att));
+		Assert.True(s.show.star3.activeSelf && !s.show.star4.activeSelf);
+		Assert.True(s.show.geteffect.activeSelf);
+	}
+}
