@@ -97,6 +97,7 @@ public class CardWorkTests
 		for (int i = 1; i <= 4; i++) {
 			CardAttribute stone = Add<CardAttribute>(s.qh.gameObject, "qhjzshow" + i);
 			stone.selectindex = i - 1;
+			stone.gameObject.AddComponent<UISprite>();
 			stone.qh_logic = s.qh.gameObject;
 			typeof(CardAttribute).GetField("qhjzshow" + i).SetValue(s.qh, stone.gameObject);
 		}
@@ -132,6 +133,12 @@ public class CardWorkTests
 		foreach (MonoBehaviour m in root.GetComponentsInChildren<MonoBehaviour>(true)) {
 			if (m.GetType().Assembly == typeof(Card).Assembly) Fill(m);
 		}
+		// The stone icons' own CardAttribute shows on the same labels as the screen's.
+		foreach (CardAttribute stone in s.qh.GetComponentsInChildren<CardAttribute>(true).Skip(1)) {
+			foreach (FieldInfo f in typeof(CardAttribute).GetFields()) {
+				if (f.FieldType == typeof(GameObject)) f.SetValue(stone, f.GetValue(s.qh));
+			}
+		}
 		foreach (GameObject panel in new[] { s.show.qh_main, s.show.rh_main, s.show.jh_main, s.show.py_main, s.skill.jn_main }) {
 			panel.SetActive(false);
 		}
@@ -165,6 +172,14 @@ public class CardWorkTests
 			w.AddComponent<UISlider>();
 			f.SetValue(m, w);
 		}
+	}
+
+	// The card that a node of the card list hands on when clicked.
+	static Card Pick(Config s, int id4excel)
+	{
+		Card card = Player.GetInstance().cards.First(c => c.Id4excel == id4excel);
+		s.show.init_card(card);
+		return card;
 	}
 
 	static GameObject Small(GameObject parent)
@@ -250,5 +265,33 @@ public class CardWorkTests
 		Assert.Equal("" + card.Attack, Text(s.show.att));
 		Assert.True(s.show.star3.activeSelf && !s.show.star4.activeSelf);
 		Assert.True(s.show.geteffect.activeSelf);
+	}
+
+	// 2. The attack group, its first stone: the card gains the stone's bonus on attack only, one
+	// potential point and the stone are used; the screen stops at the effect's prefab.
+	[Fact]
+	public void StrengthenRaisesOneStatWithAStone()
+	{
+		Config s = Open(4);
+		Card card = Pick(s, 1);
+		s.show.gameObject.SendMessage("openQH0");
+		Assert.True(s.show.qh_main.activeSelf);
+		Assert.Equal("" + card.Allsavvyremain, Text(s.qh.wx));
+		s.qh.gameObject.SendMessage("qh_select3", true);
+		s.qh.qhjzshow1.SendMessage("OnPress", true);
+		Assert.Equal(1, s.qh.qhtype);
+		Assert.Equal("5", Text(s.qh.prop1num));
+		Assert.Equal("" + (card.Attack + 10), Text(s.qh.toatt));
+
+		int att = card.Attack, hp = card.Health, def = card.Defense, savvy = card.Allsavvyremain;
+		s.qh.gameObject.SendMessage("qhsendserver");
+		Scene.StepUntil(() => card.Attack != att);
+		Assert.Equal(att + 10, card.Attack);
+		Assert.Equal(hp, card.Health);
+		Assert.Equal(def, card.Defense);
+		Assert.Equal(savvy - 1, card.Allsavvyremain);
+		Assert.Equal(4, Package.GetInstance().GetProp4excelId(36));
+		Assert.Equal(att + 10, Server().CardById(card.Id).Att);
+		Assert.Equal(4, Server().Count(36));
 	}
 }

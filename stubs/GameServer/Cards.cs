@@ -94,7 +94,8 @@ namespace GameServer
 			return Res(0);
 		}
 
-		// A stone (its table data is the bonus) and one potential point add to all three stats.
+		// A stone (its table data is the bonus) and one potential point raise the stone's stat:
+		// 36-39 attack, 40-43 defence, 44-47 health, as CardAttribute's three groups show it.
 		static JsonObject Strengthen(Request r)
 		{
 			Player p = r.P;
@@ -103,11 +104,11 @@ namespace GameServer
 			if (c == null) return Res(3);
 			int add;
 			int.TryParse(Tables.PropData(stone), out add);
-			if (c.Savh5 < 1 || add <= 0 || !p.Take(stone, 1)) return Res(5);
+			if (stone < 36 || stone > 47 || c.Savh5 < 1 || add <= 0 || !p.Take(stone, 1)) return Res(5);
 			c.Savh5--;
-			c.PlusAtt += add;
-			c.PlusDef += add;
-			c.PlusHp += add;
+			if (stone < 40) c.PlusAtt += add;
+			else if (stone < 44) c.PlusDef += add;
+			else c.PlusHp += add;
 			return With(0, "card", new JsonObject { ["allsavvyremain"] = c.Savh5, ["attack"] = c.Att, ["hp"] = c.Hp, ["defence"] = c.Def });
 		}
 
