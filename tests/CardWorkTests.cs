@@ -27,9 +27,10 @@ public class CardWorkTests
 
 	// Signs in test/123456 through login.do as the server select screen does, then builds the
 	// scene with the tab Define.tabID opens.
-	static Config Open(int tab)
+	static Config Open(int tab, System.Action<GameServer.Player> account = null)
 	{
 		Scene.LoadTables();
+		account?.Invoke(Server());
 		URL.refreshLOCAL_URL("127.0.0.1:" + Scene.Port);
 		Player p = Player.GetInstance();
 		p.Account = "test";
@@ -133,18 +134,25 @@ public class CardWorkTests
 		foreach (MonoBehaviour m in root.GetComponentsInChildren<MonoBehaviour>(true)) {
 			if (m.GetType().Assembly == typeof(Card).Assembly) Fill(m);
 		}
-		// The stone icons' own CardAttribute shows on the same labels as the screen's.
-		foreach (CardAttribute stone in s.qh.GetComponentsInChildren<CardAttribute>(true).Skip(1)) {
-			foreach (FieldInfo f in typeof(CardAttribute).GetFields()) {
-				if (f.FieldType == typeof(GameObject)) f.SetValue(stone, f.GetValue(s.qh));
-			}
-		}
+		Share(s.qh);
+		Share(s.rh);
 		foreach (GameObject panel in new[] { s.show.qh_main, s.show.rh_main, s.show.jh_main, s.show.py_main, s.skill.jn_main }) {
 			panel.SetActive(false);
 		}
 		root.SetActive(true);
 		Engine.Step();
 		return s;
+	}
+
+	// The stone icons and the fuse screen's card boxes carry their own copy of the screen's script,
+	// linked to the same objects.
+	static void Share<T>(T main) where T : MonoBehaviour
+	{
+		foreach (T copy in main.GetComponentsInChildren<T>(true).Skip(1)) {
+			foreach (FieldInfo f in typeof(T).GetFields()) {
+				if (f.FieldType == typeof(GameObject)) f.SetValue(copy, f.GetValue(main));
+			}
+		}
 	}
 
 	static GameObject Child(GameObject parent, string name)
@@ -293,5 +301,35 @@ public class CardWorkTests
 		Assert.Equal(4, Package.GetInstance().GetProp4excelId(36));
 		Assert.Equal(att + 10, Server().CardById(card.Id).Att);
 		Assert.Equal(4, Server().Count(36));
+	}
+
+	// 3. The premium way (VIP 5): the picker stops at its node prefab, the card it hands on is
+	// previewed with all its exp; the server merges and 50 vcoin are paid; the client's cards wait
+	// for the effect, whose prefab is not written.
+	[Fact]
+	public void FuseFeedsACardToAnotherForVcoin()
+	{
+		Config s = Open(4, p => p.Vip = 5);
+		Card kept = Pick(s, 7);
+		Card fed = Player.GetInstance().cards.First(c => c.Id4excel == 4);
+		s.show.gameObject.SendMessage("openRH");
+		Engine.Step();
+		Assert.True(s.show.rh_main.activeSelf);
+		s.rh.smallcardback.SendMessage("OnPress", true);
+		Assert.True(s.rh.ScrollView.activeSelf);
+		Assert.Empty(ListOf(s.rh.ScrollView).cards);
+		s.rh.init_card2(fed);
+		s.rh.gameObject.SendMessage("select2");
+		Assert.Equal(Strings.CardManager_Fuse5 + fed.Exp + Strings.CardManager_Fuse4, Text(s.rh.font3));
+		Assert.Equal("26", Text(s.rh.lv2));
+
+		s.rh.gameObject.SendMessage("Fuse");
+		Scene.StepUntil(() => Player.GetInstance().Vcoin != 1000);
+		Assert.Equal(950, Player.GetInstance().Vcoin);
+		Assert.Equal("950", Text(s.main.vcoin));
+		Assert.Equal(950, Server().Vcoin);
+		Assert.Null(Server().CardById(fed.Id));
+		Assert.Equal(26, Server().CardById(kept.Id).Lv);
+		Assert.Contains(fed, Player.GetInstance().cards);
 	}
 }
