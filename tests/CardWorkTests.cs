@@ -224,6 +224,12 @@ public class CardWorkTests
 		return scrollView.GetComponentsInChildren<CardScrollView>(true)[0];
 	}
 
+	// Frames for a request's reply to be read (the stand-in's WWW answers at once).
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++) Engine.Step();
+	}
+
 	static string Text(GameObject label)
 	{
 		return label.GetComponent<UILabel>().text;
@@ -331,5 +337,39 @@ public class CardWorkTests
 		Assert.Null(Server().CardById(fed.Id));
 		Assert.Equal(26, Server().CardById(kept.Id).Lv);
 		Assert.Contains(fed, Player.GetInstance().cards);
+	}
+
+	// 4. A card at its evolution level: the preview comes from viewevocard.do; with the item the
+	// server evolves it and takes the item; without it (code 5) the confirm dialog's prefab stops
+	// the screen, and the price way it calls pays in copper. The client's card changes after the
+	// effect, whose prefab is not written.
+	[Fact]
+	public void EvolveWithTheItemOrThePrice()
+	{
+		Config s = Open(4);
+		Card card = Pick(s, 1);
+		s.show.gameObject.SendMessage("openJH");
+		Scene.StepUntil(() => s.jh.cardshow2 != null && s.jh.cardshow2.Name != null);
+		Assert.Equal("青锋剑侠", s.jh.cardshow2.Name);
+		Assert.Equal("" + 12 * (12 + 9), Text(s.jh.att2));
+		Assert.Equal(Strings.CardManager_Evolution7 + "1/1" + Strings.CardManager_Evolution8, Text(s.jh.font4));
+		s.jh.gameObject.SendMessage("jhsendserver");
+		Frames(5);
+		Assert.Equal(0, Server().Count(55));
+		Assert.Equal(2, Server().CardById(card.Id).Ex);
+		Assert.Equal(1, Package.GetInstance().GetProp4excelId(55));
+		Assert.Same(card, ITools.getCardByID(card.Id));
+
+		Card other = Pick(s, 4);
+		s.show.gameObject.SendMessage("openJH");
+		Scene.StepUntil(() => s.jh.cardshow2.Id4excel == 5);
+		s.jh.gameObject.SendMessage("jhsendserver");
+		Frames(5);
+		Assert.Equal(4, Server().CardById(other.Id).Ex);
+		s.jh.gameObject.SendMessage("moneyEvolution");
+		Frames(5);
+		Assert.Equal(5, Server().CardById(other.Id).Ex);
+		Assert.Equal(50000 - 20000, Server().Gold);
+		Assert.Equal(50000, Player.GetInstance().Gold);
 	}
 }
