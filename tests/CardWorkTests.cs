@@ -372,4 +372,40 @@ public class CardWorkTests
 		Assert.Equal(50000 - 20000, Server().Gold);
 		Assert.Equal(50000, Player.GetInstance().Gold);
 	}
+
+	// 5. A trained card (30 attack, 3 potential points used): culturing with item 102 raises its
+	// aptitude, the bar lands on the new value and stops at the effect's prefab; the reset, which
+	// the confirm dialog calls, gives the points back for 20 vcoin and stops at the notice's
+	// prefab; the seal list stops at its node prefab.
+	[Fact]
+	public void CultivateRaisesAptitudeAndResetCosts()
+	{
+		Config s = Open(4, p => { p.Cards[0].PlusAtt = 30; p.Cards[0].Savh5 = 7; });
+		Card card = Pick(s, 1);
+		int att = card.Attack;
+		s.show.gameObject.SendMessage("openPY");
+		Engine.Step();
+		Assert.Equal("20", Text(s.py.money));
+		Assert.Equal("7/10", Text(s.py.ql));
+		Assert.Equal(Strings.CardManager_Foster1, Text(s.py.itemnum));
+		s.py.gameObject.SendMessage("bornsavvy");
+		Scene.StepUntil(() => !s.py.huangsetiao.activeSelf);
+		Assert.Equal(11, card.Inbornsavvy);
+		Assert.Equal(8, card.Allsavvyremain);
+		Assert.Equal(2, Package.GetInstance().GetProp4excelId(102));
+		Assert.Equal(11f / 40 * 276 - 138, s.py.huangsetiao.transform.localPosition.x, 3);
+		Assert.Equal(2, Server().Count(102));
+
+		s.py.gameObject.SendMessage("updateChongZhi");
+		Frames(3);
+		Assert.Equal(att - 30, card.Attack);
+		Assert.Equal(11, card.Allsavvyremain);
+		Assert.Equal("11/11", Text(s.py.ql));
+		Assert.Equal(980, Player.GetInstance().Vcoin);
+		Assert.Equal(980, Server().Vcoin);
+
+		s.py.gameObject.SendMessage("htFoster");
+		Assert.True(s.py.ScrollView.activeSelf);
+		Assert.Empty(ListOf(s.py.ScrollView).cards);
+	}
 }

@@ -162,7 +162,8 @@ namespace GameServer
 			return With(0, "card", new JsonObject { ["attack"] = c.Att, ["hp"] = c.Hp, ["defence"] = c.Def, ["allsavvyremain"] = c.Savh5 });
 		}
 
-		// Raises the inborn potential by one (up to the card's top), with item 102 or vcoin.
+		// Raises the inborn potential by one (up to the card's top), with item 102 or vcoin; result is
+		// where CardFoster's bar lands, on the same 0..top scale as the inborn potential.
 		static JsonObject Culture(Request r)
 		{
 			Player p = r.P;
@@ -178,12 +179,12 @@ namespace GameServer
 				c.Savh5++;
 				o["cardafter"] = new JsonObject { ["inbornsavvy"] = c.Insav, ["allsavvyremain"] = c.Savh5 };
 			}
-			o["result"] = c == null ? 0 : c.Insav * 100 / top;
+			o["result"] = c == null ? 0 : c.Insav;
 			return o;
 		}
 
-		// Fragments feed the extra potential: 10 exp a grade each, a level every 100 (up to 10),
-		// 120 copper a fragment.
+		// Fragments feed the extra potential: 10 exp a grade each, 120 copper a fragment. The exp
+		// adds up; level L needs 30 * L more than the one before (CardFoster.updateht), up to 10.
 		static JsonObject Savvy(Request r)
 		{
 			Player p = r.P;
@@ -196,8 +197,7 @@ namespace GameServer
 				c.Savexp += 10 * Math.Max(1, Tables.PropGrade(x.Ex));
 				p.Use(x, 1);
 			}
-			while (c.Savexp >= 100 && c.Exsav < 10) {
-				c.Savexp -= 100;
+			while (c.Exsav < 10 && c.Savexp >= 15 * (c.Exsav + 1) * (c.Exsav + 2)) {
 				c.Exsav++;
 				c.Savh5++;
 			}
