@@ -408,4 +408,41 @@ public class CardWorkTests
 		Assert.True(s.py.ScrollView.activeSelf);
 		Assert.Empty(ListOf(s.py.ScrollView).cards);
 	}
+
+	// 6. Slot 3 holds 金刚击 Lv1: its icon opens the skill panel up to the panel's skillIcon
+	// prefab; a level up uses book 48; without book 49 the confirm dialog's prefab stops it and
+	// the paid way it calls costs 20 vcoin on the server (the client charges after the prefab).
+	// An empty slot with a learnable book opens the book list, which stops at its node prefab.
+	[Fact]
+	public void SkillsLevelUpAndTheBookListOpens()
+	{
+		Config s = Open(4, p => { p.Cards[0].Sk[2] = 111; p.Give(203, 1); });
+		Card card = Pick(s, 1);
+		Assert.Equal("金刚击", Text(s.icons[0].name));
+		Assert.Equal("Lv1", Text(s.icons[0].level));
+		s.icons[0].gameObject.SendMessage("OnClick");
+		Assert.True(s.skill.jn_main.activeSelf);
+		Assert.Same(card.skills[2], s.skill.showskill);
+
+		s.skill.gameObject.SendMessage("skilllvup");
+		Frames(3);
+		Assert.Equal(112, card.skills[2].Id);
+		Assert.Equal(2, card.skills[2].Level);
+		Assert.Equal(1, Package.GetInstance().GetProp4excelId(48));
+		Assert.Equal(1, Server().Count(48));
+		s.skill.gameObject.SendMessage("skilllvup");
+		Frames(3);
+		Assert.Equal(112, Server().CardById(card.Id).Sk[2]);
+		s.skill.gameObject.SendMessage("moneyskilllvup");
+		Frames(3);
+		Assert.Equal(113, card.skills[2].Id);
+		Assert.Equal(980, Server().Vcoin);
+		Assert.Equal(1000, Player.GetInstance().Vcoin);
+
+		s.icons[1].gameObject.SendMessage("OnClick");
+		Assert.True(s.show.ScrollView.activeSelf);
+		Assert.Equal(11, ListOf(s.show.ScrollView).type);
+		Assert.Empty(ListOf(s.show.ScrollView).cards);
+		Assert.Equal(0, Server().CardById(card.Id).Sk[3]);
+	}
 }
