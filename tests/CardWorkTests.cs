@@ -445,4 +445,67 @@ public class CardWorkTests
 		Assert.Empty(ListOf(s.show.ScrollView).cards);
 		Assert.Equal(0, Server().CardById(card.Id).Sk[3]);
 	}
+
+	// 7. Tab 3 with fragment 403 (a 3-star card, two unseals): a swipe turns to slot 2, the left
+	// button back to 1; the fragment list stops at its node prefab and the fragment a node hands
+	// on goes into the slot; a day's unseal stops at the slot's effect prefab (a second one the
+	// same day is refused), the quick unseal pays 50 vcoin, and the card is received.
+	[Fact]
+	public void UnsealAFragmentIntoItsCard()
+	{
+		Config s = Open(3, p => p.Give(403, 1));
+		Assert.True(s.main.unlockscene.activeSelf);
+		Assert.False(s.main.detailscene.activeSelf);
+		TuoDong drag = Add<TuoDong>(s.main.unlockscene, "drag");
+		drag.mains = s.jf.gameObject;
+		drag.mainLogic = s.jf.gameObject;
+		Input.mousePosition = new Vector3(600, 300, 0);
+		Input.mouseDown.Add(0);
+		Input.mouseButtons.Add(0);
+		Engine.Step();
+		Input.mouseDown.Clear();
+		Input.mousePosition = new Vector3(200, 300, 0);
+		Engine.Step();
+		Input.mouseButtons.Clear();
+		Input.mouseUp.Add(0);
+		Engine.Step();
+		Input.mouseUp.Clear();
+		Assert.True(s.jf.dian2.activeSelf && !s.jf.dian1.activeSelf);
+		s.jf.gameObject.SendMessage("buttonlift");
+		Assert.True(s.jf.dian1.activeSelf);
+
+		s.jf.gameObject.SendMessage("jfselectprop");
+		Assert.True(s.jf.ScrollView.activeSelf);
+		Assert.Empty(ListOf(s.jf.ScrollView).cards);
+		Prop fragment = Package.GetInstance().GetProp(403);
+		s.jf.selectprops(fragment);
+		Frames(3);
+		Assert.Equal(1, fragment.Unl);
+		Assert.Equal(2, fragment.Le5lo);
+		Assert.Equal("封印卡牌碧水妖", Text(s.jf.name));
+		Assert.Equal("0/ 2", Text(s.jf.jd));
+
+		s.jf.gameObject.SendMessage("seal");
+		Frames(3);
+		Assert.Equal(1, Server().PropById(fragment.Id).Le5lo);
+		s.jf.gameObject.SendMessage("seal");
+		Frames(3);
+		Assert.Equal(1, Server().PropById(fragment.Id).Le5lo);
+		s.jf.gameObject.SendMessage("quickSeals");
+		Frames(3);
+		Assert.Equal(950, Player.GetInstance().Vcoin);
+		Assert.Equal(950, Server().Vcoin);
+		Assert.Equal(0, fragment.Le5lo);
+		Assert.True(s.jf.button4.activeSelf && !s.jf.button1.activeSelf);
+
+		s.jf.gameObject.SendMessage("getSeal");
+		Frames(3);
+		Assert.Equal(2, Player.GetInstance().cards.Count(c => c.Id4excel == 7));
+		Assert.Null(Package.GetInstance().GetProp(403));
+		Assert.True(s.jf.cardget.activeSelf);
+		Assert.Equal("c_name_7", s.jf.cardget.GetComponent<Cardget>().CardWithInfo.GetComponent<UpdateCardWithInfo>().name.GetComponent<UISprite>().spriteName);
+		Assert.Equal(string.Empty, Text(s.jf.name));
+		s.jf.cardget.SendMessage("OnClick");
+		Assert.False(s.jf.cardget.activeSelf);
+	}
 }
