@@ -224,6 +224,44 @@ public class CardWorkTests
 		return scrollView.GetComponentsInChildren<CardScrollView>(true)[0];
 	}
 
+	// The scroll window as the BookComposeWindow prefab would hold it, set up as
+	// CardAttribute.BookCompose sets it after Instantiate (which stops there on the stand-ins).
+	static UpdateBookComposeWindow Window(Config s)
+	{
+		GameObject go = new GameObject("BookComposeWindow");
+		go.SetActive(false);
+		go.transform.parent = s.qh.mydialog.transform;
+		UpdateBookComposeWindow w = go.AddComponent<UpdateBookComposeWindow>();
+		for (int i = 0; i < 4; i++) {
+			UpdateBookComposeBook b = Add<UpdateBookComposeBook>(go, "book" + (i + 1));
+			b.id = i + 1;
+			b.window = w;
+			b.gameObject.AddComponent<UISprite>();
+			w.books[i] = b.gameObject;
+			w.frames[i] = Child(go, "frame");
+			w.labels[i] = Child(go, "label");
+			w.labels[i].AddComponent<UILabel>();
+		}
+		for (int i = 0; i < 3; i++) {
+			UpdateBookComposeButton k = Add<UpdateBookComposeButton>(go, "kind" + (i + 1));
+			k.id = i + 1;
+			k.window = w;
+			k.gameObject.AddComponent<UISprite>();
+			w.buttons[i] = k.gameObject;
+			w.noteLabels[i] = Child(go, "note");
+			w.noteLabels[i].AddComponent<UILabel>();
+			w.noteButtons[i] = Child(go, "noteButton");
+		}
+		Fill(w);
+		go.SetActive(true);
+		w.InitWindow(s.qh.qhtype == 0 ? 3 : s.qh.qhtype);
+		w.scene = s.qh.mydialog;
+		w.MainFurnace = s.qh.gameObject;
+		w.target = s.main.gameObject;
+		w.effectfont = s.qh.effectfont;
+		return w;
+	}
+
 	// Frames for a request's reply to be read (the stand-in's WWW answers at once).
 	static void Frames(int n)
 	{
@@ -507,5 +545,49 @@ public class CardWorkTests
 		Assert.Equal(string.Empty, Text(s.jf.name));
 		s.jf.cardget.SendMessage("OnClick");
 		Assert.False(s.jf.cardget.activeSelf);
+	}
+
+	// 8. From the strengthen screen the window's prefab stops BookCompose; the window as set up
+	// then opens on the health scrolls. Attack: five of the first make one of the second for
+	// 1000 copper; defence: the same for 10 vcoin; the second defence scroll turns into the
+	// second health scroll for 1000 copper. The client pays after the effect's or the notice's
+	// prefab, so only the server has charged.
+	[Fact]
+	public void ScrollsComposeForCopperOrVcoinAndConvert()
+	{
+		Config s = Open(4, p => p.Give(40, 5));
+		Pick(s, 1);
+		s.show.gameObject.SendMessage("openQH0");
+		s.qh.gameObject.SendMessage("BookCompose");
+		UpdateBookComposeWindow w = Window(s);
+		Assert.Equal("3", Text(w.labels[0]));
+		w.buttons[0].SendMessage("OnClick");
+		Assert.Equal("5", Text(w.labels[0]));
+		Assert.Equal("需要5个破损攻击卷轴，并花费1000铜钱，有90%几率合成普通攻击卷轴。", Text(w.noteLabels[0]));
+		Assert.Equal("需要5个破损攻击卷轴，并花费10元宝，100%合成普通攻击卷轴。", Text(w.noteLabels[1]));
+		Assert.Equal("花费500铜钱将破损攻击卷轴转化为破损防御卷轴", Text(w.noteLabels[2]));
+		w.gameObject.SendMessage("OnMoneyCompose");
+		Frames(3);
+		Assert.Equal("0", Text(w.labels[0]));
+		Assert.Equal("1", Text(w.labels[1]));
+		Assert.Equal(1, Package.GetInstance().GetProp4excelId(37));
+		Assert.Equal(49000, Server().Gold);
+		Assert.Equal(1, Server().Count(37));
+
+		w.buttons[1].SendMessage("OnClick");
+		Assert.Equal("5", Text(w.labels[0]));
+		w.gameObject.SendMessage("OnGoldCompose");
+		Frames(3);
+		Assert.Equal("1", Text(w.labels[1]));
+		Assert.Equal(990, Server().Vcoin);
+		w.books[1].SendMessage("OnClick");
+		Assert.Equal(2, w.currentBook);
+		w.gameObject.SendMessage("OnConvert");
+		Frames(3);
+		Assert.Equal("0", Text(w.labels[1]));
+		Assert.Equal(1, Package.GetInstance().GetProp4excelId(45));
+		Assert.Equal(48000, Server().Gold);
+		Assert.Equal(1, Server().Count(45));
+		Assert.Equal(50000, Player.GetInstance().Gold);
 	}
 }

@@ -360,8 +360,7 @@ namespace GameServer
 			if (type < 36 || type > 47 || book == 4) return Res(2);
 			if (p.Count(type) < 5) return Res(5);
 			if (!p.Fits(type + 1, 1)) return Res(6);
-			int pay = r.Int("pay") == 2 ? 2 : 1;
-			if (!p.Pay(pay, Tables.PriceOf(pay == 2 ? 25 + book : 28 + book))) return Res(7);
+			if (!p.PayPrice(r.Int("pay") == 2 ? 25 + book : 28 + book)) return Res(7);
 			p.Take(type, 5);
 			JsonObject o = Res(0);
 			o["prop"] = p.Give(type + 1, 1);
@@ -378,7 +377,7 @@ namespace GameServer
 			if (type < 36 || type > 47) return Res(2);
 			if (p.Count(type) < 1) return Res(5);
 			if (!p.Fits(to, 1)) return Res(6);
-			if (!p.Pay(1, Tables.PriceOf(31 + book))) return Res(7);
+			if (!p.PayPrice(31 + book)) return Res(7);
 			p.Take(type, 1);
 			JsonObject o = Res(0);
 			o["prop"] = p.Give(to, 1);
