@@ -590,4 +590,129 @@ public class CardWorkTests
 		Assert.Equal(1, Server().Count(45));
 		Assert.Equal(50000, Player.GetInstance().Gold);
 	}
+
+	// Checks that stop before the request: premium fusion under VIP 5, culture at the aptitude
+	// top, a level-5 skill's level-up, composing a scroll the player has none of.
+	[Fact]
+	public void LocalChecksSendNothing()
+	{
+		Config s = Open(4, p => { p.Cards[0].Insav = 40; p.Cards[0].Sk[2] = 115; });
+		Card card = Pick(s, 1);
+		s.show.gameObject.SendMessage("openRH");
+		Engine.Step();
+		s.rh.init_card2(Player.GetInstance().cards.First(c => c.Id4excel == 4));
+		s.rh.gameObject.SendMessage("select2");
+		s.rh.gameObject.SendMessage("Fuse");
+		Frames(3);
+		Assert.Equal(5, Server().Cards.Count);
+		Assert.Equal(1000, Server().Vcoin);
+
+		s.show.gameObject.SendMessage("openPY");
+		Engine.Step();
+		s.py.gameObject.SendMessage("bornsavvy");
+		Frames(3);
+		Assert.Equal(3, Server().Count(102));
+		Assert.Equal(3, Package.GetInstance().GetProp4excelId(102));
+
+		s.icons[0].gameObject.SendMessage("OnClick");
+		s.skill.gameObject.SendMessage("skilllvup");
+		Frames(3);
+		Assert.Equal(2, Server().Count(48));
+
+		s.show.gameObject.SendMessage("openQH0");
+		UpdateBookComposeWindow w = Window(s);
+		w.buttons[0].SendMessage("OnClick");
+		w.books[1].SendMessage("OnClick");
+		w.gameObject.SendMessage("OnMoneyCompose");
+		w.gameObject.SendMessage("OnConvert");
+		Frames(3);
+		Assert.Equal(50000, Server().Gold);
+		Assert.Equal(5, Server().Count(36));
+	}
+
+	// Server refusals change nothing: strengthening with a stone not owned (5), a reset without
+	// the vcoin (5), scrolls short on the server's count of five (5), with a full bag (6), without
+	// the copper (7).
+	[Fact]
+	public void RefusedRequestsChangeNothing()
+	{
+		Config s = Open(4, p => p.Give(44, 1));
+		Card card = Pick(s, 1);
+		int def = card.Defense, savvy = card.Allsavvyremain;
+		s.show.gameObject.SendMessage("openQH0");
+		s.qh.gameObject.SendMessage("qh_select2", true);
+		s.qh.gameObject.SendMessage("qhsendserver");
+		Frames(3);
+		Assert.Equal(def, card.Defense);
+		Assert.Equal(savvy, card.Allsavvyremain);
+
+		Server().Vcoin = 10;
+		s.show.gameObject.SendMessage("openPY");
+		Engine.Step();
+		s.py.gameObject.SendMessage("updateChongZhi");
+		Frames(3);
+		Assert.Equal(1000, Player.GetInstance().Vcoin);
+		Assert.Equal(savvy, card.Allsavvyremain);
+
+		UpdateBookComposeWindow w = Window(s);
+		w.buttons[2].SendMessage("OnClick");
+		Assert.Equal("4", Text(w.labels[0]));
+		w.gameObject.SendMessage("OnMoneyCompose");
+		Frames(3);
+		Assert.Equal("4", Text(w.labels[0]));
+		w.buttons[0].SendMessage("OnClick");
+		Server().Bag = 1;
+		w.gameObject.SendMessage("OnMoneyCompose");
+		Frames(3);
+		Server().Bag = 2;
+		Server().Gold = 999;
+		w.gameObject.SendMessage("OnMoneyCompose");
+		Frames(3);
+		Assert.Equal("5", Text(w.labels[0]));
+		Assert.Equal(5, Server().Count(36));
+		Assert.Equal(999, Server().Gold);
+	}
+
+	// A slotted fragment can be taken back to the bag, and is not received before its unseals.
+	[Fact]
+	public void SealStopsAndWaitsForItsUnseals()
+	{
+		Config s = Open(3);
+		Prop fragment = Package.GetInstance().GetProp(401);
+		s.jf.selectprops(fragment);
+		Frames(3);
+		Assert.Equal(1, fragment.Unl);
+		s.jf.gameObject.SendMessage("getSeal");
+		Frames(3);
+		Assert.Equal(5, Player.GetInstance().cards.Count);
+		Assert.Same(fragment, Package.GetInstance().GetProp(401));
+		s.jf.gameObject.SendMessage("stopSeal");
+		Frames(3);
+		Assert.Equal(0, fragment.Unl);
+		Assert.Equal(0, Server().PropById(fragment.Id).Unl);
+		Assert.Equal(string.Empty, Text(s.jf.name));
+	}
+
+	// The card list pages by whole cells: with nine cards (ten cells) the row starts at the first,
+	// the left arrow moves it one cell on, the right one back.
+	[Fact]
+	public void CardListPagesByCells()
+	{
+		Config s = Open(4);
+		s.box.gameObject.SendMessage("OnPress", true);
+		CenterLocked locked = ListOf(s.show.ScrollView).GetComponent<CenterLocked>();
+		Scene.StepUntil(() => !locked.dragLocked);
+		Transform panel = locked.panel.transform;
+		locked.UpdateCellAmount(10);
+		Assert.Equal(-320f, panel.localPosition.x, 3);
+		Assert.True(locked.leftButton.activeSelf && !locked.rightButton.activeSelf);
+		locked.OnCardsLeft();
+		Scene.StepUntil(() => !locked.dragLocked);
+		Assert.Equal(-480f, panel.localPosition.x, 3);
+		Assert.True(locked.leftButton.activeSelf && locked.rightButton.activeSelf);
+		locked.OnCardsRight();
+		Scene.StepUntil(() => !locked.dragLocked);
+		Assert.Equal(-320f, panel.localPosition.x, 3);
+		Assert.False(locked.rightButton.activeSelf);
+	}
 }
