@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -280,7 +279,7 @@ public class CardWorkTests
 
 	// 1. The detail tab opens empty; pressing the card box opens the card list, which stops at the
 	// CardWithInfo prefab of its nodes; with every star filtered out it builds empty and pages
-	// nothing; the card a node hands on is shown.
+	// nothing. A node's click (the CardScrollView initListlist adds to it) shows its card.
 	[Fact]
 	public void DetailShowsTheCardPickedFromTheList()
 	{
@@ -450,7 +449,8 @@ public class CardWorkTests
 	// 6. Slot 3 holds 金刚击 Lv1: its icon opens the skill panel up to the panel's skillIcon
 	// prefab; a level up uses book 48; without book 49 the confirm dialog's prefab stops it and
 	// the paid way it calls costs 20 vcoin on the server (the client charges after the prefab).
-	// An empty slot with a learnable book opens the book list, which stops at its node prefab.
+	// Learning (from the panel for slot 3, or an empty slot's icon) opens the book list with 天雷's
+	// book (金刚击's is the slot's own line), which stops at its node prefab.
 	[Fact]
 	public void SkillsLevelUpAndTheBookListOpens()
 	{
@@ -477,9 +477,14 @@ public class CardWorkTests
 		Assert.Equal(980, Server().Vcoin);
 		Assert.Equal(1000, Player.GetInstance().Vcoin);
 
+		s.skill.gameObject.SendMessage("learnnewskill");
+		Assert.True(s.show.ScrollView.activeSelf);
+		Assert.Equal(3, ListOf(s.show.ScrollView).select);
+		s.show.ScrollView.SetActive(false);
 		s.icons[1].gameObject.SendMessage("OnClick");
 		Assert.True(s.show.ScrollView.activeSelf);
 		Assert.Equal(11, ListOf(s.show.ScrollView).type);
+		Assert.Equal(4, ListOf(s.show.ScrollView).select);
 		Assert.Empty(ListOf(s.show.ScrollView).cards);
 		Assert.Equal(0, Server().CardById(card.Id).Sk[3]);
 	}
