@@ -490,7 +490,7 @@ public class MenuTests
 		Assert.True(input.gameObject.activeSelf);
 		Assert.Same(common.gameObject, input.menucommon);
 		int peaches = Package.GetInstance().GetProp4excelId(59);
-		SubmitKey(input, "XIANJIE2013");
+		SubmitKey(input, "GIFTKEY2013");
 		StepUntilReply(URL.URL_CDKEY1);
 		Assert.Equal(51000, p.Gold);
 		Assert.Equal(1100, p.Vcoin);
@@ -519,16 +519,16 @@ public class MenuTests
 		SubmitKey(input, "");
 		Assert.Null(HttpRespone.respone);
 		Assert.True(Package.GetInstance().getPackageNumLast() < 5);
-		SubmitKey(input, "XIANJIE2013");
+		SubmitKey(input, "GIFTKEY2013");
 		Assert.Null(HttpRespone.respone);
 		// With room, the server's refusals: gift type taken, key used, key expired, no such key.
 		Package.GetInstance().PackageNum = 3;
 		GameServer.World.ByAccount("test").Bag = 3;
-		SubmitKey(input, "XIANJIE2013");
+		SubmitKey(input, "GIFTKEY2013");
 		StepUntilReply(URL.URL_CDKEY1);
 		int gold = p.Gold;
 		int count = Package.GetInstance().prop_store.Count;
-		string[] keys = { "XIANJIE2014", "XIANJIE2013", "XIANJIE2012", "XIANJIE1999" };
+		string[] keys = { "GIFTKEY2014", "GIFTKEY2013", "GIFTKEY2012", "GIFTKEY1999" };
 		int[] codes = { (int)Info.FLAG_CDKEY.CDKEY_USED, (int)Info.FLAG_CDKEY.USED_CDKEY, (int)Info.FLAG_CDKEY.OVERDUE_CDKEY, (int)Info.FLAG_CDKEY.NULL_CDKEY };
 		for (int i = 0; i < keys.Length; i++) {
 			SubmitKey(input, keys[i]);

@@ -10,7 +10,7 @@ namespace GameServer
 	{
 		static Random random = new Random();
 		// CD-keys: key, gift type, expired. Each key can be used once, each gift type once a player.
-		static string[][] cdkeys = { new string[] { "XIANJIE2013", "new", "0" }, new string[] { "XIANJIE2014", "new", "0" }, new string[] { "XIANJIE2012", "old", "1" } };
+		static string[][] cdkeys = { new string[] { "GIFTKEY2013", "new", "0" }, new string[] { "GIFTKEY2014", "new", "0" }, new string[] { "GIFTKEY2012", "old", "1" } };
 
 		public static void Register(Dictionary<string, Handler> game)
 		{
