@@ -223,6 +223,17 @@ public class CardWorkTests
 		return scrollView.GetComponentsInChildren<CardScrollView>(true)[0];
 	}
 
+	// A node of a prop list as the list's code sets it up after Instantiate (its prefab is not
+	// written): the node's script under the grid, its widgets, and the node in the list's cards.
+	static T Node<T>(CardScrollView list, System.Action<T> set) where T : MonoBehaviour, new()
+	{
+		T node = Add<T>(list.gameObject, "node" + (list.cards.Count + 1));
+		set(node);
+		Fill(node);
+		list.cards.Add(node.gameObject);
+		return node;
+	}
+
 	// The scroll window as the BookComposeWindow prefab would hold it, set up as
 	// CardAttribute.BookCompose sets it after Instantiate (which stops there on the stand-ins).
 	static UpdateBookComposeWindow Window(Config s)
@@ -413,7 +424,8 @@ public class CardWorkTests
 	// 5. A trained card (30 attack, 3 potential points used): culturing with item 102 raises its
 	// aptitude, the bar lands on the new value and stops at the effect's prefab; the reset, which
 	// the confirm dialog calls, gives the points back for 20 vcoin and stops at the notice's
-	// prefab; the seal list stops at its node prefab.
+	// prefab. The seal list stops at its node prefab; with seal 401's node selected (120 copper),
+	// its confirm sends the seal: 10 exp (no new level, whose effect has a prefab), paid and used.
 	[Fact]
 	public void CultivateRaisesAptitudeAndResetCosts()
 	{
@@ -443,14 +455,28 @@ public class CardWorkTests
 
 		s.py.gameObject.SendMessage("htFoster");
 		Assert.True(s.py.ScrollView.activeSelf);
-		Assert.Empty(ListOf(s.py.ScrollView).cards);
+		CardScrollView seals = ListOf(s.py.ScrollView);
+		Assert.Empty(seals.cards);
+		PropSeal seal = Node<PropSeal>(seals, n => { n.prop = Package.GetInstance().GetProp(401); n.scrollview = seals.gameObject; n.gameObject.tag = "card"; });
+		seal.gameObject.SendMessage("OnClick");
+		Assert.Equal("120", Text(seals.moneylab));
+		s.py.gameObject.SendMessage("htfoster");
+		Frames(3);
+		Assert.Equal(10, card.Extrasavvyexp);
+		Assert.Equal("10/30", Text(s.py.jindunum));
+		Assert.Equal(49880, Player.GetInstance().Gold);
+		Assert.Null(Package.GetInstance().GetProp(401));
+		Assert.Equal(49880, Server().Gold);
+		Assert.False(s.py.ScrollView.activeSelf);
 	}
 
 	// 6. Slot 3 holds 金刚击 Lv1: its icon opens the skill panel up to the panel's skillIcon
 	// prefab; a level up uses book 48; without book 49 the confirm dialog's prefab stops it and
 	// the paid way it calls costs 20 vcoin on the server (the client charges after the prefab).
 	// Learning (from the panel for slot 3, or an empty slot's icon) opens the book list with 天雷's
-	// book (金刚击's is the slot's own line), which stops at its node prefab.
+	// book (金刚击's is the slot's own line), which stops at its node prefab. With that node
+	// selected, the slot's confirm learns 天雷 into slot 4; the client takes the book after the
+	// notice's prefab, so only the server has used it.
 	[Fact]
 	public void SkillsLevelUpAndTheBookListOpens()
 	{
@@ -485,8 +511,17 @@ public class CardWorkTests
 		Assert.True(s.show.ScrollView.activeSelf);
 		Assert.Equal(11, ListOf(s.show.ScrollView).type);
 		Assert.Equal(4, ListOf(s.show.ScrollView).select);
-		Assert.Empty(ListOf(s.show.ScrollView).cards);
-		Assert.Equal(0, Server().CardById(card.Id).Sk[3]);
+		CardScrollView books = ListOf(s.show.ScrollView);
+		Assert.Empty(books.cards);
+		PropSkill book = Node<PropSkill>(books, n => { n.cards = books.cards; n.prop = Package.GetInstance().GetProp(203); });
+		book.gameObject.SendMessage("OnClick");
+		s.icons[1].gameObject.SendMessage("skillleaning");
+		Frames(3);
+		Assert.Equal(121, card.skills[3].Id);
+		Assert.Equal("天雷", card.skills[3].Name);
+		Assert.Equal(121, Server().CardById(card.Id).Sk[3]);
+		Assert.Equal(0, Server().Count(203));
+		Assert.Equal(1, Package.GetInstance().GetProp4excelId(203));
 	}
 
 	// 7. Tab 3 with fragment 403 (a 3-star card, two unseals): a swipe turns to slot 2, the left
