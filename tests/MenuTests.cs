@@ -377,9 +377,10 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void HelpPagesRunUpToTheirRowPrefab()
+	public void HelpShowsThePageOfTheRowChosen()
 	{
 		Login();
+		Player p = Player.GetInstance();
 		MenuCommon common = MenuScene();
 		GameObject panel = Go("panelHelp", common.systemDialog);
 		panel.SetActive(false);
@@ -393,9 +394,26 @@ public class MenuTests
 		Engine.Step();
 		common.gameObject.SendMessage("Help");
 		Engine.Step();
-		// The first page's text is shown; the list rows are the helpdata prefab, not written.
-		Assert.Equal(Player.GetInstance().Bin_help[1].Content.Replace("\\n", "\n"), Text(h.labdata));
+		// The first page's text is shown; the list rows are the helpdata prefab.
+		Assert.Equal(p.Bin_help[1].Content.Replace("\\n", "\n"), Text(h.labdata));
 		Assert.False(common.peachIcon.GetComponent<BoxCollider>().enabled);
+		// The rows as init_help makes them: under the list, a caption, a frame (the first lit), the
+		// page's id and the panel to tell. The second row's click shows its page.
+		for (int i = 1; i <= p.Bin_help.Count; i++) {
+			GameObject row = Go("helpdata", h.trogectmain, typeof(BoxCollider));
+			helpdata d = row.AddComponent<helpdata>();
+			d.labdata = Label(row, "caption");
+			d.labdata.GetComponent<UILabel>().text = p.Bin_help[i].Caption;
+			d.labkuang = Sprite(row, "frame");
+			d.labkuang.GetComponent<UISprite>().spriteName = i == 1 ? "menu_lott_t2" : "menu_lott_t1";
+			d.trogectmain = panel;
+			d.labid = p.Bin_help[i].Id;
+			h.helps.Add(row);
+		}
+		h.helps[1].SendMessage("OnClick");
+		Assert.Equal(p.Bin_help[2].Content, Text(h.labdata));
+		Assert.Equal("menu_lott_t2", SpriteOf(h.helps[1].GetComponent<helpdata>().labkuang));
+		Assert.Equal("menu_lott_t1", SpriteOf(h.helps[0].GetComponent<helpdata>().labkuang));
 		panel.SendMessage("closehelpmain");
 		Assert.False(panel.activeSelf);
 		Assert.True(common.peachIcon.GetComponent<BoxCollider>().enabled);
@@ -831,7 +849,86 @@ public class MenuTests
 		sell.propNum = Label(ui.propSell, "num");
 		sell.sellCurrency = Sprite(ui.propSell, "currency");
 		sell.sellPrice = Label(ui.propSell, "price");
+		ui.propUse = Go("propUse", panel);
+		ui.propUse.SetActive(false);
+		PropUse use = ui.propUse.AddComponent<PropUse>();
+		use.packageUi = panel;
+		use.propPos = Go("pos", ui.propUse);
+		use.propName = Label(ui.propUse, "name");
+		use.propNum = Label(ui.propUse, "num");
 		return ui;
+	}
+
+	// The page's cells as updatePageProp makes them from the packprop prefab: each under its slot,
+	// told its item, its place and the bag, and kept in the bag's lists of the page.
+	static List<GameObject> BagCells(PackageUi ui)
+	{
+		BindingFlags f = BindingFlags.NonPublic | BindingFlags.Instance;
+		List<GameObject> cells = (List<GameObject>)typeof(PackageUi).GetField("props", f).GetValue(ui);
+		List<Prop> items = (List<Prop>)typeof(PackageUi).GetField("props_source", f).GetValue(ui);
+		List<Prop> p = Package.GetInstance().props;
+		for (int i = (ui.Page - 1) * 12; i < p.Count && i < ui.Page * 12; i++) {
+			GameObject g = Go("packprop", ui.pageBg[cells.Count], typeof(BoxCollider));
+			PackProp pp = g.AddComponent<PackProp>();
+			pp.propPic = Sprite(g, "pic");
+			pp.propNum = Label(g, "num");
+			pp.Init(p[i], cells.Count, ui.gameObject, ui.propAttach);
+			cells.Add(g);
+			items.Add(p[i]);
+		}
+		return cells;
+	}
+
+	// One of an item alone in the bag, chosen in its cell (its tooltip is a prefab) and used. The
+	// use empties the page, so the grid the reply rebuilds asks for no packprop prefab.
+	static PackageUi UseAlone(int ex, out GameServer.Player s, out MenuCommon common)
+	{
+		s = Login(x => { x.Props.Clear(); x.Give(ex, 1); x.Mobility = 40; });
+		common = MenuScene();
+		PackageUi ui = BagScene(common);
+		Engine.Step();
+		common.gameObject.SendMessage("InitPackage");
+		BagCells(ui)[0].SendMessage("Show");
+		Assert.Equal("b_use1", SpriteOf(ui.useBut));
+		Assert.True(ui.useBut.GetComponent<BoxCollider>().enabled);
+		ui.gameObject.SendMessage("PropUse");
+		StepUntilReply(URL.URL_USEPROP1);
+		return ui;
+	}
+
+	[Fact]
+	public void UsingAnItemOpensAGiftFillsStaminaOrStartsDoubleExp()
+	{
+		// The shipped table has no double-exp item: the server is told that 白银福袋 gives 2 hours.
+		GameServer.Menu.DoubleExp[106] = 2;
+		GameServer.Player s;
+		MenuCommon common;
+		// 0: the bronze bag gives a login prize. The result panel opens over a frozen bag (its own
+		// icon is the packprop prefab); the prize joins the bag when it closes.
+		PackageUi ui = UseAlone(105, out s, out common);
+		Assert.True(ui.propUse.activeSelf);
+		Assert.False(ui.useBut.GetComponent<BoxCollider>().enabled);
+		Assert.Empty(Package.GetInstance().prop_store);
+		GameServer.Prop got = s.Props.Find(x => x.InBag);
+		ui.propUse.SendMessage("Back");
+		Assert.False(ui.propUse.activeSelf);
+		Assert.True(ui.useBut.GetComponent<BoxCollider>().enabled);
+		Prop added = Assert.Single(Package.GetInstance().prop_store);
+		Assert.Equal(got.Id, added.Id);
+		Assert.Equal(got.Ex, added.Id4excel);
+		// 5: a small peach, 20 stamina.
+		UseAlone(59, out s, out common);
+		Assert.Equal(60, Player.GetInstance().Mobility);
+		Assert.Equal(60, s.Mobility);
+		Assert.Empty(Package.GetInstance().prop_store);
+		Assert.Empty(s.Props.FindAll(x => x.InBag));
+		// 6: double exp until the time the server gives, shown on the menu.
+		UseAlone(106, out s, out common);
+		Assert.Equal(GameServer.World.Time(s.Dble), Player.GetInstance().Dble.ToString("yyyy-MM-dd HH:mm:ss"));
+		Assert.True(s.Dble > DateTime.Now.AddHours(1.9));
+		Assert.True(common.doubleExp.activeSelf);
+		Assert.Empty(Package.GetInstance().prop_store);
+		GameServer.Menu.DoubleExp.Clear();
 	}
 
 	static string SpriteOf(GameObject go) { return go.GetComponent<UISprite>().spriteName; }

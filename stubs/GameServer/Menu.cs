@@ -11,6 +11,9 @@ namespace GameServer
 		static Random random = new Random();
 		// CD-keys: key, gift type, expired. Each key can be used once, each gift type once a player.
 		static string[][] cdkeys = { new string[] { "GIFTKEY2013", "new", "0" }, new string[] { "GIFTKEY2014", "new", "0" }, new string[] { "GIFTKEY2012", "old", "1" } };
+		// Items that give double exp: excel id -> hours. The shipped prop table has none, so a run
+		// names them here.
+		public static Dictionary<int, int> DoubleExp = new Dictionary<int, int>();
 
 		public static void Register(Dictionary<string, Handler> game)
 		{
@@ -115,6 +118,14 @@ namespace GameServer
 			Player p = r.P;
 			Prop x = p.PropById(r.Int("id"));
 			if (x == null || !x.InBag || Tables.PropUse(x.Ex) == 0) return Res(1);
+			int hours;
+			if (DoubleExp.TryGetValue(x.Ex, out hours)) {
+				p.Dble = DateTime.Now.AddHours(hours);
+				p.Use(x, 1);
+				JsonObject d = Res(6);
+				d["dble"] = World.Time(p.Dble);
+				return d;
+			}
 			int add;
 			int.TryParse(Tables.PropData(x.Ex), out add);
 			if (add <= 0) {
