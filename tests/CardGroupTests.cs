@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static MarketTests;
@@ -117,6 +118,77 @@ public class CardGroupTests
 		Assert.False(ui.weapons[0].activeSelf);
 		ui.WeaponGroupID = 2;
 		Assert.False(HttpRequest.connect);
+	}
+
+	static void Set(object script, string field, object value)
+	{
+		script.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(script, value);
+	}
+
+	// A common dialog prefab's frame: its OK and cancel buttons send what the opener sets.
+	static UpdateCommonDialog Prompt(string name)
+	{
+		GameObject go = Go(name);
+		UpdateCommonDialog d = go.AddComponent<UpdateCommonDialog>();
+		d.okButton = Go("ok", go, typeof(UIButtonMessage));
+		d.cancelButton = Go("cancel", go, typeof(UIButtonMessage));
+		return d;
+	}
+
+	// The OpenTag price prompt (a prefab, where the click stops) kept by the opener in its field and
+	// shown as the opener shows it; its OK is pressed and the request it starts is answered.
+	static void OpenTagOK(MonoBehaviour opener, string field, string ok, GameObject back, GameObject front)
+	{
+		UpdateCommonDialog tag = Prompt("OpenTag");
+		Set(opener, field, tag.gameObject);
+		Dialog.ShowCommonDialog(tag.gameObject, back, front, opener.gameObject, ok);
+		tag.okButton.SendMessage("OnClick");
+		Assert.True(HttpRequest.connect);
+		Scene.StepUntil(() => !HttpRequest.connect);
+		Engine.Step();
+	}
+
+	// The weapon window (a prefab) set up as ShowWeaponWindow does: its locked third group opens the
+	// price prompt (ShowOpenTag4Weapon keeps it and the price, 5); its OK buys the group and the
+	// window moves to it, and the window's OK takes it. The card group prompt (ShowOpenTag keeps
+	// the price 10; no window opens it) buys a second card group.
+	[Fact]
+	public void GroupsAreBoughtThroughThePricePrompt()
+	{
+		Player p = Login();
+		GameServer.Player server = GameServer.World.ByAccount("test");
+		UpdateCardShowUI ui = CardShow(out GameObject root);
+		root.SetActive(true);
+		UpdateCommonDialog window = Prompt("WeaponWindow");
+		window.gameObject.SetActive(false);
+		UpdateWeaponWindow w = window.gameObject.AddComponent<UpdateWeaponWindow>();
+		for (int i = 0; i < 5; i++) w.gButtons[i] = Go("group" + (i + 1), window.gameObject, typeof(UISprite), typeof(UIImageButton));
+		for (int i = 0; i < 3; i++) w.weapons[i] = Sprite(window.gameObject, "weapon" + i).gameObject;
+		window.gameObject.SetActive(true);
+		w.OriGroup = ui.WeaponGroupID;
+		w.panelUi = ui.gameObject;
+		w.OpPage = 1;
+		Set(ui, "weaponWindow", window.gameObject);
+		Dialog.ShowCommonDialog(window.gameObject, ui.scene, ui.window, ui.gameObject, "OnWeaponWindowOK");
+		Assert.Equal("u_icon_4", w.gButtons[2].GetComponent<UISprite>().spriteName);
+
+		w.SendMessage("OnGroup3");
+		Assert.Equal(1, w.CurrentGroup);
+		Set(ui, "costnow", 5);
+		OpenTagOK(ui, "openwindow", "OnOpenSure4Weapon", ui.window, ui.system);
+		Assert.Equal(3, EquipData.GetInstance().UnlockedAmount);
+		Assert.Equal(3, w.CurrentGroup);
+		Assert.Equal(995, p.Vcoin);
+		Assert.Equal(new long[] { 3, 995 }, new long[] { server.EquipGroups, server.Vcoin });
+		window.okButton.SendMessage("OnClick");
+		Scene.StepUntil(() => !HttpRequest.connect);
+		Assert.Equal(3, server.EquipGroup);
+		Assert.Equal("u_number_3", ui.wgBtnNumObj.GetComponent<UISprite>().spriteName);
+
+		Set(ui, "costnow", 10);
+		OpenTagOK(ui, "openwindow", "OnOpenSure", ui.window, ui.system);
+		Assert.Equal(985, p.Vcoin);
+		Assert.Equal(new long[] { 2, 985 }, new long[] { server.CardGroups, server.Vcoin });
 	}
 
 	// A deck slot of the CardConfig scene at a place of the screen (the camera maps it 1:1).
@@ -375,6 +447,38 @@ public class CardGroupTests
 		Scene.StepUntil(() => !HttpRequest.connect);
 		Engine.Step();
 		Assert.Equal(new[] { 2, 1, 0, 6, 3 }, new[] { 1, 4, 7, 10, 11 }.Select(ex => p.cards.Find(c => c.Id4excel == ex).State));
+	}
+
+	// A locked reserve slot opens the price prompt (a prefab: the click stops there, the price
+	// kept); its OK buys the slot: in the formation the second for 20 vcoin, in the deck the third
+	// for 100.
+	[Fact]
+	public void ReserveSlotsAreBoughtThroughThePricePrompt()
+	{
+		Player p = Login();
+		GameServer.Player server = GameServer.World.ByAccount("test");
+		Define.tabID = 1;
+		UpdateConfigSceneControl main = Formation(out UpdateCardConfigControl set);
+		Engine.Step();
+		Assert.True(set.prelocks[1].activeSelf);
+		set.SendMessage("ClickPre2");
+		OpenTagOK(set, "OpenTag", "OnOpenTagOK", set.scene, set.selfDiaPanel);
+		Assert.Equal(2, p.Pregr);
+		Assert.False(set.prelocks[1].activeSelf);
+		Assert.Equal("980", Text(main.vcoin));
+		Assert.Equal(new long[] { 2, 980 }, new long[] { server.Pregr, server.Vcoin });
+		Engine.Reset();
+
+		UpdateCardConfigUI ui = CardConfig(out GameObject root);
+		root.SetActive(true);
+		GameObject slot = ui.prepareCards[2];
+		Assert.True(slot.GetComponent<UpdateSelectCard>().IsLocked);
+		slot.SendMessage("OnClick");
+		OpenTagOK(slot.GetComponent<UpdateCardConfigLittleCardDrag>(), "OpenTag", "OnOpenTagOK", ui.scene, ui.systemWindow);
+		Assert.False(slot.GetComponent<UpdateSelectCard>().IsLocked);
+		Assert.Equal(3, CardData.GetInstance().UnlockedPrepareAmount);
+		Assert.Equal(880, p.Vcoin);
+		Assert.Equal(new long[] { 3, 880 }, new long[] { server.Pregr, server.Vcoin });
 	}
 
 	// The book button of CardShow asks getphoto.do for the states of the book's cards (owned, seen,
