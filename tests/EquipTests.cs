@@ -163,6 +163,7 @@ public class EquipTests
 		materia.smeltWindow = smelt.gameObject;
 		materia.gameObject.SetActive(true);
 		smelt.equipMateria = materia.gameObject;
+		smelt.equipSelect = materia.gameObject;
 		ui.smeltWindow = smelt.gameObject;
 		ui.smeltEquipObj = smelt.dragObject;
 		UpdateStrenWindow stren = Put<UpdateStrenWindow>(root);
@@ -197,11 +198,22 @@ public class EquipTests
 		Assert.Equal("铁剑", Text(c.equipname));
 		Assert.Equal("+30", Text(c.roleattack));
 
-		// An empty slot opens the list of free items for it, whose cells (the equipselectcell
-		// prefab) wear the item picked.
+		// An empty slot opens the list of free items for it, which stops at its cells' prefab
+		// (equipselectcell); the cloth's cell, set up as freshavaliablelist sets it, wears it.
 		cells[1].SendMessage("CellClick");
 		Assert.True(cells[1].selected.activeSelf && !cells[0].selected.activeSelf);
 		Assert.True(c.avapage.activeSelf);
+		UpdateEquipCell pick = Put<UpdateEquipCell>(c.avagrid);
+		pick.InitEquip(c.myequips.Find(m => m.Body == 2 && m.State == 0), false, c.gameObject);
+		c.availiableequips.Add(pick.gameObject);
+		pick.gameObject.SetActive(true);
+		pick.SendMessage("SelectClick");
+		Answered();
+		Assert.Equal(2, ServerItem(303).St);
+		Assert.Equal(2, ITools.getPropByID(303).State);
+		Assert.Equal("prop303", Sprite(cells[1].prop));
+		Assert.False(cells[1].empty.activeSelf || c.avapage.activeSelf);
+		Assert.Null(c.chooseOne);
 
 		// Each strengthen runs up to the zhbqh effect prefab.
 		Player p = Player.GetInstance();
@@ -261,8 +273,7 @@ public class EquipTests
 
 	// The Equip scene puts the worn items in the wear slots, goes back without saving, then saves
 	// the set (setequip.do with battleequips and equipgroup) and leaves for CardShow. A free item's
-	// cell, dragged onto a slot to wear or swap, is the EquipCell prefab; the group window (switch
-	// and unlock a group) is the WeaponWindow prefab.
+	// cell, dragged onto a slot to wear or swap, is the EquipCell prefab.
 	[Fact]
 	public void EquipSceneSavesTheSetAndLeaves()
 	{
@@ -294,14 +305,79 @@ public class EquipTests
 		Assert.Equal(305, d.EquipGroup[0, 2]);
 	}
 
-	// Smelt: the sword picked, the smelt button saves the set and opens the smelt window for it.
-	// Its materials are the free items, each in an EquipCell(Smelt) cell (a prefab); with all worn
-	// there is none, and the smelt button stops at the "choose a material" dialog (a prefab) unasked.
-	[Fact]
-	public void SmeltWindowOpensForThePickedItem()
+	// The common dialog part of a dialog prefab: its OK button (a UIButtonMessage) is returned.
+	static GameObject CommonDialog(GameObject dialog, GameObject ok)
 	{
-		Login(WearAll);
+		dialog.AddComponent<UpdateCommonDialog>().okButton = ok;
+		ok.AddComponent<UIButtonMessage>();
+		ok.AddComponent<UpdateCommonDialogButton>().dialog = dialog;
+		return ok;
+	}
+
+	static void SetField(object o, string name, object value)
+	{
+		o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, value);
+	}
+
+	// A material's cell (the EquipCell(Smelt) prefab) as UpdateSmeltWindow.InitEquipList sets it.
+	static GameObject SmeltCell(UpdateSmeltWindow smelt, EquipElement e)
+	{
+		GameObject go = Widget(smelt.dragObject, "EquipCell(Smelt)");
+		go.AddComponent<DragPanelContents>();
+		UpdateEquipCellSmelt cell = go.AddComponent<UpdateEquipCellSmelt>();
+		cell.equip = Widget(go, "equip");
+		cell.equip.GetComponent<UISprite>().spriteName = "prop" + CommonTools.GetPropResourceID(e.Pathid);
+		cell.equipInfo = e;
+		cell.panel = smelt.panel;
+		cell.panelInfo = smelt.information;
+		cell.equipSelect = smelt.equipSelect;
+		return go;
+	}
+
+	// The SelectAttributeDialog prefab's script (with its common dialog, OK button and attribute
+	// buttons), set up as UpdateSmeltWindow.ShowSelectAttributeDialog sets it for copper.
+	static UpdateSelectAttributeDialog AttributeDialog(UpdateSmeltWindow smelt)
+	{
+		UpdateSelectAttributeDialog d = Put<UpdateSelectAttributeDialog>(null);
+		CommonDialog(d.gameObject, d.okButton);
+		for (int i = 0; i < 5; i++) {
+			UpdateSelectAttributeElement a = d.equipAttributeArray[i].AddComponent<UpdateSelectAttributeElement>();
+			a.dialog = d.gameObject;
+			a.id = i + 1;
+		}
+		d.gameObject.SetActive(true);
+		d.scene = smelt.scene;
+		d.dialogPanel = smelt.dialogPanel;
+		d.smeltWindow = smelt.gameObject;
+		d.ui = smelt.ui;
+		d.EquipToInfo = smelt.EquipInfo;
+		d.EquipInfo = smelt.equipMateria.GetComponent<UpdateEquipSelectSmelt>().equipInfo;
+		d.isGoldPay = false;
+		d.EquipName = Sprite(smelt.equipMateria);
+		Dialog.ShowCommonDialog(d.gameObject, smelt.scene, smelt.selectAttributeDialogPanel, d.gameObject, "OnSelectOKButton");
+		return d;
+	}
+
+	// Smelt: the sword (attribute 1) picked, the smelt button saves the set and opens the smelt
+	// window for it; without a material its smelt button stops unasked at the "choose a material"
+	// dialog (a prefab). Materials are free items, but a free item's row cell is the EquipCell
+	// prefab and the save redraws the rows before the window lists its materials, so the ornament
+	// (attribute 2) is taken off here once the window is open. Its cell is dragged to the material
+	// slot, the smelt button stops at the attribute dialog (both prefabs, set up as above);
+	// attribute 2 picked, meltequip.do pays 2000 copper, takes the ornament, gives the sword 2.
+	[Fact]
+	public void SmeltFusesAMaterialIntoThePickedItem()
+	{
+		Login(s => {
+			WearAll(s);
+			s.Props.Find(x => x.Ex == 301).Element = "1,";
+			s.Props.Find(x => x.Ex == 305).Element = "2,";
+		});
+		// The login reply's items carry no attributes (InitProp1 leaves Element empty).
+		ITools.getPropByID(301).Element = "1,";
+		ITools.getPropByID(305).Element = "2,";
 		UpdateEquipUI ui = OpenEquipScene();
+		Player p = Player.GetInstance();
 		ui.weaponWear.SendMessage("OnClick");
 		Assert.Equal("铁剑", Text(ui.equipName));
 		ui.SendMessage("OnSmeltButton");
@@ -313,7 +389,34 @@ public class EquipTests
 		Assert.Equal(0, smelt.dragObject.transform.childCount);
 		smelt.SendMessage("OnMoneySmeltButton");
 		Assert.False(HttpRequest.connect);
-		Assert.Equal(50000, Server.Gold);
+
+		ServerItem(305).St = 0;
+		EquipElement ornament = EquipData.GetInstance().AllList.Find(e => e.Pathid == 305);
+		ornament.states = string.Empty;
+		GameObject cell = SmeltCell(smelt, ornament);
+		Input.mousePosition = Vector3.zero;
+		cell.SendMessage("OnPress", true);
+		Input.mousePosition = new Vector3(0, 50, 0);
+		cell.SendMessage("OnDrag", Vector2.zero);
+		cell.SendMessage("OnDrag", Vector2.zero);
+		smelt.equipMateria.SendMessage("OnDrop", cell);
+		cell.SendMessage("OnPress", false);
+		Assert.Equal("prop305", Sprite(smelt.equipMateria));
+		smelt.SendMessage("OnMoneySmeltButton");
+		UpdateSelectAttributeDialog d = AttributeDialog(smelt);
+		d.equipAttributeArray[1].SendMessage("OnClick");
+		Assert.Equal(2, d.currentSelectID);
+		d.okButton.SendMessage("OnClick");
+		Answered();
+		Assert.Equal(50000 - 2000, p.Gold);
+		Assert.Equal(p.Gold, Server.Gold);
+		Assert.Equal("48000", Text(ui.moneyLabel));
+		Assert.Null(ServerItem(305));
+		Assert.Null(ITools.getPropByID(305));
+		Assert.DoesNotContain(EquipData.GetInstance().AllList, e => e.Pathid == 305);
+		Assert.Equal("1,2,", ServerItem(301).Element);
+		Assert.Equal("1,2,", ITools.getPropByID(301).Element);
+		Assert.Equal("u_label_203", Sprite(ui.equipType[1]));
 	}
 
 	// Strengthen in the Equip scene: the sword picked, the set saved, the window offers the weapon
@@ -431,5 +534,53 @@ public class EquipTests
 		Assert.Equal(1000, Server.Vcoin);
 		Assert.Equal(1000, Player.GetInstance().Vcoin);
 		Assert.NotEqual("", ITools.getPropByID(301).Element);
+	}
+
+	// The group window (the WeaponWindow prefab, set up as UpdateEquipUI.ShowWeaponWindow sets
+	// it): the locked group 3 opens the unlock offer (the OpenTag prefab, set up as ShowOpenTag
+	// sets it), whose OK sends unlockequipgroup.do: 5 vcoin paid, group 3 opened and picked. The
+	// window's OK sends changeequipgroup.do for it; the redrawn rows then stop at the EquipCell
+	// prefab (every item is free in group 3).
+	[Fact]
+	public void GroupWindowUnlocksAndSwitchesAGroup()
+	{
+		Login(WearAll);
+		UpdateEquipUI ui = OpenEquipScene();
+		Player p = Player.GetInstance();
+		ui.SendMessage("ShowWeaponWindow");
+		UpdateWeaponWindow w = Put<UpdateWeaponWindow>(null);
+		foreach (GameObject b in w.gButtons) b.AddComponent<UIImageButton>();
+		GameObject ok = CommonDialog(w.gameObject, Widget(w.gameObject, "ok"));
+		w.gameObject.SetActive(true);
+		SetField(ui, "weaponWindow", w.gameObject);
+		w.panelUi = ui.gameObject;
+		w.OpPage = 2;
+		w.OriGroup = ui.CurrentGroupID;
+		Dialog.ShowCommonDialog(w.gameObject, ui.scene, ui.weaponWindowPanel, ui.gameObject, "OnWeaponWindowOK");
+		Assert.Equal("u_button_2", Sprite(w.gButtons[0]));
+		Assert.Equal("u_icon_4", Sprite(w.gButtons[2]));
+
+		w.SendMessage("OnGroup3");
+		ExtendInfoTag tag = Put<ExtendInfoTag>(null);
+		GameObject sure = CommonDialog(tag.gameObject, Widget(tag.gameObject, "ok"));
+		tag.gameObject.SetActive(true);
+		SetField(ui, "openwindow", tag.gameObject);
+		Dialog.ShowCommonDialog(tag.gameObject, ui.Panel_all, ui.dialogPanel, ui.gameObject, "OnOpenSure");
+		SetField(ui, "costnow", 5);
+		tag.InitMoney(5, "开启额外一个装备组");
+		sure.SendMessage("OnClick");
+		Answered();
+		Assert.Equal(995, p.Vcoin);
+		Assert.Equal(995, Server.Vcoin);
+		Assert.Equal(3, Server.EquipGroups);
+		Assert.Equal(3, EquipData.GetInstance().UnlockedAmount);
+		Assert.Equal(3, w.CurrentGroup);
+		Assert.Equal("u_button_6", Sprite(w.gButtons[2]));
+
+		ok.SendMessage("OnClick");
+		Answered();
+		Assert.Equal(3, Server.EquipGroup);
+		Assert.Equal(3, EquipData.GetInstance().CurrentGroupID);
+		Assert.Equal("3", Text(ui.groupID));
 	}
 }
