@@ -10,7 +10,7 @@ public class ArenaTests
 	// Logs in and enters the matrix (czinit.do) or the ranking (pwinit.do) through the menu's panel.
 	static void Enter(string route, System.Action<GameServer.Player> setup = null)
 	{
-		Login(setup);
+		Scene.Login(setup);
 		GameObject panel = Go("panelfight");
 		PanelFight fight = panel.AddComponent<PanelFight>();
 		fight.fightWindow = Go("fightWindow", panel);

@@ -8,24 +8,6 @@ using Xunit;
 /// </summary>
 public class BattleTests
 {
-	// Logs in test/123456 as the login screen does, after setup has changed the server's player.
-	internal static void Login(Action<GameServer.Player> setup = null)
-	{
-		Scene.LoadTables();
-		foreach (Type t in new[] { typeof(CheckPointData), typeof(Battle), typeof(MatrixData), typeof(FightRankData) })
-			foreach (System.Reflection.FieldInfo f in t.GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static))
-				if (f.FieldType == t) f.SetValue(null, Activator.CreateInstance(t, true));
-		Game.FIGHT_REVIEW = false;
-		if (setup != null) setup(GameServer.World.ByAccount("test"));
-		PlayerPrefs.SetString("uname", "test");
-		PlayerPrefs.SetString("upass", "123456");
-		ITools.getPlayerData();
-		Player.GetInstance().Uid = "uid";
-		URL.refreshLOCAL_URL("127.0.0.1:" + Scene.Port);
-		new GameObject("login").AddComponent<UpdateServerSelect>().SendMessage("DoLoginReq");
-		Scene.StepUntil(() => Application.loadedLevelName != null);
-		Engine.Reset();
-	}
 
 	// Steps until the request sent after last is answered and its caller has read the answer.
 	internal static void Answered(WWW last)
@@ -138,7 +120,7 @@ public class BattleTests
 	[Fact]
 	public void CheckPointMapShowsTheAreaOpensAStageChangesAreaAndGoesBack()
 	{
-		Login(p => { p.CopyA = 2; p.CopyS = 3; p.CopyN = 2; p.Hard[1] = 3; p.Hard[2] = 1; });
+		Scene.Login(p => { p.CopyA = 2; p.CopyS = 3; p.CopyN = 2; p.Hard[1] = 3; p.Hard[2] = 1; });
 		CheckPointUI ui = CheckPointScene();
 		Assert.Equal(1, ui.AreaID);
 		Assert.Equal("copy_bg1", ui.bg.GetComponent<UISprite>().spriteName);
@@ -215,7 +197,7 @@ public class BattleTests
 	[Fact]
 	public void StageFightFillsTheBattleAddsTheDropAndAsksForTheGame()
 	{
-		Login(p => p.CopyN = 5);
+		Scene.Login(p => p.CopyN = 5);
 		UpdateCheckPointWindow w = Window(CheckPointScene(), 1);
 		Assert.Equal(Player.GetInstance().Bin_copynpcs[5].Name, w.levels[4].GetComponent<UpdateCheckPointElement>().label.GetComponent<UILabel>().text);
 		Assert.Equal("u_frame_70_02", Frame(w, 5));
@@ -249,7 +231,7 @@ public class BattleTests
 	[Fact]
 	public void StageWindowStopsBeforeTheRequestShowsErrorsAndResetsAPlace()
 	{
-		Login(p => { p.CopyS = 3; p.Hard[0] = 6; p.Stars[0] = 5; p.Bag = 1; p.Mobility = 0; });
+		Scene.Login(p => { p.CopyS = 3; p.Hard[0] = 6; p.Stars[0] = 5; p.Bag = 1; p.Mobility = 0; });
 		CheckPointUI ui = CheckPointScene();
 		Assert.Equal(5, Stars(ui, 1));
 		WWW last = HttpRespone.respone;
@@ -343,7 +325,7 @@ public class BattleTests
 	// Logs in, fights the stage's enemy through its window and opens the game scene.
 	internal static Game PlayStage(int place, int enemy, Action<GameServer.Player> setup = null)
 	{
-		Login(setup);
+		Scene.Login(setup);
 		UpdateCheckPointWindow w = Window(CheckPointScene(), place);
 		w.levels[enemy - 1].SendMessage("OnClick");
 		w.fightButton.SendMessage("OnClick");

@@ -28,17 +28,7 @@ public class CardWorkTests
 	// scene with the tab Define.tabID opens.
 	static Config Open(int tab, System.Action<GameServer.Player> account = null)
 	{
-		Scene.LoadTables();
-		account?.Invoke(Server());
-		URL.refreshLOCAL_URL("127.0.0.1:" + Scene.Port);
-		Player p = Player.GetInstance();
-		p.Account = "test";
-		p.Pass = "123456";
-		p.Uid = "1";
-		new GameObject("login").AddComponent<UpdateServerSelect>().SendMessage("DoLoginReq");
-		Scene.StepUntil(() => Application.loadedLevelName != null);
-		Assert.Equal(GlobeScene.Loading, Application.loadedLevelName);
-		Engine.Reset();
+		Scene.Login(account);
 		Define.tabID = tab;
 
 		Config s = new Config();

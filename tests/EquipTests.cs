@@ -19,17 +19,7 @@ public class EquipTests
 	// its server state; EquipData is made anew from that package.
 	static void Login(Action<GameServer.Player> arrange = null)
 	{
-		Scene.LoadTables();
-		if (arrange != null) arrange(Server);
-		URL.refreshLOCAL_URL("127.0.0.1:" + Scene.Port);
-		Player p = Player.GetInstance();
-		p.Account = "test";
-		p.Pass = "123456";
-		p.Uid = "1";
-		new GameObject("login").AddComponent<UpdateServerSelect>().SendMessage("DoLoginReq");
-		Scene.StepUntil(() => Application.loadedLevelName != null);
-		Assert.Equal("Loading", Application.loadedLevelName);
-		Engine.Reset();
+		Scene.Login(arrange);
 		Package.GetInstance().props.Clear();
 		typeof(EquipData).GetField("data", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}

@@ -13,19 +13,8 @@ public class MarketTests
 	// player first.
 	internal static Player Login(Action<GameServer.Player> change = null)
 	{
-		Scene.LoadTables();
-		foreach (Type t in new[] { typeof(CardData), typeof(EquipData), typeof(ProductData) })
-			t.GetField("data", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		change?.Invoke(GameServer.World.ByAccount("test"));
-		URL.refreshLOCAL_URL("127.0.0.1:" + Scene.Port);
-		Player p = Player.GetInstance();
-		p.Account = "test";
-		p.Pass = "123456";
-		p.Uid = "1";
-		new GameObject("ServerSelect").AddComponent<UpdateServerSelect>().SendMessage("DoLoginReq");
-		Scene.StepUntil(() => Application.loadedLevelName != null);
-		Engine.Reset();
-		return p;
+		Scene.Login(change);
+		return Player.GetInstance();
 	}
 
 	internal static GameObject Go(string name, GameObject parent = null, params Type[] components)

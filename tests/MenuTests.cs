@@ -10,29 +10,6 @@ using Xunit;
 /// </summary>
 public class MenuTests
 {
-	// The tables, then login.do as the server-select screen sends it; the shared lists of mails,
-	// chats, missions and notices start empty.
-	static GameServer.Player Login(Action<GameServer.Player> before = null)
-	{
-		Scene.LoadTables();
-		MailData.getInstance().mails.Clear();
-		MissionData.MissionList.Clear();
-		typeof(ChatData).GetField("chatData", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Activator.CreateInstance(typeof(ChatData), true));
-		typeof(AnounceData).GetField("data", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		GameServer.Player server = GameServer.World.ByAccount("test");
-		before?.Invoke(server);
-		// The saved account and settings, as the login scene reads them.
-		PlayerPrefs.SetString("uname", "test");
-		PlayerPrefs.SetString("upass", "123456");
-		ITools.getPlayerData();
-		Player.GetInstance().Uid = "1";
-		URL.refreshLOCAL_URL("127.0.0.1:" + Scene.Port);
-		new GameObject("select").AddComponent<UpdateServerSelect>().StartCoroutine("DoLoginReq");
-		Scene.StepUntil(() => Application.loadedLevelName != null);
-		Assert.Equal("Loading", Application.loadedLevelName);
-		Application.loadedLevelName = null;
-		return server;
-	}
 
 	static GameObject Go(string name, GameObject parent = null, params Type[] types)
 	{
@@ -101,7 +78,7 @@ public class MenuTests
 	[Fact]
 	public void MenuShowsThePlayerAndKeepsItUpToDate()
 	{
-		Login(s => { s.Dble = DateTime.Today.AddHours(13); s.Mobility = 50; });
+		Scene.Login(s => { s.Dble = DateTime.Today.AddHours(13); s.Mobility = 50; });
 		Player p = Player.GetInstance();
 		p.Dt = DateTime.Today.AddHours(12);
 		MenuCommon m = MenuScene();
@@ -152,7 +129,7 @@ public class MenuTests
 	[Fact]
 	public void HeartbeatBringsStaminaMailsAndBroadcastsToTheTicker()
 	{
-		GameServer.Player s = Login();
+		GameServer.Player s = Scene.Login();
 		MenuCommon common = MenuScene();
 		GameObject menu = common.scene;
 		GameObject ticker = Go("ticker", menu);
@@ -247,7 +224,7 @@ public class MenuTests
 	[Fact]
 	public void WorldMapAndCheckpointButtonOpenTheStory()
 	{
-		Login(s => { s.CopyA = 2; s.FreeLott = 0; });
+		Scene.Login(s => { s.CopyA = 2; s.FreeLott = 0; });
 		Player p = Player.GetInstance();
 		MenuCommon common = MenuScene();
 		GameObject map = Go("panelMap", common.scene);
@@ -293,7 +270,7 @@ public class MenuTests
 	[Fact]
 	public void VipPanelShowsLevelsAndWhatTheNextNeeds()
 	{
-		Login(s => { s.Charge = 15; s.Vip = 1; });
+		Scene.Login(s => { s.Charge = 15; s.Vip = 1; });
 		Player p = Player.GetInstance();
 		MenuCommon common = MenuScene();
 		GameObject panel = Go("vipInfo", common.systemDialog);
@@ -332,7 +309,7 @@ public class MenuTests
 	[Fact]
 	public void SoundButtonAndSettingsPanel()
 	{
-		Login();
+		Scene.Login();
 		GameObject anchor = Go("Anchor", null, typeof(AudioSource));
 		Go("music", anchor, typeof(UpdateMusicVolumn));
 		MenuCommon common = MenuScene();
@@ -379,7 +356,7 @@ public class MenuTests
 	[Fact]
 	public void HelpShowsThePageOfTheRowChosen()
 	{
-		Login();
+		Scene.Login();
 		Player p = Player.GetInstance();
 		MenuCommon common = MenuScene();
 		GameObject panel = Go("panelHelp", common.systemDialog);
@@ -491,7 +468,7 @@ public class MenuTests
 	[Fact]
 	public void NoticesLeadToTheCdKeyPanelAndAKeyPaysItsGift()
 	{
-		Login();
+		Scene.Login();
 		Player p = Player.GetInstance();
 		MenuCommon common = MenuScene();
 		UpdateAnounceView view;
@@ -525,7 +502,7 @@ public class MenuTests
 	[Fact]
 	public void CdKeyLocalChecksAndRefusalsChangeNothing()
 	{
-		Login(s => s.Bag = 1);
+		Scene.Login(s => s.Bag = 1);
 		Player p = Player.GetInstance();
 		MenuCommon common = MenuScene();
 		UpdateAnounceView view;
@@ -603,7 +580,7 @@ public class MenuTests
 	[Fact]
 	public void MailIsReadTakenDeletedAndTheGmWrittenTo()
 	{
-		GameServer.Player s = Login(x => { x.Mail("旧信", "已过期", 0, 0); x.Mails[2].OutTime = DateTime.Now.AddDays(-1); });
+		GameServer.Player s = Scene.Login(x => { x.Mail("旧信", "已过期", 0, 0); x.Mails[2].OutTime = DateTime.Now.AddDays(-1); });
 		Player p = Player.GetInstance();
 		Assert.Equal(3, MailData.getInstance().mails.Count);
 		MenuCommon common = MenuScene();
@@ -677,7 +654,7 @@ public class MenuTests
 	[Fact]
 	public void ChatPreviewsOpensSendsAndPolls()
 	{
-		Login();
+		Scene.Login();
 		MenuCommon common = MenuScene();
 		InputAll chat = ChatScene(Go("chatRoot"));
 		chat.panelMenu = common.scene;
@@ -719,7 +696,7 @@ public class MenuTests
 	[Fact]
 	public void MissionsListDetailFinishAndGoToTheirPlace()
 	{
-		GameServer.Player s = Login(x => x.Tasks[0].State = 3);
+		GameServer.Player s = Scene.Login(x => x.Tasks[0].State = 3);
 		Player p = Player.GetInstance();
 		MenuCommon common = MenuScene();
 		GameObject listGo = Go("missions", common.scene);
@@ -883,7 +860,7 @@ public class MenuTests
 	// use empties the page, so the grid the reply rebuilds asks for no packprop prefab.
 	static PackageUi UseAlone(int ex, out GameServer.Player s, out MenuCommon common)
 	{
-		s = Login(x => { x.Props.Clear(); x.Give(ex, 1); x.Mobility = 40; });
+		s = Scene.Login(x => { x.Props.Clear(); x.Give(ex, 1); x.Mobility = 40; });
 		common = MenuScene();
 		PackageUi ui = BagScene(common);
 		Engine.Step();
@@ -936,7 +913,7 @@ public class MenuTests
 	[Fact]
 	public void BagPagesAndUnlockingAPage()
 	{
-		GameServer.Player s = Login();
+		GameServer.Player s = Scene.Login();
 		Player p = Player.GetInstance();
 		MenuCommon common = MenuScene();
 		PackageUi ui = BagScene(common);
@@ -978,7 +955,7 @@ public class MenuTests
 	[Fact]
 	public void SellingAnItemPaysItsPrice()
 	{
-		GameServer.Player s = Login();
+		GameServer.Player s = Scene.Login();
 		Player p = Player.GetInstance();
 		MenuCommon common = MenuScene();
 		PackageUi ui = BagScene(common);
@@ -1026,7 +1003,7 @@ public class MenuTests
 	[Fact]
 	public void StaminaPeachesAreEatenAndBought()
 	{
-		GameServer.Player s = Login(x => x.Mobility = 40);
+		GameServer.Player s = Scene.Login(x => x.Mobility = 40);
 		Player p = Player.GetInstance();
 		MenuCommon common = MenuScene();
 		StrengthOpen so = StaminaScene(common);
@@ -1087,7 +1064,7 @@ public class MenuTests
 	[Fact]
 	public void TimedGiftsPayOncePerWindowAndAFullStaminaRefusesThePeach()
 	{
-		GameServer.Player s = Login(x => x.Charge = 45);
+		GameServer.Player s = Scene.Login(x => x.Charge = 45);
 		Player p = Player.GetInstance();
 		MenuCommon common = MenuScene();
 		Engine.Step();
@@ -1135,7 +1112,7 @@ public class MenuTests
 	[Fact]
 	public void LoginDrawOpensWithTheMenuAndTurnsEveryCard()
 	{
-		GameServer.Player s = Login();
+		GameServer.Player s = Scene.Login();
 		Player p = Player.GetInstance();
 		MenuCommon common = MenuScene();
 		Menu menu = MainMenu(common.scene, common);
@@ -1180,7 +1157,7 @@ public class MenuTests
 	[Fact]
 	public void MoneyTreeDrawsGoldForIngotsAndResets()
 	{
-		GameServer.Player s = Login(x => x.FreeLott = 0);
+		GameServer.Player s = Scene.Login(x => x.FreeLott = 0);
 		Player p = Player.GetInstance();
 		MenuCommon common = MenuScene();
 		Menu menu = MainMenu(common.scene, common);
@@ -1218,7 +1195,7 @@ public class MenuTests
 	[Fact]
 	public void ArenaAndMatrixDoorsCheckTheLevelThenOpenTheirScene()
 	{
-		GameServer.Player s = Login(x => { x.FreeLott = 0; x.Level = 10; });
+		GameServer.Player s = Scene.Login(x => { x.FreeLott = 0; x.Level = 10; });
 		Player p = Player.GetInstance();
 		MenuCommon common = MenuScene();
 		Menu menu = MainMenu(common.scene, common);
@@ -1259,7 +1236,7 @@ public class MenuTests
 	[Fact]
 	public void CardBookDoorLoadsThePhotosThenTheBook()
 	{
-		Login();
+		Scene.Login();
 		Player p = Player.GetInstance();
 		MenuCommon common = MenuScene();
 		Engine.Step();
@@ -1276,7 +1253,7 @@ public class MenuTests
 	[Fact]
 	public void LoginLotteryShowsTodaysEarlierDrawFirstWithoutAsking()
 	{
-		GameServer.Player s = Login(x => x.Lott.Add(3));
+		GameServer.Player s = Scene.Login(x => x.Lott.Add(3));
 		Player p = Player.GetInstance();
 		MenuCommon common = MenuScene();
 		Menu menu = MainMenu(common.scene, common);
@@ -1300,7 +1277,7 @@ public class MenuTests
 	[Fact]
 	public void BagRefusalsChangeNothingAndSalesPayAlike()
 	{
-		GameServer.Player s = Login(x => { x.Gold = 6000; x.Props.Find(i => i.Ex == 303).Lv = 5; });
+		GameServer.Player s = Scene.Login(x => { x.Gold = 6000; x.Props.Find(i => i.Ex == 303).Lv = 5; });
 		Player p = Player.GetInstance();
 		MenuCommon common = MenuScene();
 		PackageUi ui = BagScene(common);

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -31,6 +32,13 @@ public static class Scene
 		GameServer.World.Reset();
 		PlayerPrefs.DeleteAll();
 		typeof(Player).GetField("player_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		// The game's other singletons as a new start has them: the lazy ones unmade, the others new.
+		Type[] made = { typeof(Battle), typeof(MatrixData), typeof(FightRankData), typeof(ChatData), typeof(MailData) };
+		foreach (Type t in new[] { typeof(CheckPointData), typeof(CardData), typeof(EquipData), typeof(ProductData), typeof(AnounceData) }.Concat(made))
+			foreach (FieldInfo f in t.GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+				if (f.FieldType == t) f.SetValue(null, made.Contains(t) ? Activator.CreateInstance(t, true) : null);
+		MissionData.MissionList.Clear();
+		Game.FIGHT_REVIEW = false;
 		Host.Configure("127.0.0.1:" + Port);
 	}
 
@@ -43,6 +51,26 @@ public static class Scene
 		Engine.Reset();
 		Application.loadedLevelName = null;
 		return scene;
+	}
+
+	// The default account signed in as the server-select screen does it (login.do through
+	// UpdateServerSelect.DoLoginReq), after before has changed its state on the server; the scene
+	// is emptied again. Returns the server's player.
+	public static GameServer.Player Login(Action<GameServer.Player> before = null)
+	{
+		LoadTables();
+		GameServer.Player server = GameServer.World.ByAccount("test");
+		before?.Invoke(server);
+		PlayerPrefs.SetString("uname", "test");
+		PlayerPrefs.SetString("upass", "123456");
+		ITools.getPlayerData();
+		Player.GetInstance().Uid = "1";
+		URL.refreshLOCAL_URL("127.0.0.1:" + Port);
+		new GameObject("login").AddComponent<UpdateServerSelect>().SendMessage("DoLoginReq");
+		StepUntil(() => Application.loadedLevelName != null);
+		Assert.Equal("Loading", Application.loadedLevelName);
+		Engine.Reset();
+		return server;
 	}
 
 	// Steps frames until done() holds or the frames run out.
