@@ -158,7 +158,7 @@ public class LoginTests
 		Assert.Equal(Player.GetInstance().Uid, GameServer.World.ByAccount("test").LoginUid);
 		Assert.False(scene.firsttimelogin.activeSelf);
 		// InitServerData has the list; its rows are the ServerCell prefab, which is not written.
-		Assert.Equal("仙界一区", Assert.Single(scene.selectServer.GetComponent<UpdateServerSelect>().SerCellEles).Name);
+		Assert.Equal("一区", Assert.Single(scene.selectServer.GetComponent<UpdateServerSelect>().SerCellEles).Name);
 	}
 
 	[Fact]

@@ -142,7 +142,7 @@ public class MenuTests
 		// What the server has for the player by the next heartbeat.
 		s.Mobility = 60;
 		s.Mail("补偿", "维护补偿", 1001, 20);
-		GameServer.World.Notices.Add("仙界大会即将开始");
+		GameServer.World.Notices.Add("比武大会即将开始");
 		GameServer.World.GmNotices.Add("今晚停服维护");
 		ChatScene(menu);
 		StepUntilReply(URL.Url_GetMsg);
@@ -159,8 +159,8 @@ public class MenuTests
 		Assert.Equal("今晚停服维护", Text(t.labletext));
 		for (int i = 0; i < 25; i++) Engine.Step(1f);
 		Assert.Equal("今晚停服维护", Text(t.labletext));
-		for (int i = 0; i < 10 && Text(t.labletext) != "仙界大会即将开始"; i++) Engine.Step(1f);
-		Assert.Equal("仙界大会即将开始", Text(t.labletext));
+		for (int i = 0; i < 10 && Text(t.labletext) != "比武大会即将开始"; i++) Engine.Step(1f);
+		Assert.Equal("比武大会即将开始", Text(t.labletext));
 		Assert.Empty(p.Broadcast);
 		for (int i = 0; i < 12 && t.di.activeSelf; i++) Engine.Step(1f);
 		Assert.False(t.labletext.activeSelf || t.di.activeSelf);

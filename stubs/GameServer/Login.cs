@@ -70,7 +70,7 @@ namespace GameServer
 				return new JsonObject { ["res"] = 0 };
 			}
 			p.LoginUid = r.Get("uid");
-			JsonObject server = new JsonObject { ["id"] = 1, ["name"] = "仙界一区", ["ip_port"] = "127.0.0.1:" + Server.Port, ["state"] = 1 };
+			JsonObject server = new JsonObject { ["id"] = 1, ["name"] = "一区", ["ip_port"] = "127.0.0.1:" + Server.Port, ["state"] = 1 };
 			return new JsonObject { ["res"] = 1, ["ls"] = p.LastServer, ["servers"] = new JsonArray(server) };
 		}
 

@@ -302,7 +302,7 @@ namespace GameServer
 			foreach (int t in Tables.Ids("task")) {
 				p.Tasks.Add(new Task { Id = NewId(), Ex = t });
 			}
-			p.Mail("欢迎", "欢迎来到仙界", 1000, 1000);
+			p.Mail("欢迎", "欢迎来到游戏", 1000, 1000);
 		}
 
 		// Experience to reach a level: the sum of the exp table up to it (col 1 cards, 2 players).
