@@ -12,8 +12,8 @@ public class EquipData
     /// </summary>
     private static EquipData data;                                  //装备相关界面单例
     private EquipGroupElement groupElement;                         //装备组，（暂时没有用到）
-    private int currentGroupID = 1;                                 //当前查看的装备组ID（暂时没有用到）
-    private int unlockedAmount = 2;                                 //当前解锁的装备格子数（暂时没有用到）
+    private int currentGroupID = 1;                                 //当前查看的装备组ID
+    private int unlockedAmount = 2;                                 //当前解锁的装备格子数
     private List<EquipElement> allList = new List<EquipElement>();  //拥有的所有装备的信息结构
     private int[,] equipGroup = new int[5, 3];                      //装备组，二维数组（5是固定大小，暂时没有用到）
     private long[,] equipGroupWithID = new long[5, 3]; 				//英雄id换装备id，二维数组 [id,part]

@@ -221,7 +221,6 @@ public class UpdateCardShowUI : MonoBehaviour
 		Dialog.ShowCommonDialog(openwindow,window,system,gameObject,"OnOpenSure");
 		openwindow.transform.localPosition = new Vector3(0,0,-15);
 		int[] costCard = new int[3]{10,50,100};
-		costnow = costCard[CardGroupAmount - 1];
 		openwindow.GetComponent<ExtendInfoTag>().InitMoney(costnow, "开启额外一个配置卡组");
 
 	}

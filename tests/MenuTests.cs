@@ -876,8 +876,6 @@ public class MenuTests
 	[Fact]
 	public void UsingAnItemOpensAGiftFillsStaminaOrStartsDoubleExp()
 	{
-		// The shipped table has no double-exp item: the server is told that 白银福袋 gives 2 hours.
-		GameServer.Menu.DoubleExp[106] = 2;
 		GameServer.Player s;
 		MenuCommon common;
 		// 0: the bronze bag gives a login prize. The result panel opens over a frozen bag (its own
@@ -900,12 +898,11 @@ public class MenuTests
 		Assert.Empty(Package.GetInstance().prop_store);
 		Assert.Empty(s.Props.FindAll(x => x.InBag));
 		// 6: double exp until the time the server gives, shown on the menu.
-		UseAlone(106, out s, out common);
+		UseAlone(107, out s, out common);
 		Assert.Equal(GameServer.World.Time(s.Dble), Player.GetInstance().Dble.ToString("yyyy-MM-dd HH:mm:ss"));
 		Assert.True(s.Dble > DateTime.Now.AddHours(1.9));
 		Assert.True(common.doubleExp.activeSelf);
 		Assert.Empty(Package.GetInstance().prop_store);
-		GameServer.Menu.DoubleExp.Clear();
 	}
 
 	static string SpriteOf(GameObject go) { return go.GetComponent<UISprite>().spriteName; }

@@ -15,7 +15,7 @@ public class StartTests
 			&& p.Init_vips && p.Init_exps && p.Init_copys && p.Init_sences && p.Init_shops && p.Init_tujians
 			&& p.Init_copy4uis && p.Init_prices && p.Init_bannedlist && p.Init_logins && p.Init_help);
 		Assert.Equal(22, p.Bin_cards.Count);
-		Assert.Equal(46, p.Bin_props.Count);
+		Assert.Equal(47, p.Bin_props.Count);
 		Assert.Equal("100%", update.rateLabel.GetComponent<UILabel>().text);
 		Assert.Equal(1f, update.bar.GetComponent<UIFilledSprite>().fillAmount);
 	}

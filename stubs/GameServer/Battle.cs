@@ -24,7 +24,6 @@ namespace GameServer
 		{
 			game["pvefbbattle.do"] = CheckPoint;
 			game["fbclear.do"] = ResetPlace;
-			game["fbinit.do"] = r => E(0, "copy", Login.CopyJson(r.P));
 			game["czinit.do"] = Matrix;
 			game["pveczbattle.do"] = MatrixFight;
 			game["czclear.do"] = MatrixReset;
@@ -33,37 +32,12 @@ namespace GameServer
 			game["pvppwbattleNoOne.do"] = r => RankFight(r, true);
 			game["pvppwGetjl.do"] = RankPrize;
 			game["saveBattle.do"] = r => { r.P.SavedFight = r.P.LastFight; return Menu.Res(0); };
-			game["getBattle.do"] = r => r.P.SavedFight == null ? Menu.Res(1) : E(0, "b", r.P.SavedFight.DeepClone());
-			game["battle4eve.do"] = r => Menu.Res(0);
-			game["buycards.do"] = r => Menu.Res(0);
-			game["getcards.do"] = AllCards;
-			game["getequips.do"] = AllEquips;
 		}
 
 		static JsonObject E(int e, string key = null, JsonNode value = null)
 		{
 			JsonObject o = new JsonObject { ["e"] = e };
 			if (key != null) o[key] = value;
-			return o;
-		}
-
-		static JsonObject AllCards(Request r)
-		{
-			JsonArray cards = new JsonArray();
-			foreach (Card c in r.P.Cards) cards.Add(World.CardJson(c));
-			JsonObject o = Menu.Res(0);
-			o["cardsinfo"] = new JsonObject { ["cards"] = cards };
-			return o;
-		}
-
-		static JsonObject AllEquips(Request r)
-		{
-			JsonArray props = new JsonArray();
-			foreach (Prop x in r.P.Props) {
-				if (Tables.PropType(x.Ex) == 2) props.Add(World.PropJson(x, x.Am));
-			}
-			JsonObject o = Menu.Res(0);
-			o["props"] = props;
 			return o;
 		}
 

@@ -13,7 +13,8 @@ namespace GameServer
 		static string[][] cdkeys = { new string[] { "GIFTKEY2013", "new", "0" }, new string[] { "GIFTKEY2014", "new", "0" }, new string[] { "GIFTKEY2012", "old", "1" } };
 		// Items that give double exp: excel id -> hours. The shipped prop table has none, so a run
 		// names them here.
-		public static Dictionary<int, int> DoubleExp = new Dictionary<int, int>();
+		// The double-exp charm of the prop table: two hours of double exp.
+		const int DoubleExpItem = 107;
 
 		public static void Register(Dictionary<string, Handler> game)
 		{
@@ -118,9 +119,8 @@ namespace GameServer
 			Player p = r.P;
 			Prop x = p.PropById(r.Int("id"));
 			if (x == null || !x.InBag || Tables.PropUse(x.Ex) == 0) return Res(1);
-			int hours;
-			if (DoubleExp.TryGetValue(x.Ex, out hours)) {
-				p.Dble = DateTime.Now.AddHours(hours);
+			if (x.Ex == DoubleExpItem) {
+				p.Dble = DateTime.Now.AddHours(2);
 				p.Use(x, 1);
 				JsonObject d = Res(6);
 				d["dble"] = World.Time(p.Dble);

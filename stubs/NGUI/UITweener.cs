@@ -16,8 +16,6 @@ public abstract class UITweener : MonoBehaviour
 	public enum Style
 	{
 		Once,
-		Loop,
-		PingPong,
 	}
 
 	public delegate void OnFinished (UITweener tween);
@@ -33,7 +31,6 @@ public abstract class UITweener : MonoBehaviour
 	bool mStarted;
 	float mDelayLeft;
 	float mFactor;
-	float mSign = 1f;
 
 	void Update ()
 	{
@@ -48,27 +45,9 @@ public abstract class UITweener : MonoBehaviour
 			return;
 		}
 
-		mFactor += (duration > 0f ? Time.deltaTime / duration : 1f) * mSign;
+		mFactor += duration > 0f ? Time.deltaTime / duration : 1f;
 
-		if (style == Style.Loop)
-		{
-			if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
-		}
-		else if (style == Style.PingPong)
-		{
-			if (mFactor > 1f)
-			{
-				mFactor = 2f - mFactor;
-				mSign = -1f;
-			}
-			else if (mFactor < 0f)
-			{
-				mFactor = -mFactor;
-				mSign = 1f;
-			}
-		}
-
-		if (style == Style.Once && mFactor >= 1f)
+		if (mFactor >= 1f)
 		{
 			mFactor = 1f;
 			Sample(1f);
@@ -102,7 +81,6 @@ public abstract class UITweener : MonoBehaviour
 		if (comp == null) comp = go.AddComponent(typeof(T)) as T;
 		comp.mStarted = false;
 		comp.mFactor = 0f;
-		comp.mSign = 1f;
 		comp.duration = duration;
 		comp.style = Style.Once;
 		comp.eventReceiver = null;

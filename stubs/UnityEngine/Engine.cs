@@ -20,7 +20,6 @@ namespace UnityEngine
 		{
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
-			Time.frameCount++;
 			foreach (MonoBehaviour mb in Running())
 				if (!mb.started) { mb.started = true; Call(mb, "Start"); }
 			foreach (MonoBehaviour mb in Running())
@@ -42,8 +41,12 @@ namespace UnityEngine
 			coroutines.Clear();
 			toDestroy.Clear();
 			Time.time = 0;
-			Time.frameCount = 0;
 			Application.loadedLevelName = null;
+			Application.isQuit = false;
+			Input.mouseButtons.Clear();
+			Input.mouseDown.Clear();
+			Input.mouseUp.Clear();
+			Input.keysDown.Clear();
 		}
 
 		private static List<MonoBehaviour> Running()
@@ -197,15 +200,11 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
-		public bool allowSceneActivation = true;
 	}
 
 	public static class Time
 	{
 		public static float deltaTime = 0.02f;
 		public static float time;
-		public static int frameCount;
-		public static float realtimeSinceStartup { get { return time; } }
 	}
 }

@@ -42,7 +42,6 @@ namespace UnityEngine
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public static class SystemInfo
@@ -95,12 +94,7 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public float volume = 1f;
-		public bool mute;
-		public void Play() { }
-		public void Stop() { }
-		public void PlayOneShot(AudioClip clip, float volume = 1f) { }
 	}
 
 	public class Collider : Component
@@ -119,13 +113,9 @@ namespace UnityEngine
 		public static Camera main;
 		// Nothing is drawn: a world point is its own screen point.
 		public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
-		public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
 	}
 
-	public class ParticleEmitter : Component
-	{
-		public bool emit = true;
-	}
+	public class ParticleEmitter : Component { }
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class SerializeField : Attribute { }

@@ -58,7 +58,6 @@ namespace UnityEngine
 			Engine.ScheduleDestroy(obj, t);
 		}
 
-		public static void DontDestroyOnLoad(Object obj) { }
 	}
 
 	public class Component : Object
@@ -163,8 +162,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public Transform FindChild(string path) { return Find(path); }
-
 		public void Rotate(Vector3 eulers) { localEulerAngles = localEulerAngles + eulers; }
 
 		public Vector3 InverseTransformPoint(Vector3 point) { return point - position; }
@@ -210,8 +207,6 @@ namespace UnityEngine
 			isActive = value;
 			ActiveChanged(wasActive);
 		}
-
-		public void SetActiveRecursively(bool value) { SetActive(value); }
 
 		// Calls Awake/OnEnable or OnDisable down the hierarchy when activeInHierarchy changed.
 		internal void ActiveChanged(bool wasActive)
@@ -323,12 +318,6 @@ namespace UnityEngine
 			}
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (Transform t in GetComponentsInChildren<Transform>())
-				t.owner.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
 		}
 
 		// Instantiate: copies the hierarchy; references inside it point at the copies.

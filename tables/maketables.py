@@ -4,12 +4,12 @@
 # count (4 bytes, big-endian), then every cell row by row as a 2-byte big-endian byte length and
 # UTF-8 bytes. Rows 0 and 1 are headers (column names, column types) that every reader skips.
 # Literal rows come from rows.tsv beside this script; the tables below are made by formula.
-# Run: python3 tools/tables/maketables.py  (then it reads every file back to check it).
+# Run: python3 tables/maketables.py  (then it reads every file back to check it).
 import os
 import struct
 
 HERE = os.path.dirname(os.path.abspath(__file__))
-OUT = os.path.join(HERE, "..", "..", "src", "StreamingAssets")
+OUT = os.path.join(HERE, "..", "src", "StreamingAssets")
 AREAS = 6		# checkpoint areas, 6 places of 5 enemies each
 PAGES = 10		# matrix pages; page p has p areas of 5 enemies
 LEVELS = 60		# exp rows; levels used must stay below this (the client reads level+1)
