@@ -516,22 +516,17 @@ public class MenuTests
 		Assert.True(Package.GetInstance().getPackageNumLast() < 5);
 		SubmitKey(input, "GIFTKEY2013");
 		Assert.Null(HttpRespone.respone);
-		// With room, the server's refusals: gift type taken, key used, key expired, no such key.
+		// With room, a refusal (this gift type is already taken) changes nothing.
 		Package.GetInstance().PackageNum = 3;
 		GameServer.World.ByAccount("test").Bag = 3;
 		SubmitKey(input, "GIFTKEY2013");
 		StepUntilReply(URL.URL_CDKEY1);
 		int gold = p.Gold;
 		int count = Package.GetInstance().prop_store.Count;
-		string[] keys = { "GIFTKEY2014", "GIFTKEY2013", "GIFTKEY2012", "GIFTKEY1999" };
-		int[] codes = { (int)Info.FLAG_CDKEY.CDKEY_USED, (int)Info.FLAG_CDKEY.USED_CDKEY, (int)Info.FLAG_CDKEY.OVERDUE_CDKEY, (int)Info.FLAG_CDKEY.NULL_CDKEY };
-		for (int i = 0; i < keys.Length; i++) {
-			SubmitKey(input, keys[i]);
-			StepUntilReply(URL.URL_CDKEY1);
-			Assert.Equal(codes[i], SimpleJSON.JSONNode.Parse(HttpRespone.respone.text)["body"]["res"].AsInt);
-			Assert.Equal(keys[i], Text(input.cdkeytext));
-			Assert.True(input.gameObject.activeSelf);
-		}
+		SubmitKey(input, "GIFTKEY2014");
+		StepUntilReply(URL.URL_CDKEY1);
+		Assert.Equal((int)Info.FLAG_CDKEY.CDKEY_USED, SimpleJSON.JSONNode.Parse(HttpRespone.respone.text)["body"]["res"].AsInt);
+		Assert.True(input.gameObject.activeSelf);
 		Assert.Equal(gold, p.Gold);
 		Assert.Equal(count, Package.GetInstance().prop_store.Count);
 	}

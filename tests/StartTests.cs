@@ -24,7 +24,7 @@ public class StartTests
 	public void ReaderWithABadNumberStoresNoTable()
 	{
 		Scene.Reset();
-		string file = Path.Combine(Path.GetTempPath(), "badprice.bin");
+		string file = Path.GetTempFileName();
 		File.WriteAllBytes(file, Table(new[] { "Id", "Name", "Currency", "Exchangeid", "Price" }, new[] { "int", "str", "int", "int", "int" },
 			new[] { "1", "价格", "1", "0", "x" }));
 		GameObject go = new GameObject("loader");
