@@ -176,6 +176,19 @@ public class ArenaTests
 
 		m.SendMessage("Back");
 		Assert.Equal(GlobeScene.Menu, GlobeScene.LoadName);
+
+		// Page 2's record names area 1, guard 1: area 2 is sent with that guard and refused (8).
+		Enter("GoMatrix", p => { p.MatA = 3; p.MatRec[1] = 1; });
+		m = MatrixScene();
+		m.butPageUp.SendMessage("OnClick");
+		Page(m, 2).matrixBut[1].SendMessage("OnClick");
+		box = m.fightMatrixBox.GetComponent<FightMatrixBox>();
+		last = HttpRespone.respone;
+		box.fightWindow.transform.Find("gofight").gameObject.SendMessage("OnClick");
+		Answered(last);
+		Assert.Contains("\"e\":8", HttpRespone.respone.text);
+		Assert.Equal(1, Remote.MatRec[1]);
+		Assert.Null(Application.loadedLevelName);
 	}
 
 	// The fightrank scene: eight rank slots (SelectPlay), three records, the count-down buttons.
@@ -251,6 +264,10 @@ public class ArenaTests
 		Assert.Equal(Remote.Gold, Player.GetInstance().Gold);
 		Assert.Equal(tickets + 1, Package.GetInstance().GetProp4excelId(1));
 		Assert.True(r.fightGetButTime.activeSelf);
+		// The count-down to the next prize, from the seconds pwinit.do gave.
+		Engine.Step(1.1f);
+		Engine.Step();
+		Assert.InRange((System.DateTime.Today.AddDays(1) - System.DateTime.Now - System.TimeSpan.Parse(Text(r.fightGetButTimeT))).TotalSeconds, -5, 5);
 		WWW last = HttpRespone.respone;
 		r.SendMessage("GetPrize");
 		Engine.Step();

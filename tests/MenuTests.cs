@@ -139,15 +139,16 @@ public class MenuTests
 		t.di = Sprite(ticker, "di");
 		t.labletext.SetActive(false);
 		t.di.SetActive(false);
-		// What the server has for the player by the next heartbeat.
+		// What the server has for the player by the next heartbeat: stamina 60, counted 4 x 180 s ago.
 		s.Mobility = 60;
+		s.MobilityAt = DateTime.Now.AddSeconds(-4 * 180 - 30);
 		s.Mail("补偿", "维护补偿", 1001, 20);
 		GameServer.World.Notices.Add("比武大会即将开始");
 		GameServer.World.GmNotices.Add("今晚停服维护");
 		ChatScene(menu);
 		StepUntilReply(URL.Url_GetMsg);
 		Player p = Player.GetInstance();
-		Assert.Equal(60, p.Mobility);
+		Assert.Equal(64, p.Mobility);
 		Assert.Equal(3, MailData.getInstance().mails.Count);
 		Assert.Equal("补偿", MailData.getInstance().mails[0].Title);
 		Engine.Step();
@@ -719,9 +720,12 @@ public class MenuTests
 		Assert.True(list.finishList[slot(1)].activeSelf && !list.todoList[slot(1)].activeSelf);
 		Assert.True(list.todoList[slot(2)].activeSelf);
 		// The server finishes the second task (say, in a battle): the next reply's extra block marks
-		// it here. Asking for its detail is that reply; the detail window is a prefab.
+		// it here, past a heartbeat (which reads no tasks). Asking for its detail is that reply; the
+		// detail window is a prefab.
 		s.Tasks[1].State = 3;
 		s.Tasks[1].Changed = true;
+		ChatScene(common.scene);
+		StepUntilReply(URL.Url_GetMsg);
 		list.missionList[slot(2)].SendMessage("OnClick");
 		StepUntilReply(URL.URL_MISSION_INFORMATION1);
 		Engine.Step();

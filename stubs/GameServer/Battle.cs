@@ -256,14 +256,16 @@ namespace GameServer
 			return E(0, "c", c);
 		}
 
-		// Matrix page a (1-10), area s (1-a), npc n (1-5): one ticket (item 1) a fight, up to the
-		// frontier page; a win moves the frontier, or the replay record of an earlier page.
+		// Matrix page a (1-10), area s (1-a), npc n (1-5): one ticket (item 1) a fight, at the
+		// frontier or at the page's replay record (k: area (k-1)/5+1, npc (k-1)%5+1, as
+		// MatrixData reads it); a win moves the frontier, or the record.
 		static JsonObject MatrixFight(Request r)
 		{
 			Player p = r.P;
 			int a = r.Int("a"), s = r.Int("s"), n = r.Int("n");
 			if (a < 1 || a > 10 || s < 1 || s > a || n < 1 || n > 5) return E(3);
-			if (a > p.MatA || (a == p.MatA && s * 10 + n > p.MatS * 10 + p.MatN)) return E(8);
+			int k = p.MatRec[a - 1] - 1;
+			if ((a != p.MatA || s != p.MatS || n != p.MatN) && (k < 0 || s != k / 5 + 1 || n != k % 5 + 1)) return E(8);
 			if (Line(p).Count == 0) return E(4);
 			int box = a * (a - 1) / 2 + s;
 			int drop = 0;
@@ -340,7 +342,7 @@ namespace GameServer
 			int wait = (int)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds;
 			return E(0, "p", new JsonObject {
 				["c"] = p.Attend, ["r"] = p.Rank, ["m"] = p.RankBest, ["b"] = p.Spars, ["t"] = 0,
-				["l"] = p.PrizeReady ? 0 : wait, ["g"] = p.PrizeReady ? 1 : 0, ["s"] = log,
+				["l"] = wait, ["g"] = p.PrizeReady ? 1 : 0, ["s"] = log,
 				["x"] = above.Count, ["e"] = above, ["y"] = top.Count, ["o"] = top
 			});
 		}

@@ -62,6 +62,8 @@ namespace GameServer
 		public int Sex, Face, Level = 1, Gold, Hp, Charge, Vip, Mobility, MaxMo = 100, MaxCard = 50, Pregr = 1, Fresh = 1;
 		public long Exp, Vcoin;
 		public DateTime FillT, FillV, FillG, Dble;
+		// When stamina was last counted.
+		public DateTime MobilityAt = DateTime.Now;
 		public List<Card> Cards = new List<Card>();
 		public List<Prop> Props = new List<Prop>();
 		public int Bag = 2;
@@ -86,6 +88,15 @@ namespace GameServer
 		// Card and equipment groups.
 		public int CardGroups = 1, EquipGroups = 2, CardGroup = 1, EquipGroup = 1;
 		public JsonObject LastFight, SavedFight;
+
+		// Stamina grows one every 180 s since it was last counted (MenuCommon's timer), not past
+		// the maximum.
+		public void Grow()
+		{
+			int n = (int)((DateTime.Now - MobilityAt).TotalSeconds / 180);
+			MobilityAt = MobilityAt.AddSeconds(n * 180);
+			Mobility = Math.Max(Mobility, Math.Min(MaxMo, Mobility + n));
+		}
 
 		public Card CardById(int id)
 		{

@@ -153,10 +153,11 @@ namespace GameServer
 			} else if (r.P != null && !r.P.HasRole && name != "login.do" && name != "createrole.do" && name != "regist.do") {
 				b = NotLoggedIn();
 			} else {
+				if (r.P != null) r.P.Grow();
 				b = h(r);
 			}
 			// The body is made first, so what it hands over (mails at login) is not sent twice.
-			return Write(new JsonObject { ["body"] = b, ["extra"] = Extra(r.P) });
+			return Write(new JsonObject { ["body"] = b, ["extra"] = Extra(r.P, name == "getMsg.do" || name == "sendMsg.do") });
 		}
 
 		// An unknown player id: the "not logged in" codes (res 3, e 1) of the callers.
@@ -186,7 +187,8 @@ namespace GameServer
 
 		// The block HttpRequest.POST reads from every reply: tasks that changed, stamina, time, new
 		// mails and chats, broadcasts (system notices and GM notices, each sent once to each player).
-		static JsonObject Extra(Player p)
+		// The heartbeat's reader (POST2) takes no tasks, so their changes wait for the next reply.
+		static JsonObject Extra(Player p, bool heartbeat)
 		{
 			JsonArray tasks = new JsonArray();
 			JsonArray mails = new JsonArray();
@@ -195,7 +197,8 @@ namespace GameServer
 			JsonArray gb = new JsonArray();
 			if (p != null && p.HasRole) {
 				foreach (Task t in p.Tasks) {
-					if (t.Changed) tasks.Add(World.TaskJson(t));
+					if (!t.Changed || heartbeat) continue;
+					tasks.Add(World.TaskJson(t));
 					t.Changed = false;
 				}
 				foreach (Mail m in p.Mails) {
