@@ -78,6 +78,10 @@ public class EquipData
             int body = b.Body;
             int pathid = list[i].Id4excel;
             long id = list[i].Id;
+            if (list[i].State > 0) {
+                equipGroup[currentGroupID - 1, body - 1] = pathid;
+                equipGroupWithID[currentGroupID - 1, body - 1] = id;
+            }
         }
     }
 

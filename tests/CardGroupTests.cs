@@ -37,7 +37,11 @@ public class CardGroupTests
 		ui.wgBtnNumObj = Sprite(scene, "weaponGroupNumber").gameObject;
 		ui.wgBtnObj = Go("weaponGroup", scene, typeof(UIImageButton));
 		ui.wgBtnObj.GetComponent<UIImageButton>().target = ui.wgBtnNumObj.GetComponent<UISprite>();
-		for (int i = 0; i < 3; i++) ui.weapons[i] = Go("weapon" + i, scene, typeof(PackProp));
+		for (int i = 0; i < 3; i++) {
+			ui.weapons[i] = Go("weapon" + i, scene, typeof(PackProp));
+			ui.weapons[i].GetComponent<PackProp>().propPic = Sprite(ui.weapons[i], "pic").gameObject;
+			ui.weapons[i].GetComponent<PackProp>().propNum = Go("num", ui.weapons[i]);
+		}
 		ui.cardPanel = cardRow;
 		ui.cardPanel.GetComponent<CenterLocked>().panel = panel;
 		UpdateCardShowCard cards = ui.cardPanel.AddComponent<UpdateCardShowCard>();
@@ -92,7 +96,7 @@ public class CardGroupTests
 
 	// The group windows are prefabs; their OK sets the group as here. A card group is told to the
 	// server only when it changes to one that holds fighting cards; an equipment group whenever it
-	// changes.
+	// changes. The worn sword shows in the weapon slots of the first equipment group only.
 	[Fact]
 	public void GroupChangesGoToTheServerOnlyWhenTheyChange()
 	{
@@ -111,6 +115,12 @@ public class CardGroupTests
 		Assert.Equal(1, server.CardGroup);
 		Assert.Equal(1, CardData.GetInstance().EffectiveGroupID);
 
+		// The same group again redraws the weapon slots, as the opening does, without a request.
+		ui.WeaponGroupID = 1;
+		Assert.False(HttpRequest.connect);
+		Assert.Equal("prop301", ui.weapons[0].GetComponent<PackProp>().propPic.GetComponent<UISprite>().spriteName);
+		Assert.True(ui.weapons[0].activeSelf);
+		Assert.False(ui.weapons[1].activeSelf || ui.weapons[2].activeSelf);
 		ui.WeaponGroupID = 2;
 		Scene.StepUntil(() => !HttpRequest.connect);
 		Assert.Equal(2, server.EquipGroup);

@@ -282,7 +282,6 @@ public class EquipTests
 		Assert.False(HttpRequest.connect);
 		Assert.Equal(GlobeScene.CardShow, GlobeScene.LoadName);
 		Assert.Equal("Loading", Application.loadedLevelName);
-		Assert.Equal(-1, EquipData.GetInstance().EquipGroup[0, 0]);
 
 		Application.loadedLevelName = null;
 		ui.SendMessage("OnSaveSet");
@@ -527,10 +526,10 @@ public class EquipTests
 	}
 
 	// The group window (the WeaponWindow prefab, set up as UpdateEquipUI.ShowWeaponWindow sets
-	// it): the locked group 3 opens the unlock offer (the OpenTag prefab, set up as ShowOpenTag
-	// sets it), whose OK sends unlockequipgroup.do: 5 vcoin paid, group 3 opened and picked. The
-	// window's OK sends changeequipgroup.do for it; the redrawn rows then stop at the EquipCell
-	// prefab (every item is free in group 3).
+	// it) shows the worn items in group 1; the locked group 3 opens the unlock offer (the OpenTag
+	// prefab, set up as ShowOpenTag sets it), whose OK sends unlockequipgroup.do: 5 vcoin paid,
+	// group 3 opened and picked. The window's OK sends changeequipgroup.do for it; the redrawn rows
+	// then stop at the EquipCell prefab (every item is free in group 3).
 	[Fact]
 	public void GroupWindowUnlocksAndSwitchesAGroup()
 	{
@@ -549,6 +548,7 @@ public class EquipTests
 		Dialog.ShowCommonDialog(w.gameObject, ui.scene, ui.weaponWindowPanel, ui.gameObject, "OnWeaponWindowOK");
 		Assert.Equal("u_button_2", Sprite(w.gButtons[0]));
 		Assert.Equal("u_icon_4", Sprite(w.gButtons[2]));
+		Assert.Equal(new[] { "prop301", "prop303", "prop305" }, Array.ConvertAll(w.weapons, Sprite));
 
 		w.SendMessage("OnGroup3");
 		ExtendInfoTag tag = Put<ExtendInfoTag>(null);
