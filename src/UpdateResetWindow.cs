@@ -439,10 +439,11 @@ public class UpdateResetWindow : MonoBehaviour {
 			uiPanel.GetComponent<UpdateEquipUI>().ForbidScene();
 			
 			SelectAttribute(-1);
-			// Coins are deducted locally only on success and only for coin payment; the prop count
-			// is not touched here.
+			// On success the coins or one stone are deducted locally.
 			if(payType == 2)
 				uiPanel.GetComponent<UpdateEquipUI>().ConsumeGold(20);
+			else
+				Package.GetInstance().SubProp(Package.GetInstance().GetProp(104), 1);
 		}
 		else
 		{

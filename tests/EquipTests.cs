@@ -502,7 +502,7 @@ public class EquipTests
 	}
 
 	// The re-roll asks for an attribute first; with a stone in the bag view (Package.props, which
-	// the menu's bag fills) it pays the stone (prop 104) and no vcoin.
+	// the menu's bag fills) it pays the stone (prop 104), taken from the package too, and no vcoin.
 	[Fact]
 	public void ResetChecksAndPaysWithTheStone()
 	{
@@ -522,6 +522,7 @@ public class EquipTests
 		Assert.Equal(1, ServerItem(104).Am);
 		Assert.Equal(1000, Server.Vcoin);
 		Assert.Equal(1000, Player.GetInstance().Vcoin);
+		Assert.Equal(1, ITools.getPropByID(104).Amount);
 		Assert.NotEqual("", ITools.getPropByID(301).Element);
 	}
 
