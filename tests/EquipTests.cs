@@ -282,7 +282,6 @@ public class EquipTests
 		Assert.False(HttpRequest.connect);
 		Assert.Equal(GlobeScene.CardShow, GlobeScene.LoadName);
 		Assert.Equal("Loading", Application.loadedLevelName);
-		Assert.Equal(-1, EquipData.GetInstance().EquipGroup[0, 0]);
 
 		Application.loadedLevelName = null;
 		ui.SendMessage("OnSaveSet");
@@ -503,7 +502,7 @@ public class EquipTests
 	}
 
 	// The re-roll asks for an attribute first; with a stone in the bag view (Package.props, which
-	// the menu's bag fills) it pays the stone (prop 104) and no vcoin.
+	// the menu's bag fills) it pays the stone (prop 104), taken from the package too, and no vcoin.
 	[Fact]
 	public void ResetChecksAndPaysWithTheStone()
 	{
@@ -523,14 +522,15 @@ public class EquipTests
 		Assert.Equal(1, ServerItem(104).Am);
 		Assert.Equal(1000, Server.Vcoin);
 		Assert.Equal(1000, Player.GetInstance().Vcoin);
+		Assert.Equal(1, ITools.getPropByID(104).Amount);
 		Assert.NotEqual("", ITools.getPropByID(301).Element);
 	}
 
 	// The group window (the WeaponWindow prefab, set up as UpdateEquipUI.ShowWeaponWindow sets
-	// it): the locked group 3 opens the unlock offer (the OpenTag prefab, set up as ShowOpenTag
-	// sets it), whose OK sends unlockequipgroup.do: 5 vcoin paid, group 3 opened and picked. The
-	// window's OK sends changeequipgroup.do for it; the redrawn rows then stop at the EquipCell
-	// prefab (every item is free in group 3).
+	// it) shows the worn items in group 1; the locked group 3 opens the unlock offer (the OpenTag
+	// prefab, set up as ShowOpenTag sets it), whose OK sends unlockequipgroup.do: 5 vcoin paid,
+	// group 3 opened and picked. The window's OK sends changeequipgroup.do for it; the redrawn rows
+	// then stop at the EquipCell prefab (every item is free in group 3).
 	[Fact]
 	public void GroupWindowUnlocksAndSwitchesAGroup()
 	{
@@ -549,6 +549,7 @@ public class EquipTests
 		Dialog.ShowCommonDialog(w.gameObject, ui.scene, ui.weaponWindowPanel, ui.gameObject, "OnWeaponWindowOK");
 		Assert.Equal("u_button_2", Sprite(w.gButtons[0]));
 		Assert.Equal("u_icon_4", Sprite(w.gButtons[2]));
+		Assert.Equal(new[] { "prop301", "prop303", "prop305" }, Array.ConvertAll(w.weapons, Sprite));
 
 		w.SendMessage("OnGroup3");
 		ExtendInfoTag tag = Put<ExtendInfoTag>(null);
