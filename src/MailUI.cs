@@ -197,7 +197,7 @@ public class MailUI : MonoBehaviour {
 			p=maxPage;
 			sel=(MailData.getInstance().mails.Count-1)%5;
 		}
-		else{
+		else if(p==maxPage){
 			int isel=(MailData.getInstance().mails.Count-1)%5;
 			if(sel>isel){
 				sel=isel;

@@ -28,6 +28,8 @@ public class SelectPlay : MonoBehaviour
 	public void Init (bool isPlay, int headNum, int level, string name, int rank)
 	{
 		this.rank = rank;
+		gameObject.GetComponent<BoxCollider> ().enabled = true;
+		show.SetActive (true);
 		headPic.GetComponent<UISprite>().spriteName = "head" + headNum;
 		playLevel.GetComponent<UILabel>().text = level + string.Empty;
 		playName.GetComponent<UILabel>().text = name;

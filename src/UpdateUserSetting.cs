@@ -23,6 +23,10 @@ public class UpdateUserSetting : MonoBehaviour {
 
     void InitVol() 
     {
+        music_slider.GetComponent<UISlider>().sliderValue = Player.GetInstance().Music;
+        sound_slider.GetComponent<UISlider>().sliderValue = Player.GetInstance().Music;
+        OnMusicSliderChange();
+        OnSoundSliderChange();
     }
 
     void OnMusicSliderChange()
@@ -81,13 +85,18 @@ public class UpdateUserSetting : MonoBehaviour {
     }
     void SetMusicVolumn(float vol)
     {
+        Player.GetInstance().Music = vol > 0.0f ? 1 : 0;
+        Player.GetInstance().MusicChg = true;
     }
     void SetSoundVolumn(float vol)
     {
+        Player.GetInstance().Music = vol > 0.0f ? 1 : 0;
+        Player.GetInstance().MusicChg = true;
     }
 
     void OnSaveVolumn()
     {
+        ITools.saveMusicData();
         menucommon.GetComponent<MenuCommon>().EnableTouch();
         settingpanel.SetActive(false);
     }

@@ -287,14 +287,16 @@ public class ArenaTests
 		Assert.Equal(vcoin - Player.GetInstance().Bin_prices[77].Price, Player.GetInstance().Vcoin);
 		Assert.Equal(Remote.Vcoin, Player.GetInstance().Vcoin);
 
-		// The top eight, first place first; the player is not among them. No spar left: code 17.
-		Enter("GoRank", p => p.Spars = 0);
+		// The top eight, first place first, shown in the slots the ladder of a player ranked 5 left
+		// empty. No spar left: code 17.
+		Enter("GoRank", p => { p.Spars = 0; p.Rank = 5; });
 		r = RankScene();
+		Assert.False(Slot(r, 7).show.activeSelf);
 		r.fightFirst.SendMessage("OnClick");
 		Assert.Equal(FightRankData.RankMode.Top, FightRankData.getInstance().mode);
 		Assert.Equal("1", Text(Slot(r, 0).playRank));
 		Assert.Equal("8", Text(Slot(r, 7).playRank));
-		Assert.True(Slot(r, 7).GetComponent<BoxCollider>().enabled);
+		Assert.True(Slot(r, 7).GetComponent<BoxCollider>().enabled && Slot(r, 7).show.activeSelf);
 		Assert.Equal("切磋次数0/20", Text(r.fightRecord[0].GetComponent<SelectPlayRecord>().fightRecordUp));
 		Assert.True(r.fightChgTop.activeSelf && !r.fightChg.activeSelf);
 		Assert.Equal("b_rankchg1", r.fightFirst.GetComponent<UIImageButton>().normalSprite);

@@ -338,17 +338,28 @@ public class MenuTests
 		common.gameObject.SendMessage("Sound");
 		Engine.Step();
 		Assert.True(audio.enabled);
-		// The settings panel: its switches follow the sliders; saving gives the menu back.
+		// The settings panel opens on Player.Music; its switches follow the sliders; a slider at 0
+		// turns the sound off, one above 0 on; saving keeps it and gives the menu back.
 		common.gameObject.SendMessage("InitSetting");
+		Engine.Step();
 		Assert.True(panel.activeSelf);
 		Assert.False(common.peachIcon.GetComponent<BoxCollider>().enabled);
-		panel.SendMessage("OnMusicOnTouched");
-		Assert.Equal(0f, set.music_slider.GetComponent<UISlider>().sliderValue);
-		Assert.True(set.music_off.activeSelf && !set.music_on.activeSelf);
+		Assert.True(set.music_on.activeSelf && !set.music_off.activeSelf && !set.sound_off.activeSelf);
 		set.sound_slider.GetComponent<UISlider>().sliderValue = 0f;
 		panel.SendMessage("OnSoundSliderChange");
 		Assert.True(set.sound_off.activeSelf && !set.sound_on.activeSelf);
+		Engine.Step();
+		Assert.False(audio.enabled);
+		set.music_slider.GetComponent<UISlider>().sliderValue = 0.5f;
+		panel.SendMessage("OnMusicSliderChange");
+		Engine.Step();
+		Assert.True(audio.enabled);
+		panel.SendMessage("OnMusicOnTouched");
+		Assert.Equal(0f, set.music_slider.GetComponent<UISlider>().sliderValue);
+		Assert.True(set.music_off.activeSelf && !set.music_on.activeSelf);
+		panel.SendMessage("OnMusicSliderChange");
 		panel.SendMessage("OnSaveVolumn");
+		Assert.Equal(0, PlayerPrefs.GetInt("music"));
 		Assert.False(panel.activeSelf);
 		Assert.True(common.peachIcon.GetComponent<BoxCollider>().enabled);
 	}
@@ -629,6 +640,7 @@ public class MenuTests
 		ui.contactGm.SendMessage("ButOk");
 		Assert.Null(HttpRespone.respone);
 		ui.contactGm.SendMessage("inputString", "[ff0000]希望多开活动[-]");
+		for (int i = 0; i < 6; i++) s.Mail("信" + i, "", 0, 0);
 		ui.contactGm.SendMessage("ButOk");
 		StepUntilReply(URL.Url_ContactGm);
 		Assert.Equal(new[] { "测试仙人: 希望多开活动" }, GameServer.World.GmMails.ToArray());
@@ -638,6 +650,17 @@ public class MenuTests
 		ui.gameObject.SendMessage("Exit");
 		Assert.False(ui.gameObject.activeSelf);
 		Assert.True(common.peachIcon.GetComponent<BoxCollider>().enabled);
+		// Six mails came with that reply: 7 on 2 pages. Deleting row 2 of page 1 selects the mail
+		// that takes its row.
+		common.gameObject.SendMessage("OpenMail");
+		Assert.Equal("1/2", Text(ui.mailPageLabel));
+		ui.mailIcon[2].SendMessage("OnClick");
+		StepUntilReply(URL.Url_ReadDel);
+		HttpRespone.respone = null;
+		ui.gameObject.SendMessage("DelMailOk");
+		StepUntilReply(URL.Url_ReadDel);
+		Assert.Equal(6, MailData.getInstance().mails.Count);
+		Assert.Equal(MailData.getInstance().mails[2].Title, Text(ui.mailInfoTitle));
 	}
 
 	// Another player's chat line on the server.
@@ -1097,6 +1120,15 @@ public class MenuTests
 		StepUntilReply(URL.URL_USEPEACH1);
 		Assert.Equal(p.MaxMobility, p.Mobility);
 		Assert.Equal(s.MaxMo, s.Mobility);
+		// Next day, ingots that lift the charge past the last row keep VIP 9.
+		s.FillV = DateTime.Today.AddDays(-1);
+		s.Charge = p.ChargeNum = 19999;
+		s.Vip = p.Vip_level = 9;
+		common.gameObject.SendMessage("Ruyi");
+		StepUntilReply(URL.URL_USEPEACH1);
+		Assert.Equal(9, p.Vip_level);
+		Assert.Equal(9, s.Vip);
+		Assert.Equal("1100", Text(common.playCoin));
 	}
 
 	static LotteryBut Card(Lottery l, int i) { return l.lotteryBut[i].GetComponent<LotteryBut>(); }

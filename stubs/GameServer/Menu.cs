@@ -90,7 +90,7 @@ namespace GameServer
 				int[] tree = { 0, 5, 10, 20, 50, 100, 200, 300, 400, 500 };
 				if (vip < 2 && p.Vip >= 2) p.Bag++;
 				if (vip < 4 && p.Vip >= 4) p.Pregr++;
-				if (p.Vip < tree.Length) p.TreeLott += tree[p.Vip] - tree[vip];
+				p.TreeLott += tree[p.Vip] - tree[vip];
 				o["addv"] = 50;
 				o["maxmo"] = p.MaxMo;
 			} else {
