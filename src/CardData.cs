@@ -18,7 +18,7 @@ public class CardData
 	
 	private int								currentGroupID = 1; 		//当前查看的卡组
 	
-	private int 							unlockedAmount; 			//当前已解锁的卡组格子数（1-5）
+	private int 							unlockedAmount = 2; 		//当前已解锁的卡组格子数（1-5）
 	private int 							unlockedPrepareAmount; 		//当前已解锁预备上阵格子数
 	private int 							maxStar; 					//最高星数
 	private int 							maxAmount; 					//卡牌仓库最大值
@@ -131,6 +131,12 @@ public class CardData
 	public int EffectiveGroupID
 	{
 		get{ return effectiveGroupID;}
+	}
+	
+	public int UnlockedAmount
+	{
+		get{ return unlockedAmount;}
+		set{ unlockedAmount = value;}
 	}
 	
 	public int UnlockedPrepareAmount

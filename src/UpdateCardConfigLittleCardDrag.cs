@@ -260,14 +260,14 @@ public class UpdateCardConfigLittleCardDrag : MonoBehaviour {
                 }
             }
 
-            if (Player.GetInstance().Vip_level > 4)
+            if (Player.GetInstance().Vip_level >= 4)
             {
                 unlockedNumber--;
                 
             }
 
             // Worked cost: the count starts at 1 and adds each unlocked reserve slot, minus one
-            // above VIP level 4. With one unlocked slot and VIP 4 or lower it is 2, so cost[0] =
+            // from VIP level 4. With one unlocked slot and VIP below 4 it is 2, so cost[0] =
             // 20; three unlocked gives 4, so 500; 5 or more shows the limit notice and charges
             // nothing.
             int[] cost = { 20, 100, 500 };

@@ -626,7 +626,7 @@ public class UpdateCardConfigUI : MonoBehaviour {
 		screenWindow.SetActive(false) ;
 		bool[] isAttribute = screenWindow.GetComponent<UpdateScreenWindow>().isAttribute ;
 		bool[] isQuality = screenWindow.GetComponent<UpdateScreenWindow>().isQuality;
-		OrderCardData(isAttribute, isQuality);
+		OrderCardData(isAttribute, isQuality, screenWindow.GetComponent<UpdateScreenWindow>().oCondition);
 		screenWindow.GetComponent<UpdateScreenWindow>().EnableScene();
 		InitAllCards() ;
 		UpdateLabel();
@@ -636,7 +636,7 @@ public class UpdateCardConfigUI : MonoBehaviour {
 	/// Rebuilds cardData.AllCards in place from allCardsCopy, so every reader of that shared list
 	/// sees the filtered result, including the total label.
 	/// </summary>
-	public void OrderCardData(bool[] isAttribute, bool[] isQuality){
+	public void OrderCardData(bool[] isAttribute, bool[] isQuality, bool[] oCondition){
 		Dictionary<int, CardElement> ce_d = new Dictionary<int, CardElement>() ;
 		cardData.AllCards.Clear();
 		for(int i = 0; i < allCardsCopy.Count; i++)
@@ -703,12 +703,13 @@ public class UpdateCardConfigUI : MonoBehaviour {
 		if(Define.DEBUG_LOG) Debug.Log(ce_d.Count + "当前剩余卡牌数量") ;
 		cardData.AllCards.Clear() ;
 		
-		// Sorts by level ascending; a card whose level lies outside 1 to 100 is left out.
+		// Sorts by star when byQuality (oCondition[2]), else by level, descending when isDes
+		// (oCondition[0]), else ascending; a card whose value lies outside 1 to 100 is left out.
 		for(int i = 1; i <= 100; i ++)
 		{
 			foreach(int key in ce_d.Keys)
 			{
-				if(ce_d[key].level == i)
+				if((oCondition[2] ? ce_d[key].star : ce_d[key].level) == (oCondition[0] ? 101 - i : i))
 					cardData.AllCards.Add(ce_d[key]) ;
 			}
 		}
@@ -917,6 +918,7 @@ public class UpdateCardConfigUI : MonoBehaviour {
 		Dialog.ShowCommonDialog(openwindow, scene, sysdialogue, gameObject, "OnOpenSure");
 		openwindow.transform.localPosition = new Vector3(0f, 0f, -15f);
 		int[] cardnums = new int[]{10, 50, 100};
+		costnow = cardnums[CardData.GetInstance().UnlockedAmount - 2];
 		
 		openwindow.GetComponent<ExtendInfoTag>().InitMoney(costnow, "开启额外一个配置卡组");
 		
@@ -952,6 +954,7 @@ public class UpdateCardConfigUI : MonoBehaviour {
 		int res = int.Parse(json["body"]["res"].Value);
 		if(res == 0)
         {
+            CardData.GetInstance().UnlockedAmount = CardData.GetInstance().UnlockedAmount + 1;
             Player.GetInstance().Vcoin = Player.GetInstance().Vcoin - costnow;
         } else {
             Dialog.ShowContinueDialog("与服务器断开连接", scene, systemWindow, true);

@@ -221,6 +221,7 @@ public class UpdateCardShowUI : MonoBehaviour
 		Dialog.ShowCommonDialog(openwindow,window,system,gameObject,"OnOpenSure");
 		openwindow.transform.localPosition = new Vector3(0,0,-15);
 		int[] costCard = new int[3]{10,50,100};
+		costnow = costCard[CardData.GetInstance().UnlockedAmount - 2];
 		openwindow.GetComponent<ExtendInfoTag>().InitMoney(costnow, "开启额外一个配置卡组");
 
 	}
@@ -253,6 +254,7 @@ public class UpdateCardShowUI : MonoBehaviour
         switch (res)
         {
             case 0:
+                CardData.GetInstance().UnlockedAmount = CardData.GetInstance().UnlockedAmount + 1;
                 Player.GetInstance().Vcoin = Player.GetInstance().Vcoin - costnow;
                 break;
             default:

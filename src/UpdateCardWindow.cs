@@ -21,7 +21,6 @@ public class UpdateCardWindow : MonoBehaviour {
 		}
 		
 		void OnEnable(){
-			// LockGroup is empty, so only the unlocked backgrounds change on enable.
 			LockGroup();						//第一次进入该界面派遣组数目
 			UnlockedPrepareAmount=CardData.GetInstance().UnlockedPrepareAmount;					
 		}
@@ -48,11 +47,22 @@ public class UpdateCardWindow : MonoBehaviour {
 		}
 		
 		/// <summary>
-		/// a must be 1–5. Group n uses u_button_(2n-1) when idle and u_button_2n when chosen; group
-		/// 3 uses 5 and 6. The old group is reset first, so choosing the current group again still
-		/// ends up selected.
+		/// a must be 1–5. A locked group only opens the price prompt of the panel OpPage names
+		/// (1 CardShow, 2 CardConfig). Group n uses u_button_(2n-1) when idle and u_button_2n when
+		/// chosen; group 3 uses 5 and 6. The old group is reset first, so choosing the current group
+		/// again still ends up selected.
 		/// </summary>
 		public void ChangeGroup(int a){
+			if(a > CardData.GetInstance().UnlockedAmount && a <= 5){
+				if(OpPage == 1){
+					panelUi.GetComponent<UpdateCardShowUI>().ShowOpenTag();
+				}
+				else if(OpPage == 2){
+					panelUi.GetComponent<UpdateCardConfigUI>().ShowOpenTag();
+				}
+				return;
+			}
+			
 			groupButton[currentGroup-1].GetComponent<UISprite>().spriteName="u_button_"+(2*currentGroup-1);   
 			groupButton[currentGroup-1].GetComponent<UIImageButton>().normalSprite="u_button_"+(2*currentGroup-1);
 			groupButton[currentGroup-1].GetComponent<UIImageButton>().hoverSprite="u_button_"+(2*currentGroup-1);
@@ -95,7 +105,12 @@ public class UpdateCardWindow : MonoBehaviour {
 		}
 		
 		private void LockGroup(){
-			
+			for(int i=CardData.GetInstance().UnlockedAmount;i<5;i++){
+				groupButton[i].GetComponent<UISprite>().spriteName="u_icon_4";
+				groupButton[i].GetComponent<UIImageButton>().normalSprite="u_icon_4";
+				groupButton[i].GetComponent<UIImageButton>().hoverSprite="u_icon_4";
+				groupButton[i].GetComponent<UIImageButton>().pressedSprite="u_icon_4";
+			}
 		}
 		
 		public int OriGroup{

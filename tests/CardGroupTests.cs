@@ -148,10 +148,29 @@ public class CardGroupTests
 		Engine.Step();
 	}
 
+	// The card window (a prefab) set up as ShowCardWindow does for the panel that OpPage names.
+	static UpdateCardWindow CardWindow(MonoBehaviour panel, int opPage)
+	{
+		GameObject go = Go("CardWindow");
+		go.SetActive(false);
+		UpdateCardWindow w = go.AddComponent<UpdateCardWindow>();
+		for (int i = 0; i < 5; i++) {
+			w.groupButton[i] = Go("group" + (i + 1), go, typeof(UISprite), typeof(UIImageButton));
+			w.cardBg[i] = Sprite(go, "bg" + i).gameObject;
+		}
+		for (int i = 0; i < 10; i++) w.card[i] = Sprite(go, "card" + i).gameObject;
+		go.SetActive(true);
+		w.OriGroup = CardData.GetInstance().CurrentGroupID;
+		w.panelUi = panel.gameObject;
+		w.OpPage = opPage;
+		return w;
+	}
+
 	// The weapon window (a prefab) set up as ShowWeaponWindow does: its locked third group opens the
 	// price prompt (ShowOpenTag4Weapon keeps it and the price, 5); its OK buys the group and the
-	// window moves to it, and the window's OK takes it. The card group prompt (ShowOpenTag keeps
-	// the price 10; no window opens it) buys a second card group.
+	// window moves to it, and the window's OK takes it. The card window's locked groups open the
+	// prompt of CardShow (ShowOpenTag keeps the price, 10 for the third) or of the deck (50 for the
+	// fourth); each OK buys the group, which the window then takes.
 	[Fact]
 	public void GroupsAreBoughtThroughThePricePrompt()
 	{
@@ -185,10 +204,29 @@ public class CardGroupTests
 		Assert.Equal(3, server.EquipGroup);
 		Assert.Equal("u_number_3", ui.wgBtnNumObj.GetComponent<UISprite>().spriteName);
 
+		UpdateCardWindow cards = CardWindow(ui, 1);
+		Assert.Equal("u_icon_4", cards.groupButton[2].GetComponent<UISprite>().spriteName);
+		cards.SendMessage("OnGroup3");
+		Assert.Equal(1, cards.CurrentGroup);
 		Set(ui, "costnow", 10);
 		OpenTagOK(ui, "openwindow", "OnOpenSure", ui.window, ui.system);
+		Assert.Equal(3, CardData.GetInstance().UnlockedAmount);
 		Assert.Equal(985, p.Vcoin);
-		Assert.Equal(new long[] { 2, 985 }, new long[] { server.CardGroups, server.Vcoin });
+		Assert.Equal(new long[] { 3, 985 }, new long[] { server.CardGroups, server.Vcoin });
+		cards.SendMessage("OnGroup3");
+		Assert.Equal(3, cards.CurrentGroup);
+		Engine.Reset();
+
+		UpdateCardConfigUI deck = CardConfig(out GameObject deckRoot);
+		deckRoot.SetActive(true);
+		cards = CardWindow(deck, 2);
+		cards.SendMessage("OnGroup4");
+		Assert.Equal(1, cards.CurrentGroup);
+		Set(deck, "costnow", 50);
+		OpenTagOK(deck, "openwindow", "OnOpenSure", deck.scene, deck.sysdialogue);
+		Assert.Equal(4, CardData.GetInstance().UnlockedAmount);
+		Assert.Equal(935, p.Vcoin);
+		Assert.Equal(new long[] { 4, 935 }, new long[] { server.CardGroups, server.Vcoin });
 	}
 
 	// A deck slot of the CardConfig scene at a place of the screen (the camera maps it 1:1).
@@ -252,6 +290,8 @@ public class CardGroupTests
 		screen.orderLayer = Go("orderLayer", ui.screenWindow);
 		screen.attributeLayer = Go("attributeLayer", ui.screenWindow);
 		screen.qualityLayer = Go("qualityLayer", ui.screenWindow);
+		screen.desCB = Go("des", ui.screenWindow, typeof(UICheckbox));
+		screen.byQualityCB = Go("byQuality", ui.screenWindow, typeof(UICheckbox));
 		ui.screenWindow.SetActive(false);
 		return ui;
 	}
@@ -291,8 +331,9 @@ public class CardGroupTests
 		Assert.Equal(0, p.cards.Find(c => c.Id4excel == 11).State);
 	}
 
-	// The filter hides cards by element and star but keeps the group's own, and sorts by level; a
-	// locked reserve slot takes no card; a deck without fighting cards is not sent.
+	// The filter hides cards by element and star but keeps the group's own, and sorts by the key and
+	// direction chosen (at first star, descending; ties keep their order); a locked reserve slot
+	// takes no card; a deck without fighting cards is not sent.
 	[Fact]
 	public void DeckRules()
 	{
@@ -304,8 +345,13 @@ public class CardGroupTests
 		ui.screenWindow.SendMessage("On2QCB", false);
 		ui.SendMessage("OrderCards");
 		Assert.False(ui.screenWindow.activeSelf);
-		Assert.Equal(new[] { 10, 1, 4, 7 }, CardData.GetInstance().AllCards.Select(c => c.Pathid));
+		Assert.Equal(new[] { 7, 4, 10, 1 }, CardData.GetInstance().AllCards.Select(c => c.Pathid));
 		Assert.Equal("(4/50)", Text(ui.totalLabel));
+		ui.SendMessage("ShowScreenWindow");
+		ui.screenWindow.SendMessage("OnAesCB", true);
+		ui.screenWindow.SendMessage("OnByLevelCB", true);
+		ui.SendMessage("OrderCards");
+		Assert.Equal(new[] { 10, 1, 4, 7 }, CardData.GetInstance().AllCards.Select(c => c.Pathid));
 
 		GameObject from = ui.fightCards[0], locked = ui.prepareCards[1];
 		Input.mousePosition = locked.transform.position;
@@ -450,8 +496,8 @@ public class CardGroupTests
 	}
 
 	// A locked reserve slot opens the price prompt (a prefab: the click stops there, the price
-	// kept); its OK buys the slot: in the formation the second for 20 vcoin, in the deck the third
-	// for 100.
+	// kept); its OK buys the slot: in the formation the second for 20 vcoin; in the deck, at VIP 4,
+	// the third for 20 too, as the formation and the server price it there.
 	[Fact]
 	public void ReserveSlotsAreBoughtThroughThePricePrompt()
 	{
@@ -467,7 +513,8 @@ public class CardGroupTests
 		Assert.False(set.prelocks[1].activeSelf);
 		Assert.Equal("980", Text(main.vcoin));
 		Assert.Equal(new long[] { 2, 980 }, new long[] { server.Pregr, server.Vcoin });
-		Engine.Reset();
+		p = Login(s => { s.Pregr = 2; s.Vip = 4; });
+		server = GameServer.World.ByAccount("test");
 
 		UpdateCardConfigUI ui = CardConfig(out GameObject root);
 		root.SetActive(true);
@@ -477,8 +524,8 @@ public class CardGroupTests
 		OpenTagOK(slot.GetComponent<UpdateCardConfigLittleCardDrag>(), "OpenTag", "OnOpenTagOK", ui.scene, ui.systemWindow);
 		Assert.False(slot.GetComponent<UpdateSelectCard>().IsLocked);
 		Assert.Equal(3, CardData.GetInstance().UnlockedPrepareAmount);
-		Assert.Equal(880, p.Vcoin);
-		Assert.Equal(new long[] { 3, 880 }, new long[] { server.Pregr, server.Vcoin });
+		Assert.Equal(980, p.Vcoin);
+		Assert.Equal(new long[] { 3, 980 }, new long[] { server.Pregr, server.Vcoin });
 	}
 
 	// The book button of CardShow asks getphoto.do for the states of the book's cards (owned, seen,

@@ -76,12 +76,14 @@ namespace GameServer
 			return With(res, "preparecardgrouplock", p.Pregr);
 		}
 
+		// Two groups are open at first: the 3rd costs 10 vcoin, the 4th 50, the 5th 100
+		// (UpdateCardShowUI.ShowOpenTag, UpdateCardConfigUI.ShowOpenTag).
 		static JsonObject UnlockGroup(Request r)
 		{
 			Player p = r.P;
 			int[] cost = { 10, 50, 100 };
 			if (p.CardGroups >= 5) return Res(4);
-			if (!p.Pay(2, cost[Math.Min(p.CardGroups - 1, 2)])) return Res(5);
+			if (!p.Pay(2, cost[p.CardGroups - 2])) return Res(5);
 			p.CardGroups++;
 			return Res(0);
 		}

@@ -84,7 +84,7 @@ namespace GameServer
 		public bool PrizeReady = true;
 		public List<string> RankLog = new List<string>();
 		// Card and equipment groups.
-		public int CardGroups = 1, EquipGroups = 2, CardGroup = 1, EquipGroup = 1;
+		public int CardGroups = 2, EquipGroups = 2, CardGroup = 1, EquipGroup = 1;
 		public JsonObject LastFight, SavedFight;
 
 		public Card CardById(int id)
