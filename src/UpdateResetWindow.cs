@@ -49,12 +49,12 @@ public class UpdateResetWindow : MonoBehaviour {
 		// Clears every attribute frame before a fresh selection.
 		ChangeAttribute(-1);
 		
-		List<Prop> propList = Package.GetInstance().props;
+		List<Prop> propList = Package.GetInstance().prop_store;
 		int amount = 0;
 		for(int i = 0;i < propList.Count;i++)
 		{
-			// Only the first prop with Id4excel 104 is counted. Any in stock selects payType 1;
-			// otherwise payType 2.
+			// Only the first stored prop with Id4excel 104 is counted. Any in stock selects
+			// payType 1; otherwise payType 2.
 			if(propList[i].Id4excel == 104)
 			{
 				amount = propList[i].Amount;

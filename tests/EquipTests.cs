@@ -472,12 +472,12 @@ public class EquipTests
 	}
 
 	// Re-roll: the sword picked, the set saved, the window opens; attribute 1 re-rolled for 20
-	// vcoin (no stone in the bag view): changeequipelement.do answers the new list, which the
+	// vcoin (no stone in the package): changeequipelement.do answers the new list, which the
 	// sword, its prop and the element icons take.
 	[Fact]
 	public void ResetRerollsAnAttributeForVcoin()
 	{
-		Login(WearAll);
+		Login(s => { WearAll(s); s.Props.RemoveAll(x => x.Ex == 104); });
 		UpdateEquipUI ui = OpenEquipScene();
 		Player p = Player.GetInstance();
 		ui.weaponWear.SendMessage("OnClick");
@@ -501,13 +501,13 @@ public class EquipTests
 		Assert.Equal(-1, reset.currentAttribute);
 	}
 
-	// The re-roll asks for an attribute first; with a stone in the bag view (Package.props, which
-	// the menu's bag fills) it pays the stone (prop 104), taken from the package too, and no vcoin.
+	// The re-roll asks for an attribute first; with a stone in the package it pays the stone
+	// (prop 104), taken from the package too, and no vcoin. With both stones used, the window
+	// opened again offers the vcoin re-roll.
 	[Fact]
 	public void ResetChecksAndPaysWithTheStone()
 	{
 		Login(WearAll);
-		Package.GetInstance().SortPackage();
 		UpdateEquipUI ui = OpenEquipScene();
 		ui.weaponWear.SendMessage("OnClick");
 		ui.SendMessage("OnResetButton");
@@ -524,6 +524,14 @@ public class EquipTests
 		Assert.Equal(1000, Player.GetInstance().Vcoin);
 		Assert.Equal(1, ITools.getPropByID(104).Amount);
 		Assert.NotEqual("", ITools.getPropByID(301).Element);
+		reset.SendMessage("OnAttribute" + CommonTools.String2IArray(ITools.getPropByID(301).Element)[0]);
+		reset.SendMessage("OnResetButton");
+		Answered();
+		Assert.Equal(0, Package.GetInstance().GetProp4excelId(104));
+		ui.SendMessage("HideResetWindow");
+		ui.SendMessage("OnResetButton");
+		Scene.StepUntil(() => ui.resetWindow.activeSelf);
+		Assert.True(reset.moneyResetLayer.activeSelf && !reset.propResetLayer.activeSelf);
 	}
 
 	// The group window (the WeaponWindow prefab, set up as UpdateEquipUI.ShowWeaponWindow sets
