@@ -422,7 +422,7 @@ public class MenuCommon : MonoBehaviour
 				updateMailIconPic ();
 		}
 
-		private void InitMusicIcon ()
+		public void InitMusicIcon ()
 		{
 				if (Player.GetInstance ().Music == 1) {
 						setImageButton (musicIcon, "b_soundon");

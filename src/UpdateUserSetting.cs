@@ -97,6 +97,7 @@ public class UpdateUserSetting : MonoBehaviour {
     void OnSaveVolumn()
     {
         ITools.saveMusicData();
+        menucommon.GetComponent<MenuCommon>().InitMusicIcon();
         menucommon.GetComponent<MenuCommon>().EnableTouch();
         settingpanel.SetActive(false);
     }

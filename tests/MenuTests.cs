@@ -340,7 +340,8 @@ public class MenuTests
 		Engine.Step();
 		Assert.True(audio.enabled);
 		// The settings panel opens on Player.Music; its switches follow the sliders; a slider at 0
-		// turns the sound off, one above 0 on; saving keeps it and gives the menu back.
+		// turns the sound off, one above 0 on; saving keeps it, shows it on the menu's icon and gives
+		// the menu back.
 		common.gameObject.SendMessage("InitSetting");
 		Engine.Step();
 		Assert.True(panel.activeSelf);
@@ -361,6 +362,7 @@ public class MenuTests
 		panel.SendMessage("OnMusicSliderChange");
 		panel.SendMessage("OnSaveVolumn");
 		Assert.Equal(0, PlayerPrefs.GetInt("music"));
+		Assert.Equal("b_soundoff1", common.musicIcon.GetComponent<UISprite>().spriteName);
 		Assert.False(panel.activeSelf);
 		Assert.True(common.peachIcon.GetComponent<BoxCollider>().enabled);
 	}
