@@ -272,6 +272,15 @@ public class ArenaTests
 		r.SendMessage("GetPrize");
 		Engine.Step();
 		Assert.Same(last, HttpRespone.respone);
+		// The next day (taken yesterday, the count-down at 0) the prize is ready again.
+		Remote.PrizeDay = System.DateTime.Today.AddDays(-1);
+		typeof(FightRank).GetField("timeGet", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(r, 1);
+		Engine.Step(1.1f);
+		Engine.Step();
+		Assert.True(r.fightGetBut.activeSelf);
+		r.SendMessage("GetPrize");
+		Scene.StepUntil(() => !r.fightGetBut.activeSelf);
+		Assert.Equal(tickets + 2, Package.GetInstance().GetProp4excelId(1));
 
 		// The rival in slot 3 (rank 47): its prize is shown by a prefab, after the choice.
 		r.fightRank[3].SendMessage("Show");

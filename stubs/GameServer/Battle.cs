@@ -342,7 +342,7 @@ namespace GameServer
 			int wait = (int)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds;
 			return E(0, "p", new JsonObject {
 				["c"] = p.Attend, ["r"] = p.Rank, ["m"] = p.RankBest, ["b"] = p.Spars, ["t"] = 0,
-				["l"] = wait, ["g"] = p.PrizeReady ? 1 : 0, ["s"] = log,
+				["l"] = wait, ["g"] = p.PrizeDay != DateTime.Today ? 1 : 0, ["s"] = log,
 				["x"] = above.Count, ["e"] = above, ["y"] = top.Count, ["o"] = top
 			});
 		}
@@ -380,15 +380,15 @@ namespace GameServer
 			return Done(p, b);
 		}
 
-		// The day's ranking prize: copper by rank and a ticket; 15 when taken, 20 with a full bag.
+		// The day's ranking prize: copper by rank and a ticket; 15 when taken today, 20 with a full bag.
 		static JsonObject RankPrize(Request r)
 		{
 			Player p = r.P;
-			if (!p.PrizeReady) return E(15);
+			if (p.PrizeDay == DateTime.Today) return E(15);
 			if (!p.Fits(1, 1)) return E(20);
 			int gold = 1000 + Math.Max(0, 100 - p.Rank) * 10;
 			p.Gold += gold;
-			p.PrizeReady = false;
+			p.PrizeDay = DateTime.Today;
 			return E(0, "p", new JsonObject { ["m"] = gold, ["i"] = p.Give(1, 1) });
 		}
 	}

@@ -83,7 +83,7 @@ namespace GameServer
 		public int[] MatRec = new int[10];
 		// Ranking.
 		public int Rank = 51, RankBest = 51, Attend = 10, Spars = 20;
-		public bool PrizeReady = true;
+		public DateTime PrizeDay;
 		public List<string> RankLog = new List<string>();
 		// Card and equipment groups.
 		public int CardGroups = 2, EquipGroups = 2, CardGroup = 1, EquipGroup = 1;
