@@ -53,6 +53,7 @@ public class CenterLocked : MonoBehaviour {
 	/// recomputes.
 	/// </summary>
 	private bool isUpdateOffset = true;
+	private bool posCaptured = false;
 
 	
 	public GameObject centeredObject { get { return mCenteredObject; } }
@@ -152,9 +153,13 @@ public class CenterLocked : MonoBehaviour {
 		oriScreenWidth = UnityEngine.Screen.width;
 		oriScreenHeight = UnityEngine.Screen.height;
 		// Unscaled design position, so later rescales start from it and do not compound.
-		posX = transform.localPosition.x;
-		posY = transform.localPosition.y;
-		posZ = transform.localPosition.z;
+		if(!posCaptured)
+		{
+			posX = transform.localPosition.x;
+			posY = transform.localPosition.y;
+			posZ = transform.localPosition.z;
+			posCaptured = true;
+		}
 		if(UnityEngine.Screen.height > WindowHeight/2)
 		{
 			oriCellWidth = cellWidth*UnityEngine.Screen.width/WindowWidth;
@@ -173,8 +178,8 @@ public class CenterLocked : MonoBehaviour {
 		Vector3 pPos = mDrag.transform.localPosition;
 		Vector4 pCR = mDrag.gameObject.GetComponent<UIPanel>().clipRange;
 		
-		mDrag.transform.localPosition = new Vector3(-cellWidth*sideAmount+offsetX,pPos.y,pPos.z);
-		mDrag.gameObject.GetComponent<UIPanel>().clipRange = new Vector4(cellWidth*sideAmount,pCR.y,pCR.z,pCR.w);
+		mDrag.transform.localPosition = new Vector3(-oriCellWidth*sideAmount+pOffsetX,pPos.y,pPos.z);
+		mDrag.gameObject.GetComponent<UIPanel>().clipRange = new Vector4(oriCellWidth*sideAmount,pCR.y,pCR.z,pCR.w);
 	}
 	
 	public void UpdateOffset()
