@@ -66,6 +66,7 @@ public class Db
         if (!db.DbIsExist("user"))
         {
             InitUser(db);
+            db = getDbAccess();
         }
         return db;
     }
