@@ -207,9 +207,7 @@ public class EquipData
         {
             if (allList[i].Id == id)
             {
-                // Assigns the field rather than the Level property, so hp, eatk, edef and ehp are
-                // not recomputed.
-                allList[i].level = level;
+                allList[i].Level = level;
             }
         }
 
