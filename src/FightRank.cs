@@ -51,9 +51,9 @@ public class FightRank : MonoBehaviour
 						timeGet--;
 						if (!getTimeFlag) {
 								updateGetTime (second2String (timeGet));
-								// Reaching exactly 0 makes the prize claimable and restarts the
+								// Reaching 0 or less makes the prize claimable and restarts the
 								// countdown at 86400 s.
-								if (timeGet == 0) {
+								if (timeGet <= 0) {
 										getTimeFlag = true;
 										setGetBut (true);
 										timeGet = 86400;//一天
