@@ -62,15 +62,15 @@ public class HttpRequest
 	public static IEnumerator POST2 (string url,Dictionary<string,string> post)
 	{
 		WWWForm form = PackageForm (post);
-		HttpRespone.respone = new WWW(url, form);
+		HttpRespone.heartbeat = new WWW(url, form);
 		// The heartbeat shows no blocking picture and no error dialog. It does not update Dt or
 		// missions.
 		chatConnect = true;
-		yield return HttpRespone.respone;
+		yield return HttpRespone.heartbeat;
 		chatConnect = false;
 
-		if(HttpRespone.respone.error==null){
-			JSONNode jsonData = JSONNode.Parse(HttpRespone.respone.text);
+		if(HttpRespone.heartbeat.error==null){
+			JSONNode jsonData = JSONNode.Parse(HttpRespone.heartbeat.text);
 			//体力
 			Player.GetInstance().Mobility = int.Parse(jsonData ["extra"] ["t"].Value);
             //邮件

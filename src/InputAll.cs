@@ -108,7 +108,7 @@ public class InputAll : MonoBehaviour {
 		dic.Add("msg",msg);
 		
 		yield return StartCoroutine(HttpRequest.POST2(URL.Url_SendMsg, dic));
-		JSONNode json = JSONNode.Parse (HttpRespone.respone.text);
+		JSONNode json = JSONNode.Parse (HttpRespone.heartbeat.text);
 		JSONNode result = json["body"]["res"];
 		
 		int r = result.AsInt;
@@ -128,7 +128,7 @@ public class InputAll : MonoBehaviour {
 		Dictionary<string,string> dic = new Dictionary<string,string>();
 		
 		yield return StartCoroutine(HttpRequest.POST2(URL.Url_GetMsg, dic));
-		JSONNode json = JSONNode.Parse (HttpRespone.respone.text);
+		JSONNode json = JSONNode.Parse (HttpRespone.heartbeat.text);
 		JSONNode result = json["body"]["res"];
 		
 		int r = result.AsInt;

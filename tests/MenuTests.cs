@@ -34,7 +34,7 @@ public class MenuTests
 	// request's coroutine and its caller go on.
 	static void StepUntilReply(string url)
 	{
-		Scene.StepUntil(() => HttpRespone.respone != null && HttpRespone.respone.url == url);
+		Scene.StepUntil(() => Array.Exists(new[] { HttpRespone.respone, HttpRespone.heartbeat }, r => r != null && r.url == url));
 		Engine.Step();
 		Engine.Step();
 	}
@@ -145,9 +145,12 @@ public class MenuTests
 		s.Mail("补偿", "维护补偿", 1001, 20);
 		GameServer.World.Notices.Add("比武大会即将开始");
 		GameServer.World.GmNotices.Add("今晚停服维护");
+		// A request still waiting when the heartbeat starts reads its own reply.
+		common.gameObject.SendMessage("RedBag");
 		ChatScene(menu);
 		StepUntilReply(URL.Url_GetMsg);
 		Player p = Player.GetInstance();
+		Assert.Equal(51000, p.Gold);
 		Assert.Equal(64, p.Mobility);
 		Assert.Equal(3, MailData.getInstance().mails.Count);
 		Assert.Equal("补偿", MailData.getInstance().mails[0].Title);
@@ -691,10 +694,10 @@ public class MenuTests
 		Assert.Equal("[00ffff][青云][-]:大家好\n", Text(chat.chatLabel));
 		Assert.Equal("", Text(chat.inputLabel));
 		// Blank input is not sent; a line is sent without its colour codes and comes back.
-		HttpRespone.respone = null;
+		HttpRespone.heartbeat = null;
 		chat.gameObject.SendMessage("inputChat", "[ff0000]  [-]");
 		chat.gameObject.SendMessage("butSend");
-		Assert.Null(HttpRespone.respone);
+		Assert.Null(HttpRespone.heartbeat);
 		chat.gameObject.SendMessage("inputChat", "[ff0000]你好[-] ");
 		chat.gameObject.SendMessage("butSend");
 		StepUntilReply(URL.Url_SendMsg);
@@ -708,10 +711,10 @@ public class MenuTests
 		chat.gameObject.SendMessage("butHide");
 		Assert.False(chat.chatBg.activeSelf);
 		Assert.True(common.peachIcon.GetComponent<BoxCollider>().enabled);
-		HttpRespone.respone = null;
+		HttpRespone.heartbeat = null;
 		Engine.Step(1.1f);
 		Engine.Step(1.1f);
-		Assert.Null(HttpRespone.respone);
+		Assert.Null(HttpRespone.heartbeat);
 	}
 
 	[Fact]

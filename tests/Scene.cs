@@ -38,6 +38,7 @@ public static class Scene
 			foreach (FieldInfo f in t.GetFields(BindingFlags.NonPublic | BindingFlags.Static))
 				if (f.FieldType == t) f.SetValue(null, made.Contains(t) ? Activator.CreateInstance(t, true) : null);
 		MissionData.MissionList.Clear();
+		HttpRespone.heartbeat = null;
 		Game.FIGHT_REVIEW = false;
 		Host.Configure("127.0.0.1:" + Port);
 	}
