@@ -263,14 +263,16 @@ public class MenuCommon : MonoBehaviour
 
 		private void updateStrength ()
 		{
-				// Frame time accumulates, and once past 180 seconds one point is added and the
-				// overshoot is kept. Example: 179.9 + 0.25 = 180.15 gives Mobility +1 with the
-				// timer at 0.15. At most one point is added per frame.
+				// Frame time accumulates, and once past 180 seconds one point is added while below
+				// MaxMobility, and the overshoot is kept. Example: 179.9 + 0.25 = 180.15 gives
+				// Mobility +1 with the timer at 0.15. At most one point is added per frame.
 				Player.GetInstance ().TimeStren += Time.deltaTime;
 				if (Player.GetInstance ().TimeStren > TIME_STRENGTH) {
 						Player.GetInstance ().TimeStren = Player.GetInstance ().TimeStren - TIME_STRENGTH;
-						Player.GetInstance ().Mobility++;
-						Debug.Log ("add strength 1");
+						if (Player.GetInstance ().Mobility < Player.GetInstance ().MaxMobility) {
+								Player.GetInstance ().Mobility++;
+								Debug.Log ("add strength 1");
+						}
 				}
 
 		}
