@@ -128,7 +128,8 @@ public class PackageUi : MonoBehaviour {
 		
 		Dictionary<string, string> dic = new Dictionary<string, string>();
 		// The item id is read before the request. props_source is only rebuilt after the response.
-		dic.Add("id", props_source[selid].Id+"");
+		Prop usedProp = props_source[selid];
+		dic.Add("id", usedProp.Id+"");
 		
 		yield return StartCoroutine(HttpRequest.POST(URL.URL_USEPROP1,dic));
 		JSONNode json = JSONNode.Parse(HttpRespone.respone.text);
@@ -139,16 +140,16 @@ public class PackageUi : MonoBehaviour {
 		if (r == 0) {  //背包中物品“使用”成功
 			// The used item is taken off before the result panel opens. The received item is only
 			// added when PropUse closes.
-			SubPropUi (props_source[selid], 1);
+			SubPropUi (usedProp, 1);
 			DisableTouch();
 			Prop temp = JsonTools.InitProp(json["body"]["prop"]);
 			propUse.GetComponent<PropUse>().Init(temp);
 		}else if(r == 5){  //体力增加道具（体力药|体力丸）
-			SubPropUi (props_source[selid], 1);
+			SubPropUi (usedProp, 1);
 			int stren = json["body"]["move"].AsInt;
 			Player.GetInstance().Mobility = stren;
 		}else if(r == 6){  //双倍经验道具
-			SubPropUi (props_source[selid], 1);
+			SubPropUi (usedProp, 1);
 			Player.GetInstance().Dble = DateTime.Parse(json["body"]["dble"].Value);
 			menuCommon.GetComponent<MenuCommon>().DoubleExp();
 		}else{
