@@ -211,6 +211,7 @@ public class Prop :System.IComparable {
         Grade = bin.Grade;
         Body = bin.Body;
         Use = bin.Use;
+        Pile = bin.Pile;
         // int.Parse throws FormatException if the table text is not an integer, and
         // ArgumentNullException if it is null.
         Somedata = int.Parse(bin.Somedata);
@@ -242,6 +243,7 @@ public class Prop :System.IComparable {
             Grade = pbin.Grade;
             Body = pbin.Body;
             Use = pbin.Use;
+            Pile = pbin.Pile;
         }
     }
 
