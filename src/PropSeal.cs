@@ -111,7 +111,7 @@ public class PropSeal : MonoBehaviour
     void OnClick()
     {
         // 转职专用
-        if (gameObject.tag.Equals("card"))
+        if (gameObject.tag.Equals("card") && prop != null)
         {
             int value = 0;
             // Every grade from 1 to 5 costs 120; any other grade adds 0.
