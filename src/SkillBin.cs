@@ -143,7 +143,7 @@ public class SkillBin {
     }
 
     /// <summary>
-    /// Filled with float.Parse, which uses the current culture.
+    /// Filled with float.Parse in the invariant culture.
     /// </summary>
     public float Time
     {

@@ -104,10 +104,10 @@ public class SkillBinReader {
                             skill.Buffefficacy = row;
                             break;
                         case 19:
-                            // float.Parse follows the current culture, so the decimal separator in
-                            // the cell must match it. For example, "1.5" reads as 1.5 where the
-                            // separator is a dot.
-                            skill.Time = float.Parse(row);
+                            // float.Parse uses the invariant culture, so the decimal separator in
+                            // the cell is a dot. For example, "1.5" reads as 1.5 on every
+                            // device.
+                            skill.Time = float.Parse(row, System.Globalization.CultureInfo.InvariantCulture);
                             break;
 
                     }
