@@ -124,7 +124,8 @@ public class StrengthOpen : MonoBehaviour
 		private IEnumerator StrenUse ()
 		{
 				Dictionary<string, string> dic = new Dictionary<string, string> ();
-				int tempId = selNum == 1 ? prop1.Id : prop2.Id;
+				int slot = selNum;
+				int tempId = slot == 1 ? prop1.Id : prop2.Id;
 				dic.Add ("id", tempId + "");
 				yield return StartCoroutine (HttpRequest.POST (URL.URL_USEPROP1, dic));
 
@@ -134,7 +135,7 @@ public class StrengthOpen : MonoBehaviour
 				// For this request 5 is the success code. One item is removed locally, and stamina
 				// is set to the server's "move" value instead of being increased.
 				if (r == 5) {
-						if (selNum == 1) {
+						if (slot == 1) {
 								Package.GetInstance ().SubProp (prop1, 1);
 								strenNum1--;
 								num1.GetComponent<UILabel> ().text = strenNum1 + "";
