@@ -86,10 +86,11 @@ public class UpdateAnounceView : MonoBehaviour
             {
                 return 1;
             }
-            else
+            else if (x.Id < y.Id)
             {
                 return -1;
             }
+            return 0;
         }
     }
 
