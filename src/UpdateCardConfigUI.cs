@@ -811,7 +811,8 @@ public class UpdateCardConfigUI : MonoBehaviour {
 		
 		for(int i = 0; i < 5; i++)
 		{
-			fQuality += cards[0,i].star;	
+			if(cards[0,i] != null)
+				fQuality += cards[0,i].star;	
 		}
 		if(fWeight < 1)
 		{	
