@@ -178,8 +178,8 @@ public class UpdateCardWithInfo : MonoBehaviour {
 				scene.SetActive(false);
 				window.SetActive(true);
 				
-				// This reads mcard, which in this class only the MDataTmpCard overload sets.
-				Card card=ITools.getCardByID(mcard.Id);	
+				// This reads cardClass, which every InitCard overload sets.
+				Card card=cardClass;	
 				windowControl.GetComponent<CardDataShow>().All_main=main_scene;
 				main_scene.GetComponent<UpdateConfigSceneControl>().OnlyFreshTabs(4);
 				windowControl.GetComponent<CardDataShow>().init_card(card);
