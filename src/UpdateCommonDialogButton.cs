@@ -21,7 +21,8 @@ public class UpdateCommonDialogButton : MonoBehaviour {
 	private void OnClick(){
 		if(!enabled)
 			return;
-		var d = dialog.GetComponent<UpdateCommonDialog>().bcDic;
+		var common = dialog != null ? dialog.GetComponent<UpdateCommonDialog>() : null;
+		var d = common != null ? common.bcDic : null;
 		if(d != null){
 			foreach(var key in d.Keys){
 				if(key == null)
