@@ -97,6 +97,9 @@ public class UpdateEquipAttributeIntroduce : MonoBehaviour {
 	}
 
 	private void SetAttributeTitle(int a, int index){
+		if (index >= attributeTitle.Length){
+			return;
+		}
 		attributeTitle[index].SetActive(true);
 		attributeTitle [index].GetComponent<UILabel>().text = titles [a - 1];
 	}
