@@ -59,6 +59,7 @@ public class UpdateEquipCell : MonoBehaviour {
 				selected.SetActive(false);
 			}
 		}else{
+			prop.SetActive(true);
 			prop.GetComponent<UISprite>().spriteName = "prop"+eq.Resource;
 			namelabel.text = eq.Name;
 			// Level 1 shows nothing and higher levels show the level minus one, so Level 4 reads
