@@ -34,6 +34,7 @@ public class UpdateEquipIntroduce : MonoBehaviour {
         SetName(product);
         SetIntroduce(introduce);
         SetPrice(p);
+        pricePart.SetActive(true);
     }
     
     void SetName(ProductElement product){
