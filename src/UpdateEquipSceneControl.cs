@@ -528,6 +528,11 @@ public class UpdateEquipSceneControl : MonoBehaviour {
                     attrcount++;
                 }
             }
+            for(int i = attrcount; i < equipAttrList.Count && i < equipAttrImageList.Count; i++)
+            {
+                equipAttrList[i].GetComponent<UILabel>().text = string.Empty;
+                equipAttrImageList[i].GetComponent<UISprite>().spriteName = string.Empty;
+            }
         }
         else
         {
