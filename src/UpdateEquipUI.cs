@@ -365,6 +365,7 @@ public class UpdateEquipUI : MonoBehaviour
 						GetEquips (true);
 						break;
 				default:
+						CurrentGroupID = preGroupID;
 						alertWindow = Dialog.ShowContinueDialog ("与服务器断开连接", scene, dialogPanel, true);
 						break;
 				}
@@ -451,7 +452,7 @@ public class UpdateEquipUI : MonoBehaviour
 				// quit the scene
 				if (isQuit && res == 0) {
 						OnBack ();
-				} else {
+				} else if (res == 0 || opID == 0) {
 						switch (opID) {
 						case 0:
 								GetEquips (true);
