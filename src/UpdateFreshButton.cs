@@ -131,7 +131,7 @@ public class UpdateFreshButton : MonoBehaviour {
 			// The sprite with the largest localScale.x + y stands for the button, and ties keep
 			// the earlier one. E.g. scales (100,40) and (30,30) give 140 and 60, so the first one
 			// sizes the hole.
-			if(this.enableObjs[0].GetComponentsInChildren<UISprite>()!=null){
+			if(this.enableObjs[0].GetComponentsInChildren<UISprite>().Length>0){
 				float tempMaxScale=0;
 				int index=0;
 				UISprite[] tempSprites=this.enableObjs[0].GetComponentsInChildren<UISprite>();
@@ -205,7 +205,7 @@ public class UpdateFreshButton : MonoBehaviour {
 			Vector3 hopePos2=this.enableObjs[0].transform.position;
 			Vector3 holescale1=holes[0].transform.localScale;
 			Vector3 holescale2=holes[1].transform.localScale;
-			if(this.enableObjs[0].GetComponentsInChildren<UISprite>()!=null){
+			if(this.enableObjs[0].GetComponentsInChildren<UISprite>().Length>0){
 				float tempMaxScale=0;
 				int index=0;
 				UISprite[] tempSprites=this.enableObjs[0].GetComponentsInChildren<UISprite>();
@@ -221,7 +221,7 @@ public class UpdateFreshButton : MonoBehaviour {
 				holes[0].transform.localScale=tempSprites[index].transform.localScale;
 				holescale1=holes[0].transform.localScale;
 			}
-			if(this.enableObjs[1].GetComponentsInChildren<UISprite>()!=null){
+			if(this.enableObjs[1].GetComponentsInChildren<UISprite>().Length>0){
 				float tempMaxScale=0;
 				int index=0;
 				UISprite[] tempSprites=this.enableObjs[1].GetComponentsInChildren<UISprite>();
@@ -295,7 +295,7 @@ public class UpdateFreshButton : MonoBehaviour {
 			Vector3 holescale1=holes[0].transform.localScale;
 			Vector3 hopePos2=this.enableObjs[1].transform.position;
 			Vector3 holescale2=holes[1].transform.localScale;
-			if(this.enableObjs[0].GetComponentsInChildren<UISprite>()!=null){
+			if(this.enableObjs[0].GetComponentsInChildren<UISprite>().Length>0){
 				float tempMaxScale=0;
 				int index=0;
 				UISprite[] tempSprites=this.enableObjs[0].GetComponentsInChildren<UISprite>();
@@ -311,7 +311,7 @@ public class UpdateFreshButton : MonoBehaviour {
 				holes[0].transform.localScale=tempSprites[index].transform.localScale;
 				holescale1=holes[0].transform.localScale;
 			}
-			if(this.enableObjs[1].GetComponentsInChildren<UISprite>()!=null){
+			if(this.enableObjs[1].GetComponentsInChildren<UISprite>().Length>0){
 				float tempMaxScale=0;
 				int index=0;
 				UISprite[] tempSprites=this.enableObjs[1].GetComponentsInChildren<UISprite>();
@@ -368,6 +368,7 @@ public class UpdateFreshButton : MonoBehaviour {
 		}
 
 
+		TmpId=0;
 		// Every panel and hole gets alpha 0.7, hidden ones too.
 		foreach(GameObject g in square4){
 			Vector4 tempcol=(Vector4)(g.GetComponent<UITiledSprite>().color);
