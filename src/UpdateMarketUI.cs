@@ -62,8 +62,10 @@ public class UpdateMarketUI:MonoBehaviour {
             int res;
             if (x.Id > y.Id)
                 res = 1;
-            else
+            else if (x.Id < y.Id)
                 res = -1;
+            else
+                res = 0;
             return res;
         }
     }
