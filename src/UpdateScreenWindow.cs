@@ -48,7 +48,12 @@ public class UpdateScreenWindow : MonoBehaviour {
 	
 	void TurnOrder()
 	{
-		attributeButton.GetComponent<UISprite>().spriteName = "u_button_6";
+		orderButton.GetComponent<UISprite>().spriteName = "u_button_2";
+		orderButton.GetComponent<UIImageButton>().normalSprite = "u_button_2";
+		orderButton.GetComponent<UIImageButton>().hoverSprite = "u_button_2";
+		orderButton.GetComponent<UIImageButton>().pressedSprite = "u_button_2";
+		
+		attributeButton.GetComponent<UISprite>().spriteName = "u_button_5";
 		attributeButton.GetComponent<UIImageButton>().normalSprite = "u_button_5";
 		attributeButton.GetComponent<UIImageButton>().hoverSprite = "u_button_5";
 		attributeButton.GetComponent<UIImageButton>().pressedSprite = "u_button_6";
@@ -58,8 +63,8 @@ public class UpdateScreenWindow : MonoBehaviour {
 		qualityButton.GetComponent<UIImageButton>().hoverSprite = "u_button_3";
 		qualityButton.GetComponent<UIImageButton>().pressedSprite = "u_button_4";
 		
-		NGUITools.SetActive(orderLayer,false);
-		NGUITools.SetActive(attributeLayer,true);
+		NGUITools.SetActive(orderLayer,true);
+		NGUITools.SetActive(attributeLayer,false);
 		NGUITools.SetActive(qualityLayer,false);
 	}
 	

@@ -352,6 +352,10 @@ public class CardGroupTests
 		root.SetActive(true);
 		ui.SendMessage("ShowScreenWindow");
 		Assert.True(ui.screenWindow.activeSelf);
+		// It opens on the order tab.
+		Engine.Step();
+		UpdateScreenWindow screen = ui.screenWindow.GetComponent<UpdateScreenWindow>();
+		Assert.True(screen.orderLayer.activeSelf && !screen.attributeLayer.activeSelf);
 		ui.screenWindow.SendMessage("On2QCB", false);
 		ui.SendMessage("OrderCards");
 		Assert.False(ui.screenWindow.activeSelf);
