@@ -165,6 +165,11 @@ public class UpdateSelectAttributeDialog : MonoBehaviour {
 			}
 		}
 		int[] currentEquipAttri = CommonTools.String2IArray(equipToInfo.Element);
+		// An empty target list counts as not holding the attribute, as in OnSelectOKButton.
+		if(currentEquipAttri.Length == 0)
+		{
+			okButton.GetComponent<UpdateCommonDialogButton>().enabled = false;
+		}
 		for(int i = 0;i < currentEquipAttri.Length;i++)
 		{
 			if(currentEquipAttri[i] == currentSelectID)
@@ -208,7 +213,11 @@ public class UpdateSelectAttributeDialog : MonoBehaviour {
 		{
 			int[] currentEquipAttri = CommonTools.String2IArray(equipToInfo.Element);
 			// The request is sent only when the chosen attribute is not already on equipToInfo. An
-			// empty target list runs no iteration and sends nothing.
+			// empty target list sends it directly.
+			if(currentEquipAttri.Length == 0)
+			{
+				StartCoroutine(AskForSmelt());
+			}
 			for(int i = 0;i < currentEquipAttri.Length;i++)
 			{
 				if(currentEquipAttri[i] == currentSelectID)

@@ -408,6 +408,30 @@ public class EquipTests
 		Assert.Equal("u_label_203", Sprite(ui.equipType[1]));
 	}
 
+	// An item without attributes (as every item logs in) takes the material's attribute too.
+	[Fact]
+	public void SmeltGivesAnItemWithoutAttributesItsFirst()
+	{
+		Login(s => { WearAll(s); s.Props.Find(x => x.Ex == 305).Element = "2,"; });
+		ITools.getPropByID(305).Element = "2,";
+		UpdateEquipUI ui = OpenEquipScene();
+		ui.weaponWear.SendMessage("OnClick");
+		ui.SendMessage("OnSmeltButton");
+		Scene.StepUntil(() => ui.smeltWindow.activeSelf);
+		UpdateSmeltWindow smelt = ui.smeltWindow.GetComponent<UpdateSmeltWindow>();
+		ServerItem(305).St = 0;
+		UpdateEquipSelectSmelt materia = smelt.equipMateria.GetComponent<UpdateEquipSelectSmelt>();
+		materia.equipInfo = EquipData.GetInstance().AllList.Find(e => e.Pathid == 305);
+		materia.hasEquip = true;
+		smelt.SendMessage("OnMoneySmeltButton");
+		UpdateSelectAttributeDialog d = AttributeDialog(smelt);
+		d.equipAttributeArray[1].SendMessage("OnClick");
+		d.okButton.SendMessage("OnClick");
+		Answered();
+		Assert.Equal("2,", ServerItem(301).Element);
+		Assert.Equal("2,", ITools.getPropByID(301).Element);
+	}
+
 	// Strengthen in the Equip scene: the sword picked, the set saved, the window offers the weapon
 	// scrolls; scroll 1 with copper sends strengthenequip.do with type and pay, pays copper and the
 	// scroll and raises the level; the "强化成功" dialog is a prefab.
