@@ -498,11 +498,11 @@ public class UpdateServerSelect : MonoBehaviour {
 		}
 
 		/// <summary>
-		/// Orders servers by descending id. It never returns 0, even when both ids are equal.
+		/// Orders servers by descending id. It returns 0 when both ids are equal.
 		/// </summary>
 		private class SortServer : IComparer<ServerCellElement> {
 			public int Compare(ServerCellElement x, ServerCellElement y) {
-				int i = (x.Id > y.Id) ? -1 : 1;
+				int i = (x.Id > y.Id) ? -1 : (x.Id < y.Id) ? 1 : 0;
 				return i;
 			}
 		}
