@@ -224,6 +224,7 @@ public class RandomName : MonoBehaviour {
         Name[62] = "骁";
         Name[63] = "雄";
         Name[64] = "奕";
+        Name[65] = "勇";
         Name[66] = "寅";
         Name[67] = "郢";
         Name[68] = "幽";
@@ -325,6 +326,7 @@ public class RandomName : MonoBehaviour {
         Name1[62] = "骁";
         Name1[63] = "雄";
         Name1[64] = "奕";
+        Name1[65] = "勇";
         Name1[66] = "寅";
         Name1[67] = "郢";
         Name1[68] = "幽";
