@@ -668,7 +668,7 @@ public class UpdateCardConfigControl : MonoBehaviour {
 	private class SortCard : IComparer<MDataTmpCard> 
 	{
 		/// <summary>
-		/// Higher star first, then higher Id. It never returns 0, even for the same card.
+		/// Higher star first, then higher Id. It returns 0 only for the same card.
 		/// </summary>
 		public int Compare(MDataTmpCard x, MDataTmpCard y)
 		{
@@ -684,7 +684,7 @@ public class UpdateCardConfigControl : MonoBehaviour {
 				if(x.Id > y.Id)
 				{
 					result = -1;
-				}else{
+				}else if(x.Id < y.Id){
 					result = 1;
 				}
 			}

@@ -470,7 +470,7 @@ public class UpdateEquipSceneControl : MonoBehaviour {
                 {
                     re = -1;
                 }
-                else
+                else if (x.Id < y.Id)
                 {
                     re = 1;
                 }
