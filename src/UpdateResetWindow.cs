@@ -238,11 +238,11 @@ public class UpdateResetWindow : MonoBehaviour {
 			EquipType = equipInfo.Element;
 			// Index order hp, eatk, edef, ehp matches sprites u_label_217 to 220. Non-zero values
 			// are packed into three slots. Example: 0, 5, 0, 8 gives slot 0 eatk "+5", slot 1 ehp
-			// "+8", slot 2 hidden. A fourth non-zero value would index past attributeNumberTemp.
+			// "+8", slot 2 hidden. A fourth non-zero value is left out.
 			int[] p = new int[]{equipInfo.hp,equipInfo.eatk,equipInfo.edef,equipInfo.ehp};
 			int[] attributeNumberTemp = new int[3];
 			int k = 0;
-			for(int i = 0;i < 4;i++)
+			for(int i = 0;i < 4 && k < 3;i++)
 			{
 				if(p[i] != 0)
 				{
