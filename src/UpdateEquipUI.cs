@@ -739,7 +739,7 @@ public class UpdateEquipUI : MonoBehaviour
 						int[] display = new int[3];
 						int index = 0;
 
-						for (int i = 0; i < 4 && index < 3; i++) {
+						for (int i = 0; i < 4 && index < display.Length; i++) {
 								if (tE [i] != 0) {
 										display [index] = tE [i];
 										SetEquipAttribute (i, index);

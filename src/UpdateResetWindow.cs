@@ -242,7 +242,7 @@ public class UpdateResetWindow : MonoBehaviour {
 			int[] p = new int[]{equipInfo.hp,equipInfo.eatk,equipInfo.edef,equipInfo.ehp};
 			int[] attributeNumberTemp = new int[3];
 			int k = 0;
-			for(int i = 0;i < 4 && k < 3;i++)
+			for(int i = 0;i < 4 && k < attributeNumberTemp.Length;i++)
 			{
 				if(p[i] != 0)
 				{

@@ -63,7 +63,7 @@ public class UpdateSmeltWindow : MonoBehaviour {
 			int[] att = new int[4]{ equipInfo.hp, equipInfo.eatk, equipInfo.edef, equipInfo.ehp};
 			int[] nattr = new int[3]{0,0,0};
 			int index=0;
-			for(int i=0; i<4 && index<3;i++){
+			for(int i=0; i<4 && index<nattr.Length;i++){
 				if(att[i]!=0){
 					nattr[index]=att[i];
 					AttributeName = i;
