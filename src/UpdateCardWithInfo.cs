@@ -178,11 +178,10 @@ public class UpdateCardWithInfo : MonoBehaviour {
 				scene.SetActive(false);
 				window.SetActive(true);
 				
-				// This reads cardClass, which every InitCard overload sets.
-				Card card=cardClass;	
 				windowControl.GetComponent<CardDataShow>().All_main=main_scene;
 				main_scene.GetComponent<UpdateConfigSceneControl>().OnlyFreshTabs(4);
-				windowControl.GetComponent<CardDataShow>().init_card(card);
+				// cardClass is set by every InitCard overload.
+				windowControl.GetComponent<CardDataShow>().init_card(cardClass);
 				
 			}
 		}
