@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Security.Cryptography;
 using System.Text;
+using System.Web;
 using SimpleJSON;
 
 public class send
@@ -40,7 +41,7 @@ public class send
 
     public static IEnumerator postLogIn(string userId, string passward,string imei)
     {
-        string json = "{\"gcSdk_Lite_Version\":\"\",\"userId\":\"" + userId + "\",\"password\":\"" + passward + "\",\"" +
+        string json = "{\"gcSdk_Lite_Version\":\"\",\"userId\":\"" + HttpUtility.JavaScriptStringEncode(userId) + "\",\"password\":\"" + HttpUtility.JavaScriptStringEncode(passward) + "\",\"" +
             "gameId\":\"" + gameId + "\",\"channelId\":\"" + channelId + "\",\"imei\":\"" + imei +
             "\",\"extra\":{\"code\":\"\",\"msg\":\"\",\"userNumId\":\"\",\"sign\":\"\"}}";
         string tmp = Encrypt(Encoding.UTF8.GetBytes(json), KEY);
@@ -53,7 +54,7 @@ public class send
         regString = node["msg"].Value;
         Debug.Log("regString: " + regString);
         string[] retStr = ret.Split(new char[] { ':' });
-        logUid = retStr[3].Split(new char[] { ',' })[0];
+        logUid = node[2].Value;
         logCode = retStr[retStr.Length - 1].Split(new char[] { '}' })[0];
     }
 

@@ -172,6 +172,11 @@ public class LoginTests
 		Assert.False(PlayerPrefs.HasKey("uname"));
 		Assert.True(scene.firsttimelogin.activeSelf);
 		Assert.False(scene.selectServer.activeSelf);
+
+		// A quote or backslash in what is typed stays inside its JSON string.
+		send.logCode = string.Empty;
+		SignIn(scene, "test", "12\"34\\56");
+		Assert.Equal("10022", send.logCode);
 	}
 
 	[Fact]

@@ -24,8 +24,8 @@ namespace GameServer
 		}
 
 		// json_activate.do, json_login.do, json_register.do: the body is base64 of the AES-encrypted
-		// JSON; so is the reply. send.postLogIn splits the reply on ':' and takes the uid from the
-		// fourth piece and the code from the last, so the reply keeps that layout.
+		// JSON; so is the reply. send.postLogIn takes the uid from the reply's third field and the
+		// code from the text after its last ':', so the reply keeps that layout.
 		public static string SignIn(string name, string body)
 		{
 			JsonNode q = JsonNode.Parse(Crypt(Convert.FromBase64String(body.Trim()), false));

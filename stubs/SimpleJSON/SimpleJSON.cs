@@ -4,6 +4,7 @@
 // indexing it gives empty nodes again, and it compares equal to null, as in SimpleJSON.
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Text.Json;
 
 namespace SimpleJSON
@@ -90,6 +91,15 @@ namespace SimpleJSON
 			get {
 				JSONNode n;
 				return dict.TryGetValue(aKey, out n) ? n : new JSONNode();
+			}
+		}
+
+		// A field by its place in the text, as send.postLogIn reads the sign-in reply's uid.
+		public override JSONNode this[int aIndex] {
+			get {
+				if (aIndex < 0 || aIndex >= dict.Count)
+					return new JSONNode();
+				return dict.Values.ElementAt(aIndex);
 			}
 		}
 
