@@ -46,9 +46,54 @@ public class AnounceBinReader {
 					case 2 : 
 						a.Illustration = val;
 						break;
-
-
-
+					case 3 : 
+						a.BTimeHourA = int.Parse(val);
+						break;
+					case 4 : 
+						a.BTimeMinueA = int.Parse(val);
+						break;
+					case 5 : 
+						a.ETimeHourA = int.Parse(val);
+						break;
+					case 6 : 
+						a.ETimeMinueA = int.Parse(val);
+						break;
+					case 7 : 
+						a.BTimeHourB = int.Parse(val);
+						break;
+					case 8 : 
+						a.BTimeMinueB = int.Parse(val);
+						break;
+					case 9 : 
+						a.ETimeHourB = int.Parse(val);
+						break;
+					case 10 : 
+						a.ETimeMinueB = int.Parse(val);
+						break;
+					case 11 : 
+						a.BTimeHourC = int.Parse(val);
+						break;
+					case 12 : 
+						a.BTimeMinueC = int.Parse(val);
+						break;
+					case 13 : 
+						a.ETimeHourC = int.Parse(val);
+						break;
+					case 14 : 
+						a.ETimeMinueC = int.Parse(val);
+						break;
+					case 15 : 
+						a.BTimeHourD = int.Parse(val);
+						break;
+					case 16 : 
+						a.BTimeMinueD = int.Parse(val);
+						break;
+					case 17 : 
+						a.ETimeHourD = int.Parse(val);
+						break;
+					case 18 : 
+						a.ETimeMinueD = int.Parse(val);
+						break;
 					}
 				} 
 			}

@@ -35,6 +35,24 @@ public class StartTests
 	}
 
 	[Fact]
+	public void AnounceTableKeepsEachSlotsTimes()
+	{
+		Scene.Reset();
+		string file = Path.GetTempFileName();
+		// The two header rows are skipped, so the data row stands in for them.
+		string[] row = { "1", "体力", "ill", "10", "0", "11", "30", "12", "0", "13", "30", "18", "0", "19", "30", "21", "0", "22", "45" };
+		File.WriteAllBytes(file, Table(row, row, row));
+		GameObject go = new GameObject("loader");
+		go.AddComponent<MonoBehaviour>().StartCoroutine(AnounceBinReader.loadData("file://" + file));
+		Engine.Step();
+		AnounceBin a = Player.GetInstance().Bin_anounce[1];
+		Assert.Equal("ill", a.Illustration);
+		Assert.Equal(new[] { 10, 0, 11, 30, 12, 0, 13, 30, 18, 0, 19, 30, 21, 0, 22, 45 }, new[] {
+			a.BTimeHourA, a.BTimeMinueA, a.ETimeHourA, a.ETimeMinueA, a.BTimeHourB, a.BTimeMinueB, a.ETimeHourB, a.ETimeMinueB,
+			a.BTimeHourC, a.BTimeMinueC, a.ETimeHourC, a.ETimeMinueC, a.BTimeHourD, a.BTimeMinueD, a.ETimeHourD, a.ETimeMinueD });
+	}
+
+	[Fact]
 	public void ByteArrayReadsUtf8Text()
 	{
 		ByteArray ba = new ByteArray(Table(new[] { "名字" }, new[] { "str" }, new[] { "仙剑·一" }));
