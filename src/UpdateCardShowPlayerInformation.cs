@@ -8,6 +8,12 @@ public class UpdateCardShowPlayerInformation : MonoBehaviour {
 	public GameObject		hpLabel;
 	public GameObject		expLabel;
 	public GameObject		expBar;
+	Vector3					expBarScale;	// the bar's full scale, before any progress is drawn
+	
+	void Awake()
+	{
+		expBarScale = expBar.transform.localScale;
+	}
 	
 	void OnEnable()
     {
@@ -32,9 +38,9 @@ public class UpdateCardShowPlayerInformation : MonoBehaviour {
 		// 经验值
         expLabel.GetComponent<UILabel>().text = string.Empty + (Player.GetInstance().Exp - GetPlayerExpThisLevelAll()) + "/" + GetPlayerExpNextLevel();
 		//经验进度条
-        Vector3 v3 = expBar.transform.localScale;
+        Vector3 v3 = expBarScale;
         // Fraction of the current level reached. Exp 250, spent 200 and next 100 give 0.5 of the
-        // current scale. A negative fraction leaves the bar unchanged.
+        // full scale. A negative fraction leaves the bar unchanged.
         v3.x *= (float)(Player.GetInstance().Exp - GetPlayerExpThisLevelAll()) / GetPlayerExpNextLevel();
         if (v3.x >= 0)
         {

@@ -66,11 +66,16 @@ public class CardGroupTests
 	public void CardShowSwitchesRowsAndLeaves()
 	{
 		Player p = Login();
+		p.Exp = Enumerable.Range(1, p.Level).Sum(i => p.Bin_exps[i].Player) + p.Bin_exps[p.Level + 1].Player / 2;
 		UpdateCardShowUI ui = CardShow(out GameObject root);
 		root.SetActive(true);
 		Assert.Equal("head1", ui.headpic.GetComponent<UISprite>().spriteName);
 		Assert.Equal("测试仙人", Text(root.transform.Find("scene/name").gameObject));
 		Assert.Equal("VIP 0", Text(root.transform.Find("scene/vip").gameObject));
+		// The bar shows half the level's way each time the panel is shown.
+		root.SetActive(false);
+		root.SetActive(true);
+		Assert.Equal(0.5f, root.transform.Find("scene/expBar").localScale.x, 3);
 		Assert.True(UpdateCardShowUI.GetIsFightGroup());
 		Assert.Equal("u_label_2", ui.ifTitle.GetComponent<UISprite>().spriteName);
 		CardData data = CardData.GetInstance();
